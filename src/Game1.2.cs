@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using EasyStorage;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Media;
@@ -555,9 +554,9 @@ namespace Four_Corners
 
             else if (gameState == GameState.Title)
             {
-                // TotalRealTime.Seconds is the seconds part of the running time (0–59), not the
+                // TotalGameTime.Seconds is the seconds part of the running time (0–59), not the
                 // total, so this check only holds during seconds 6–59 of each minute.
-                if (gameTime.TotalRealTime.Seconds > 5)
+                if (gameTime.TotalGameTime.Seconds > 5)
                 {
                     gameState = GameState.Splash;
                 }

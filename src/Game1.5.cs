@@ -26,7 +26,7 @@ namespace Four_Corners
                 GameState gState = (gameState == GameState.Paused) ? beforeGuide : gameState;
                 switch (gState)
                 {
-                    case GameState.Game:
+                    case GameState.Playing:
                         if (gameType == GameType.TwoPlayer)
                         {
                             // The full-window border goes down first, then each half is drawn into

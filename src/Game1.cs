@@ -78,7 +78,6 @@ namespace Four_Corners
         bool trial = false; //checks if the game is in trial or full mode!
 
         int level = 1;
-        public enum GameType { Standard, Custom, None };
 
         public GameType gameType;
 
@@ -133,7 +132,6 @@ namespace Four_Corners
 
         //Easy Storage
         readonly ISaveDevice saveDevice;
-        public enum EditorStage { Decision, ObstacleAdd, CapitalAdd, GolemAdd, SpireAdd, Select, CustomSelect };
         public EditorStage editorStage = EditorStage.Decision;
 
         Random randGen = new Random();

@@ -224,8 +224,8 @@ namespace Four_Corners
                         spriteBatch.Draw(OldSpirit, new Vector2(pos[i].X - 60, pos[i].Y), Color.White);
                         spriteBatch.Draw(OldSpirit, new Vector2(pos[i].X + width, pos[i].Y), Color.White);
                     }
-                    spriteBatch.Draw(SelectedSpirit, new Vector2(pos[i].X - 60, pos[i].Y), new Color(255, 255, 255, (byte)alphaValue));
-                    spriteBatch.Draw(SelectedSpirit, new Vector2(pos[i].X + width, pos[i].Y), new Color(255, 255, 255, (byte)alphaValue));
+                    spriteBatch.Draw(SelectedSpirit, new Vector2(pos[i].X - 60, pos[i].Y), new Color(255, 255, 255, alphaValue));
+                    spriteBatch.Draw(SelectedSpirit, new Vector2(pos[i].X + width, pos[i].Y), new Color(255, 255, 255, alphaValue));
                 }
             }
         }
