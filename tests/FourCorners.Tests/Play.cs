@@ -18,7 +18,7 @@ namespace Four_Corners.Tests
     /// and a script that goes on one step a frame. A script yields frame counts to wait, or other
     /// scripts (Press, Until) to run in place.
     /// </summary>
-    public class Play : GameComponent
+    public partial class Play : GameComponent
     {
         [DllImport("libSDL2-2.0.so.0")] static extern int SDL_SetWindowInputFocus(IntPtr window);
 
@@ -145,6 +145,17 @@ namespace Four_Corners.Tests
             yield return Until(() => State == "Splash", "the splash");
             yield return Press(Buttons.A);
             yield return Until(() => State == "MainMenu", "the main menu");
+        }
+
+        /// <summary>From the title to a one-player match on Easy as Spring on Level 1.</summary>
+        public IEnumerable ToMatch()
+        {
+            yield return ToMainMenu();
+            foreach (string state in new[] { "DifficultySelect", "RaceSelect", "LevelSelect", "Playing" })
+            {
+                yield return Press(Buttons.A);
+                yield return Until(() => State == state, state);
+            }
         }
     }
 }
