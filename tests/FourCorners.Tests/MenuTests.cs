@@ -1,0 +1,235 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+using Xunit;
+
+namespace Four_Corners.Tests
+{
+    /// <summary>The main menu's entries, each driven with the pads.</summary>
+    public class MenuTests
+    {
+        [Fact]
+        public void AOnAnotherPadJoinsAsPlayerTwoAndBGoesBackToTheSplashClearingBoth()
+        {
+            Play.Run(SecondPlayer);
+        }
+
+        static IEnumerable SecondPlayer(Play p)
+        {
+            yield return p.ToMainMenu();
+            yield return p.Hold(Buttons.A, pad: 1);
+            Assert.Equal(PlayerIndex.Two, p["Player2ControllerIndex"]);
+            Assert.Equal("MainMenu", p.State);
+            yield return p.Hold(Buttons.B, pad: 1);
+            Assert.Equal("Splash", p.State);
+            Assert.Null(p["Player1ControllerIndex"]);
+            Assert.Null(p["Player2ControllerIndex"]);
+        }
+
+        [Fact]
+        public void InstructionsPageForwardWithAAndBackWithBLeavingPastEitherEnd()
+        {
+            Play.Run(Instructions);
+        }
+
+        static IEnumerable Instructions(Play p)
+        {
+            yield return p.ToMainMenu();
+            yield return p.Choose("Instructions");
+            Assert.Equal("Instructions", p.State);
+            for (int page = 1; page < 8; page++)
+                yield return p.Hold(Buttons.A);
+            Assert.Equal(7, p["instructionScreenIndex"]);
+            yield return p.Hold(Buttons.B);
+            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.A);
+            Assert.Equal("MainMenu", p.State);
+            yield return p.Hold(Buttons.A);
+            Assert.Equal(0, p["instructionScreenIndex"]);
+            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.B);
+            Assert.Equal("Instructions", p.State);
+            yield return p.Hold(Buttons.B);
+            Assert.Equal("MainMenu", p.State);
+        }
+
+        [Fact]
+        public void OptionsTurnOffMusicSoundEffectsAndGolemsAndMusicComesBackOn()
+        {
+            Play.Run(Options);
+        }
+
+        static IEnumerable Options(Play p)
+        {
+            yield return p.ToMatch();
+            Assert.Equal(MediaState.Playing, MediaPlayer.State);
+            Assert.Single(p.Quarries());
+            yield return p.Hold(Buttons.Start);
+            yield return p.Choose("Options");
+            Assert.Equal("Options", p.State);
+            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.DPadDown);
+            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.DPadDown);
+            yield return p.Hold(Buttons.A);
+            Assert.False(p.Flag(typeof(Game1), "sound"));
+            foreach (Type owner in new[] { typeof(Game1), typeof(Unit), typeof(Spire), typeof(Quary) })
+                Assert.False(p.Flag(owner, "soundEffects"), owner.Name);
+            Assert.False(Map.golems);
+            yield return p.Hold(Buttons.B);
+            yield return p.Choose("Resume");
+            yield return 30;
+            Assert.Equal("Playing", p.State);
+            Assert.Equal(MediaState.Paused, MediaPlayer.State);
+            yield return p.Hold(Buttons.Start);
+            yield return p.Choose("New Game");
+            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.A);
+            Assert.Equal("Playing", p.State);
+            Assert.Empty(p.Quarries());
+            Assert.Equal(MediaState.Stopped, MediaPlayer.State);
+            yield return p.Hold(Buttons.Start);
+            yield return p.Choose("Options");
+            yield return p.Choose("Background Music", "options");
+            Assert.True(p.Flag(typeof(Game1), "sound"));
+            yield return p.Hold(Buttons.B);
+            yield return p.Choose("Resume");
+            yield return p.Until(() => MediaPlayer.State == MediaState.Playing, "the music");
+        }
+
+        [Fact]
+        public void CreditsScrollAndBReturns()
+        {
+            Play.Run(Credits);
+        }
+
+        static IEnumerable Credits(Play p)
+        {
+            yield return p.ToMainMenu();
+            yield return p.Choose("Credits");
+            Assert.Equal("Credits", p.State);
+            float top = (float)p["creditsOffset"];
+            yield return 20;
+            Assert.True((float)p["creditsOffset"] >= top + 20, "credits scrolled");
+            yield return p.Hold(Buttons.B);
+            Assert.Equal("MainMenu", p.State);
+        }
+
+        [Fact]
+        public void QuitAsksOnTheConsoleNoOrEmptyStaysAndYesEnds()
+        {
+            string printed = Play.Run(Quit, input: "2\n\n1\n", ends: true);
+            Assert.Contains("Are you sure you want to completely exit Four Corners?", printed);
+        }
+
+        static IEnumerable Quit(Play p)
+        {
+            yield return p.ToMainMenu();
+            for (int answer = 0; answer < 3; answer++)
+            {
+                yield return p.Choose("Quit");
+                yield return p.Until(() => !Guide.IsVisible, "the answer");
+                yield return 10;
+                Assert.Equal("MainMenu", p.State);
+            }
+        }
+
+        [Fact]
+        public void BuyGameBuysNothingSoLockedLevelsRacesAndDifficultiesCannotBeChosen()
+        {
+            Play.Run(BuyGame);
+        }
+
+        static IEnumerable BuyGame(Play p)
+        {
+            yield return p.ToMainMenu();
+            yield return p.Choose("Buy Game");
+            yield return 10;
+            Assert.Equal("MainMenu", p.State);
+            Assert.True(Guide.IsTrialMode);
+            yield return p.Choose("New Game");
+            yield return p.Hold(Buttons.DPadDown);
+            yield return p.Hold(Buttons.DPadUp);
+            Assert.Equal("Easy", p.Menu("difficultySelect").getSelectedName());
+            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.DPadUp);
+            Assert.Equal("Summer", p.Menu("raceSelect").getSelectedName());
+            yield return p.Hold(Buttons.DPadDown);
+            yield return p.Hold(Buttons.DPadDown);
+            Assert.Equal("Summer", p.Menu("raceSelect").getSelectedName());
+            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.DPadDown);
+            yield return p.Hold(Buttons.DPadUp);
+            Assert.Equal("Level 1", p.Menu("levelSelect").getSelectedName());
+            Assert.Equal(Player.Race.Summer, p["Player1Race"]);
+            Assert.Equal("Easy", p["difficulty"]);
+        }
+
+        [Fact]
+        public void TurningTheTrialOffUnlocksLevelsRacesAndDifficultiesAndRemovesBuyGame()
+        {
+            Play.Run(TrialOff);
+        }
+
+        static IEnumerable TrialOff(Play p)
+        {
+            yield return p.ToMainMenu();
+            Guide.IsTrialMode = false;
+            yield return 2;
+            Menu main = p.Menu("mainMenu");
+            Assert.Equal(new[] { "New Game", "Instructions", "Options", "Credits", "Quit" }, Enumerable.Range(0, main.Count).Select(i => main[i]));
+            yield return p.Hold(Buttons.A);
+            yield return p.Choose("Hard", "difficultySelect");
+            Assert.Equal("RaceSelect", p.State);
+            yield return p.Choose("Winter", "raceSelect");
+            Assert.Equal("LevelSelect", p.State);
+            yield return p.Choose("Level 5", "levelSelect");
+            Assert.Equal("Playing", p.State);
+            Assert.Equal(5, p["level"]);
+            Assert.Equal("Hard", p["difficulty"]);
+            Assert.Equal(Player.Race.Winter, ((Player)p["player1"]).race);
+        }
+    }
+
+    public partial class Play
+    {
+        /// <summary>
+        /// Holds a button until the game has seen it, then lets it go until the game has seen that:
+        /// a slow frame (a match drawn in software) runs several updates on one reading of the pads,
+        /// and a press as short as Press's can fall between two readings.
+        /// </summary>
+        public IEnumerable Hold(Buttons button, int pad = 0)
+        {
+            Pads[pad].Set(button, true);
+            yield return Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonDown(button), button + " down");
+            Pads[pad].Set(button, false);
+            yield return Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonUp(button), button + " up");
+        }
+
+        public Menu Menu(string field) { return (Menu)this[field]; }
+
+        /// <summary>Steps down the menu with the D-pad to the entry, then presses A.</summary>
+        public IEnumerable Choose(string entry, string menu = "mainMenu")
+        {
+            for (int i = 0; i < 10 && Menu(menu).getSelectedName() != entry; i++)
+                yield return Hold(Buttons.DPadDown);
+            Assert.True(entry == Menu(menu).getSelectedName(), entry + " / " + Menu(menu).getSelectedName() + " " + State + " " + Menu(menu).SelectedIndex + " " + Menu(menu).Count);
+            yield return Hold(Buttons.A);
+        }
+
+        public bool Flag(Type owner, string field)
+        {
+            FieldInfo f = owner.GetField(field, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance);
+            return (bool)f.GetValue(f.IsStatic ? null : Game1);
+        }
+
+        public List<Quary> Quarries() { return ((List<Entity>)this["Entities"]).OfType<Quary>().ToList(); }
+    }
+}
