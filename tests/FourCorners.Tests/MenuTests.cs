@@ -126,7 +126,8 @@ namespace Four_Corners.Tests
         public void QuitAsksOnTheConsoleNoOrEmptyStaysAndYesEnds()
         {
             string printed = Play.Run(Quit, input: "2\n\n1\n", ends: true);
-            Assert.Contains("Are you sure you want to completely exit Four Corners?", printed);
+            // Asked three times: the game stayed after No and after the empty answer.
+            Assert.Equal(3, printed.Split("Are you sure you want to completely exit Four Corners?").Length - 1);
         }
 
         static IEnumerable Quit(Play p)
