@@ -787,7 +787,11 @@ namespace Four_Corners
                 {
                     if (Player1Race == null)
                     {
-                        if (raceSelect.getSelectedName() == "Spring")
+                        // A locked faction under the cursor (after going back from the level screen
+                        // in a two-player trial) is refused with the error sound.
+                        if (raceSelect.ucanttouchthis.Contains(raceSelect.getSelectedName()))
+                            PlayErrorClick();
+                        else if (raceSelect.getSelectedName() == "Spring")
                             Player1Race = Player.Race.Spring;
                         else if (raceSelect.getSelectedName() == "Summer")
                             Player1Race = Player.Race.Summer;
@@ -811,7 +815,9 @@ namespace Four_Corners
                     {
                         if (Player2Race == null)
                         {
-                            if (raceSelect.getSelectedName() == "Spring")
+                            if (raceSelect.ucanttouchthis.Contains(raceSelect.getSelectedName()))
+                                PlayErrorClick();
+                            else if (raceSelect.getSelectedName() == "Spring")
                                 Player2Race = Player.Race.Spring;
                             else if (raceSelect.getSelectedName() == "Summer")
                                 Player2Race = Player.Race.Summer;
