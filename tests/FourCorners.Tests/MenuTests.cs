@@ -155,22 +155,30 @@ namespace Four_Corners.Tests
             yield return 10;
             Assert.Equal("MainMenu", p.State);
             Assert.True(Guide.IsTrialMode);
+            yield return p.Hold(Buttons.A, pad: 1);
             yield return p.Choose("New Game");
+            yield return p.Hold(Buttons.A);
             yield return p.Hold(Buttons.DPadDown);
             yield return p.Hold(Buttons.DPadUp);
             Assert.Equal("Easy", p.Menu("difficultySelect").getSelectedName());
-            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.B);
+            yield return p.Choose("Two Player", "typeSelect");
             yield return p.Hold(Buttons.DPadUp);
             Assert.Equal("Summer", p.Menu("raceSelect").getSelectedName());
             yield return p.Hold(Buttons.DPadDown);
-            yield return p.Hold(Buttons.DPadDown);
-            Assert.Equal("Summer", p.Menu("raceSelect").getSelectedName());
+            Assert.Equal("Spring", p.Menu("raceSelect").getSelectedName());
             yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.A, pad: 1);
             yield return p.Hold(Buttons.DPadDown);
-            yield return p.Hold(Buttons.DPadUp);
             Assert.Equal("Level 1", p.Menu("levelSelect").getSelectedName());
-            Assert.Equal(Player.Race.Summer, p["Player1Race"]);
-            Assert.Equal("Easy", p["difficulty"]);
+            // Back to the races with both picks freed: the cursor was left on a locked one.
+            yield return p.Hold(Buttons.B);
+            Assert.Equal("Autumn", p.Menu("raceSelect").getSelectedName());
+            yield return p.Hold(Buttons.A);
+            yield return p.Hold(Buttons.A, pad: 1);
+            Assert.Equal("RaceSelect", p.State);
+            Assert.Null(p["Player1Race"]);
+            Assert.Null(p["Player2Race"]);
         }
 
         [Fact]
