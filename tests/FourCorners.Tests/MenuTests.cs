@@ -23,10 +23,10 @@ namespace Four_Corners.Tests
         static IEnumerable SecondPlayer(Play p)
         {
             yield return p.ToMainMenu();
-            yield return p.Hold(Buttons.A, pad: 1);
+            yield return Hold(p, Buttons.A, pad: 1);
             Assert.Equal(PlayerIndex.Two, p["Player2ControllerIndex"]);
             Assert.Equal("MainMenu", p.State);
-            yield return p.Hold(Buttons.B, pad: 1);
+            yield return Hold(p, Buttons.B, pad: 1);
             Assert.Equal("Splash", p.State);
             Assert.Null(p["Player1ControllerIndex"]);
             Assert.Null(p["Player2ControllerIndex"]);
@@ -41,21 +41,21 @@ namespace Four_Corners.Tests
         static IEnumerable Instructions(Play p)
         {
             yield return p.ToMainMenu();
-            yield return p.Choose("Instructions");
+            yield return Choose(p, "Instructions");
             Assert.Equal("Instructions", p.State);
             for (int page = 1; page < 8; page++)
-                yield return p.Hold(Buttons.A);
+                yield return Hold(p, Buttons.A);
             Assert.Equal(7, p["instructionScreenIndex"]);
-            yield return p.Hold(Buttons.B);
-            yield return p.Hold(Buttons.A);
-            yield return p.Hold(Buttons.A);
+            yield return Hold(p, Buttons.B);
+            yield return Hold(p, Buttons.A);
+            yield return Hold(p, Buttons.A);
             Assert.Equal("MainMenu", p.State);
-            yield return p.Hold(Buttons.A);
+            yield return Hold(p, Buttons.A);
             Assert.Equal(0, p["instructionScreenIndex"]);
-            yield return p.Hold(Buttons.A);
-            yield return p.Hold(Buttons.B);
+            yield return Hold(p, Buttons.A);
+            yield return Hold(p, Buttons.B);
             Assert.Equal("Instructions", p.State);
-            yield return p.Hold(Buttons.B);
+            yield return Hold(p, Buttons.B);
             Assert.Equal("MainMenu", p.State);
         }
 
@@ -69,38 +69,38 @@ namespace Four_Corners.Tests
         {
             yield return p.ToMatch();
             Assert.Equal(MediaState.Playing, MediaPlayer.State);
-            Assert.Single(p.Quarries());
-            yield return p.Hold(Buttons.Start);
-            yield return p.Choose("Options");
+            Assert.Single(Quarries(p));
+            yield return Hold(p, Buttons.Start);
+            yield return Choose(p, "Options");
             Assert.Equal("Options", p.State);
-            yield return p.Hold(Buttons.A);
-            yield return p.Hold(Buttons.DPadDown);
-            yield return p.Hold(Buttons.A);
-            yield return p.Hold(Buttons.DPadDown);
-            yield return p.Hold(Buttons.A);
-            Assert.False(p.Flag(typeof(Game1), "sound"));
+            yield return Hold(p, Buttons.A);
+            yield return Hold(p, Buttons.DPadDown);
+            yield return Hold(p, Buttons.A);
+            yield return Hold(p, Buttons.DPadDown);
+            yield return Hold(p, Buttons.A);
+            Assert.False(Flag(p, typeof(Game1), "sound"));
             foreach (Type owner in new[] { typeof(Game1), typeof(Unit), typeof(Spire), typeof(Quary) })
-                Assert.False(p.Flag(owner, "soundEffects"), owner.Name);
+                Assert.False(Flag(p, owner, "soundEffects"), owner.Name);
             Assert.False(Map.golems);
-            yield return p.Hold(Buttons.B);
-            yield return p.Choose("Resume");
+            yield return Hold(p, Buttons.B);
+            yield return Choose(p, "Resume");
             yield return 30;
             Assert.Equal("Playing", p.State);
             Assert.Equal(MediaState.Paused, MediaPlayer.State);
-            yield return p.Hold(Buttons.Start);
-            yield return p.Choose("New Game");
-            yield return p.Hold(Buttons.A);
-            yield return p.Hold(Buttons.A);
-            yield return p.Hold(Buttons.A);
+            yield return Hold(p, Buttons.Start);
+            yield return Choose(p, "New Game");
+            yield return Hold(p, Buttons.A);
+            yield return Hold(p, Buttons.A);
+            yield return Hold(p, Buttons.A);
             Assert.Equal("Playing", p.State);
-            Assert.Empty(p.Quarries());
+            Assert.Empty(Quarries(p));
             Assert.Equal(MediaState.Stopped, MediaPlayer.State);
-            yield return p.Hold(Buttons.Start);
-            yield return p.Choose("Options");
-            yield return p.Choose("Background Music", "options");
-            Assert.True(p.Flag(typeof(Game1), "sound"));
-            yield return p.Hold(Buttons.B);
-            yield return p.Choose("Resume");
+            yield return Hold(p, Buttons.Start);
+            yield return Choose(p, "Options");
+            yield return Choose(p, "Background Music", "options");
+            Assert.True(Flag(p, typeof(Game1), "sound"));
+            yield return Hold(p, Buttons.B);
+            yield return Choose(p, "Resume");
             yield return p.Until(() => MediaPlayer.State == MediaState.Playing, "the music");
         }
 
@@ -113,12 +113,12 @@ namespace Four_Corners.Tests
         static IEnumerable Credits(Play p)
         {
             yield return p.ToMainMenu();
-            yield return p.Choose("Credits");
+            yield return Choose(p, "Credits");
             Assert.Equal("Credits", p.State);
             float top = (float)p["creditsOffset"];
             yield return 20;
             Assert.True((float)p["creditsOffset"] >= top + 20, "credits scrolled");
-            yield return p.Hold(Buttons.B);
+            yield return Hold(p, Buttons.B);
             Assert.Equal("MainMenu", p.State);
         }
 
@@ -135,7 +135,7 @@ namespace Four_Corners.Tests
             yield return p.ToMainMenu();
             for (int answer = 0; answer < 3; answer++)
             {
-                yield return p.Choose("Quit");
+                yield return Choose(p, "Quit");
                 yield return p.Until(() => !Guide.IsVisible, "the answer");
                 yield return 10;
                 Assert.Equal("MainMenu", p.State);
@@ -151,31 +151,31 @@ namespace Four_Corners.Tests
         static IEnumerable BuyGame(Play p)
         {
             yield return p.ToMainMenu();
-            yield return p.Choose("Buy Game");
+            yield return Choose(p, "Buy Game");
             yield return 10;
             Assert.Equal("MainMenu", p.State);
             Assert.True(Guide.IsTrialMode);
-            yield return p.Hold(Buttons.A, pad: 1);
-            yield return p.Choose("New Game");
-            yield return p.Hold(Buttons.A);
-            yield return p.Hold(Buttons.DPadDown);
-            yield return p.Hold(Buttons.DPadUp);
-            Assert.Equal("Easy", p.Menu("difficultySelect").getSelectedName());
-            yield return p.Hold(Buttons.B);
-            yield return p.Choose("Two Player", "typeSelect");
-            yield return p.Hold(Buttons.DPadUp);
-            Assert.Equal("Summer", p.Menu("raceSelect").getSelectedName());
-            yield return p.Hold(Buttons.DPadDown);
-            Assert.Equal("Spring", p.Menu("raceSelect").getSelectedName());
-            yield return p.Hold(Buttons.A);
-            yield return p.Hold(Buttons.A, pad: 1);
-            yield return p.Hold(Buttons.DPadDown);
-            Assert.Equal("Level 1", p.Menu("levelSelect").getSelectedName());
+            yield return Hold(p, Buttons.A, pad: 1);
+            yield return Choose(p, "New Game");
+            yield return Hold(p, Buttons.A);
+            yield return Hold(p, Buttons.DPadDown);
+            yield return Hold(p, Buttons.DPadUp);
+            Assert.Equal("Easy", Menu(p, "difficultySelect").getSelectedName());
+            yield return Hold(p, Buttons.B);
+            yield return Choose(p, "Two Player", "typeSelect");
+            yield return Hold(p, Buttons.DPadUp);
+            Assert.Equal("Summer", Menu(p, "raceSelect").getSelectedName());
+            yield return Hold(p, Buttons.DPadDown);
+            Assert.Equal("Spring", Menu(p, "raceSelect").getSelectedName());
+            yield return Hold(p, Buttons.A);
+            yield return Hold(p, Buttons.A, pad: 1);
+            yield return Hold(p, Buttons.DPadDown);
+            Assert.Equal("Level 1", Menu(p, "levelSelect").getSelectedName());
             // Back to the races with both picks freed: the cursor was left on a locked one.
-            yield return p.Hold(Buttons.B);
-            Assert.Equal("Autumn", p.Menu("raceSelect").getSelectedName());
-            yield return p.Hold(Buttons.A);
-            yield return p.Hold(Buttons.A, pad: 1);
+            yield return Hold(p, Buttons.B);
+            Assert.Equal("Autumn", Menu(p, "raceSelect").getSelectedName());
+            yield return Hold(p, Buttons.A);
+            yield return Hold(p, Buttons.A, pad: 1);
             Assert.Equal("RaceSelect", p.State);
             Assert.Null(p["Player1Race"]);
             Assert.Null(p["Player2Race"]);
@@ -192,53 +192,50 @@ namespace Four_Corners.Tests
             yield return p.ToMainMenu();
             Guide.IsTrialMode = false;
             yield return 2;
-            Menu main = p.Menu("mainMenu");
+            Menu main = Menu(p, "mainMenu");
             Assert.Equal(new[] { "New Game", "Instructions", "Options", "Credits", "Quit" }, Enumerable.Range(0, main.Count).Select(i => main[i]));
-            yield return p.Hold(Buttons.A);
-            yield return p.Choose("Hard", "difficultySelect");
+            yield return Hold(p, Buttons.A);
+            yield return Choose(p, "Hard", "difficultySelect");
             Assert.Equal("RaceSelect", p.State);
-            yield return p.Choose("Winter", "raceSelect");
+            yield return Choose(p, "Winter", "raceSelect");
             Assert.Equal("LevelSelect", p.State);
-            yield return p.Choose("Level 5", "levelSelect");
+            yield return Choose(p, "Level 5", "levelSelect");
             Assert.Equal("Playing", p.State);
             Assert.Equal(5, p["level"]);
             Assert.Equal("Hard", p["difficulty"]);
             Assert.Equal(Player.Race.Winter, ((Player)p["player1"]).race);
         }
-    }
 
-    public partial class Play
-    {
         /// <summary>
         /// Holds a button until the game has seen it, then lets it go until the game has seen that:
         /// a slow frame (a match drawn in software) runs several updates on one reading of the pads,
         /// and a press as short as Press's can fall between two readings.
         /// </summary>
-        public IEnumerable Hold(Buttons button, int pad = 0)
+        static IEnumerable Hold(Play p, Buttons button, int pad = 0)
         {
-            Pads[pad].Set(button, true);
-            yield return Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonDown(button), button + " down");
-            Pads[pad].Set(button, false);
-            yield return Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonUp(button), button + " up");
+            p.Pads[pad].Set(button, true);
+            yield return p.Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonDown(button), button + " down");
+            p.Pads[pad].Set(button, false);
+            yield return p.Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonUp(button), button + " up");
         }
 
-        public Menu Menu(string field) { return (Menu)this[field]; }
+        static Menu Menu(Play p, string field) { return (Menu)p[field]; }
 
         /// <summary>Steps down the menu with the D-pad to the entry, then presses A.</summary>
-        public IEnumerable Choose(string entry, string menu = "mainMenu")
+        static IEnumerable Choose(Play p, string entry, string menu = "mainMenu")
         {
-            for (int i = 0; i < 10 && Menu(menu).getSelectedName() != entry; i++)
-                yield return Hold(Buttons.DPadDown);
-            Assert.True(entry == Menu(menu).getSelectedName(), entry + " / " + Menu(menu).getSelectedName() + " " + State + " " + Menu(menu).SelectedIndex + " " + Menu(menu).Count);
-            yield return Hold(Buttons.A);
+            for (int i = 0; i < 10 && Menu(p, menu).getSelectedName() != entry; i++)
+                yield return Hold(p, Buttons.DPadDown);
+            Assert.True(entry == Menu(p, menu).getSelectedName(), "no " + entry + " in " + menu + "; state " + p.State);
+            yield return Hold(p, Buttons.A);
         }
 
-        public bool Flag(Type owner, string field)
+        static bool Flag(Play p, Type owner, string field)
         {
             FieldInfo f = owner.GetField(field, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance);
-            return (bool)f.GetValue(f.IsStatic ? null : Game1);
+            return (bool)f.GetValue(f.IsStatic ? null : p.Game1);
         }
 
-        public List<Quary> Quarries() { return ((List<Entity>)this["Entities"]).OfType<Quary>().ToList(); }
+        static List<Quary> Quarries(Play p) { return ((List<Entity>)p["Entities"]).OfType<Quary>().ToList(); }
     }
 }
