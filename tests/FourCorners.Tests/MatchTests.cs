@@ -1,0 +1,304 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Four_Corners.Tests
+{
+    public class MatchTests
+    {
+        [Fact]
+        public void OnePlayerMatchStartsAgainstTheComputerOnAnotherRace()
+        {
+            Play.Run(OnePlayer);
+        }
+
+        static IEnumerable OnePlayer(Play p)
+        {
+            yield return p.ToMainMenu();
+            yield return p.Tap(Buttons.A);
+            Assert.Equal("DifficultySelect", p.State);
+            yield return p.Tap(Buttons.A);
+            Assert.Equal("RaceSelect", p.State);
+            yield return p.Tap(Buttons.DPadDown);
+            yield return p.Tap(Buttons.A);
+            Assert.Equal("LevelSelect", p.State);
+            yield return p.Tap(Buttons.A);
+            Assert.Equal("Playing", p.State);
+            Assert.Equal(Game1.GameType.OnePlayer, p.Game1.gameType);
+            Assert.Equal(Player.Race.Summer, p.P1.race);
+            Assert.Equal(Player.Controller.Computer, p.P2.ID());
+            Assert.NotEqual(Player.Race.Summer, p.P2.race);
+            Assert.Contains(p.P1.MyCapital(), p.Entities);
+            Assert.Contains(p.P2.MyCapital(), p.Entities);
+            yield return 30;
+            Assert.Equal("Playing", p.State);
+        }
+
+        [Fact]
+        public void TwoPlayerMatchGivesEachPadItsOwnSide()
+        {
+            Play.Run(TwoPlayer);
+        }
+
+        static IEnumerable TwoPlayer(Play p)
+        {
+            yield return p.ToMainMenu();
+            yield return p.Tap(Buttons.A, pad: 1);
+            Assert.Equal(PlayerIndex.Two, p["Player2ControllerIndex"]);
+            yield return p.Tap(Buttons.A);
+            Assert.Equal("GameTypeSelect", p.State);
+            yield return p.Tap(Buttons.DPadDown);
+            yield return p.Tap(Buttons.A);
+            Assert.Equal("RaceSelect", p.State);
+            yield return p.Tap(Buttons.A);
+            yield return p.Tap(Buttons.A, pad: 1);
+            Assert.Equal("LevelSelect", p.State);
+            yield return p.Tap(Buttons.A, pad: 1);
+            Assert.Equal("Playing", p.State);
+            Assert.Equal(Game1.GameType.TwoPlayer, p.Game1.gameType);
+            Assert.Equal(Player.Race.Spring, p.P1.race);
+            Assert.Equal(Player.Race.Summer, p.P2.race);
+            Assert.Equal(Player.Controller.Player2, p.P2.ID());
+
+            Vector2 one = p.P1.MySpirit().MyPosition(), two = p.P2.MySpirit().MyPosition();
+            yield return p.Hold(1, 0, 20, pad: 1);
+            Assert.Equal(one, p.P1.MySpirit().MyPosition());
+            Assert.True(p.P2.MySpirit().MyPosition().X > two.X + 50, "pad Two moves player 2's spirit");
+            two = p.P2.MySpirit().MyPosition();
+            yield return p.Hold(0, -1, 10);
+            Assert.Equal(two, p.P2.MySpirit().MyPosition());
+            Assert.True(p.P1.MySpirit().MyPosition().Y > one.Y + 50, "pad One moves player 1's spirit");
+            p.Pads[1].Set(Buttons.A, true);
+            yield return p.Until(() => p.P2.state == Player.State.ViewMap, "player 2's map view");
+            Assert.Equal(Player.State.Alive, p.P1.state);
+            p.Pads[1].Set(Buttons.A, false);
+        }
+
+        [Fact]
+        public void StickMovesTheSpiritAndScrollsAtTheEdgeAndHeldAShowsTheMap()
+        {
+            Play.Run(SpiritAndCamera);
+        }
+
+        static IEnumerable SpiritAndCamera(Play p)
+        {
+            yield return p.ToMatch();
+            Vector2 start = p.P1.MySpirit().MyPosition(), offset = p.P1.MyOffset();
+            yield return p.Hold(1, 0, 10);
+            Assert.True(p.P1.MySpirit().MyPosition().X > start.X + 50, "the spirit moves right");
+            Assert.Equal(offset, p.P1.MyOffset());
+            yield return p.Hold(1, 0, 120);
+            Assert.True(p.P1.MyOffset().X < offset.X - 100, "the view scrolls at the right edge");
+            Assert.True(p.P1.MySpirit().MyPosition().X < 1024, "the spirit stays in view");
+
+            p.Pads[0].Set(Buttons.A, true);
+            yield return p.Until(() => p.P1.state == Player.State.ViewMap, "the map view");
+            yield return 10;
+            Assert.Equal(Player.State.ViewMap, p.P1.state);
+            p.Pads[0].Set(Buttons.A, false);
+            yield return p.Until(() => p.P1.state == Player.State.Alive, "the map view to close");
+        }
+
+        [Fact]
+        public void CapitalBuildMenuBuildsWhatCanBeAffordedAfterItsBuildTime()
+        {
+            Play.Run(Building);
+        }
+
+        static IEnumerable Building(Play p)
+        {
+            yield return p.ToMatch();
+            Player me = p.P1;
+            yield return p.SpiritTo(me, () => me.MyCapital().MeRelative(me.MyOffset()));
+            yield return p.Tap(Buttons.A);
+            Assert.Equal(Player.State.Menu, me.state);
+            yield return p.Tap(Buttons.B);
+            Assert.Equal(Player.State.Alive, me.state);
+            yield return p.Tap(Buttons.A);
+            Assert.Equal(Player.State.Menu, me.state);
+
+            // Sensei on Guard costs 790 + 300, more than the 1000 (1079 after 1.5 s) at the start.
+            yield return p.Hold(1, 0, 3);
+            yield return p.Hold(1, 0, 3);
+            Assert.Equal(Player.SelectedPrototype.Three, me.unitOptions[me.unitOptionsIndex]);
+            int money = me.MyCurrency();
+            Assert.True(money < 1090);
+            yield return p.Tap(Buttons.A);
+            Assert.False(me.IsBuildingUnit());
+            Assert.Equal(Player.State.Menu, me.state);
+            Assert.InRange(me.MyCurrency(), money, money + 79);
+
+            // The Essence takes the Essence missions: Infiltrate (Move) first, at no cost.
+            yield return p.Hold(1, 0, 3);
+            Assert.Equal(Player.SelectedPrototype.Essence, me.unitOptions[me.unitOptionsIndex]);
+            Assert.Equal(Unit.Stance.Move, me.selectedStance[me.selectedStanceIndex]);
+            money = me.MyCurrency();
+            yield return p.Tap(Buttons.A);
+            Assert.True(me.IsBuildingUnit());
+            Assert.Equal(Player.State.Alive, me.state);
+            Assert.InRange(money - me.MyCurrency(), 400 - 79, 400);
+
+            float built = p.GameSeconds;
+            yield return p.Until(() => p.Units(me).Any(), "the Essence", 20);
+            Assert.InRange(p.GameSeconds - built, 4.5f, 5.2f);
+            Unit essence = p.Units(me).Single();
+            Assert.IsType<Essence>(essence);
+            Assert.Equal(Unit.Stance.Move, essence.stance);
+        }
+
+        [Fact]
+        public void DPadOrdersPutAllUnitsOnAssaultGuardSuicideAtTheirCost()
+        {
+            Play.Run(GlobalOrders);
+        }
+
+        static IEnumerable GlobalOrders(Play p)
+        {
+            yield return p.ToMatch();
+            Player me = p.P1;
+            yield return p.BuildFirstUnit(me);
+            Unit unit = p.Units(me).Single();
+
+            foreach (var order in new[] { (Buttons.DPadRight, Unit.Stance.Suicide, 250), (Buttons.DPadLeft, Unit.Stance.Guard, 300), (Buttons.DPadDown, Unit.Stance.Assault, 500) })
+            {
+                yield return p.Until(() => me.MyCurrency() >= order.Item3, "money for " + order.Item2, 10);
+                Assert.Equal(order.Item3, p.Shown(me, order.Item2));
+                int money = me.MyCurrency();
+                yield return p.Tap(order.Item1);
+                Assert.Equal(order.Item2, unit.stance);
+                Assert.InRange(money - me.MyCurrency(), order.Item3 - 79, order.Item3);
+            }
+        }
+
+        [Fact]
+        public void YPossessesAnOwnUnitThatMovesShootsTakesAMissionAndSpreadsTheAura()
+        {
+            Play.Run(Possession);
+        }
+
+        static IEnumerable Possession(Play p)
+        {
+            yield return p.ToMatch();
+            Player me = p.P1;
+            yield return p.BuildFirstUnit(me);
+            Unit unit = p.Units(me).Single();
+            yield return p.SpiritTo(me, () => unit.MeRelative(me.MyOffset()));
+            yield return p.Tap(Buttons.Y);
+            Assert.Equal(Player.State.Possessing, me.state);
+            Assert.Same(unit, me.MyPossessedUnit());
+            yield return p.Until(() => me.possessTimer >= 1, "the possession");
+            Assert.Equal(Unit.State.Possessed, unit.state);
+            Assert.True(unit.EffectedBySpringAura, "the Spring aura acts around the possessed unit");
+
+            Vector2 at = unit.MyPosition();
+            yield return p.Hold(0, -1, 20);
+            Assert.True(unit.MyPosition().Y > at.Y + 30, "the stick moves the unit");
+            p.Pads[0].Set(Buttons.B, true);
+            yield return p.Until(() => p.Projectiles.Any(shot => shot.sourceUnit == unit), "a shot");
+            p.Pads[0].Set(Buttons.B, false);
+
+            yield return p.Tap(Buttons.A);
+            Assert.Equal(Player.State.UnitMenu, me.state);
+            yield return p.Hold(-1, 0, 3);
+            yield return p.Until(() => me.MyCurrency() >= 250, "money for Suicide", 10);
+            int money = me.MyCurrency();
+            yield return p.Tap(Buttons.A);
+            Assert.Equal(Unit.Stance.Suicide, unit.stance);
+            Assert.Equal(Player.State.Possessing, me.state);
+            Assert.InRange(money - me.MyCurrency(), 250 - 79, 250);
+
+            yield return p.Tap(Buttons.Y);
+            yield return p.Until(() => me.state == Player.State.Alive, "the release");
+            Assert.Null(me.MyPossessedUnit());
+            Assert.Equal(Unit.State.Alive, unit.state);
+            Assert.False(unit.EffectedBySpringAura);
+        }
+    }
+
+    public partial class Play
+    {
+        public Player P1 { get { return (Player)this["player1"]; } }
+        public Player P2 { get { return (Player)this["player2"]; } }
+        public List<Entity> Entities { get { return (List<Entity>)this["Entities"]; } }
+        public List<Projectile> Projectiles { get { return (List<Projectile>)this["projectiles"]; } }
+        public float GameSeconds { get { return (int)this["minutes"] * 60 + (float)this["seconds"]; } }
+
+        public IEnumerable<Unit> Units(Player owner)
+        {
+            return Entities.OfType<Unit>().Where(u => u.MyOwner() == owner);
+        }
+
+        /// <summary>The cost of a global order as the player's overlay shows it.</summary>
+        public int Shown(Player player, Unit.Stance stance)
+        {
+            string field = stance == Unit.Stance.Assault ? "assaultCalCost" : stance == Unit.Stance.Guard ? "guardCalCost" : "suicideCalCost";
+            return (int)typeof(Player).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
+        }
+
+        /// <summary>
+        /// Presses a button until the game has read it down, then lets it go until it has read it
+        /// up. (A game running behind makes several updates between two reads of the pads, so a
+        /// press of a few updates can go unseen.)
+        /// </summary>
+        public IEnumerable Tap(Buttons button, int pad = 0)
+        {
+            Pads[pad].Set(button, true);
+            while (!GamePad.GetState((PlayerIndex)pad).IsButtonDown(button))
+                yield return 1;
+            Pads[pad].Set(button, false);
+            while (GamePad.GetState((PlayerIndex)pad).IsButtonDown(button))
+                yield return 1;
+        }
+
+        /// <summary>Holds the left stick for the given updates from when the game reads it, then centres it.</summary>
+        public IEnumerable Hold(float x, float y, int updates, int pad = 0)
+        {
+            Pads[pad].SetStick(x, y);
+            while (GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left == Vector2.Zero)
+                yield return 1;
+            yield return updates;
+            yield return Centre(pad);
+        }
+
+        IEnumerable Centre(int pad)
+        {
+            Pads[pad].SetStick(0, 0);
+            while (GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left != Vector2.Zero)
+                yield return 1;
+        }
+
+        /// <summary>Steers the player's spirit with the stick until its centre is on the target.</summary>
+        public IEnumerable SpiritTo(Player player, Func<Rectangle> target, int pad = 0)
+        {
+            for (int i = 0; !target().Intersects(player.MySpirit().MyCenter()); i++)
+            {
+                if (i > 600)
+                    throw new TimeoutException("the spirit did not reach " + target());
+                Point d = target().Center - player.MySpirit().MyCenter().Center;
+                Pads[pad].SetStick(Axis(d.X), -Axis(d.Y));
+                yield return 1;
+            }
+            yield return Centre(pad);
+            Assert.True(target().Intersects(player.MySpirit().MyCenter()), "the spirit stays on the target");
+        }
+
+        static float Axis(int d)
+        {
+            return d == 0 ? 0 : Math.Sign(d) * Math.Clamp(Math.Abs(d) / 40f, 0.4f, 1f);
+        }
+
+        /// <summary>Builds the first unit on Guard at the capital (700 of the 1000 at the start for Spring) and waits for it.</summary>
+        public IEnumerable BuildFirstUnit(Player player)
+        {
+            yield return SpiritTo(player, () => player.MyCapital().MeRelative(player.MyOffset()));
+            yield return Tap(Buttons.A);
+            yield return Tap(Buttons.A);
+            yield return Until(() => Units(player).Any(), "the first unit", 20);
+        }
+    }
+}
