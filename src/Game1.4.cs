@@ -78,8 +78,6 @@ namespace Four_Corners
                     //Leave the editor
                     else if (inGameMenu.getSelectedName() == "Leave")
                     {
-                        // Only player 1's Leave clears cMap. Player 2's Leave keeps the cached
-                        // map.
                         cMap = null;
                         editorStage = EditorStage.Decision;
                     }
@@ -109,6 +107,7 @@ namespace Four_Corners
                     }
                     else if (inGameMenu.getSelectedName() == "Leave")
                     {
+                        cMap = null;
                         editorStage = EditorStage.Decision;
                     }
                 }

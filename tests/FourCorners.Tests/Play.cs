@@ -118,13 +118,19 @@ namespace Four_Corners.Tests
 
         public string State { get { return this["gameState"].ToString(); } }
 
-        /// <summary>Holds a button for a few frames, then lets it go for a few.</summary>
+        /// <summary>
+        /// Holds a button until the game has read it down for a few frames, then lets it go until
+        /// it has read it up for a few. The pads are read once a tick, and a game running behind
+        /// runs several frames in a tick, so a count of frames alone can pass unseen.
+        /// </summary>
         public IEnumerable Press(Buttons button, int pad = 0)
         {
             Pads[pad].Set(button, true);
-            yield return 3;
+            yield return Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonDown(button), button + " down");
+            yield return 2;
             Pads[pad].Set(button, false);
-            yield return 3;
+            yield return Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonUp(button), button + " up");
+            yield return 2;
         }
 
         /// <summary>Waits until the condition holds; fails after the given seconds.</summary>
