@@ -1052,7 +1052,7 @@ namespace Four_Corners
                 }
                 else if (editorStage == EditorStage.Structures || editorStage == EditorStage.Pause)
                 {
-                    // The cursor is built once, sized to the map background's bounds, and is
+                    // The cursor is built for each new background, sized to its bounds, and is
                     // shared by the structures and pause stages.
                     if (cursor == null)
                     {

@@ -548,8 +548,8 @@ namespace Four_Corners
                     ((gameType == GameType.TwoPlayer) && player2NewState.IsButtonDown(Buttons.A) && player2OldState.IsButtonUp(Buttons.A)))
                 {
                     // After a delete, the visible window is rebuilt from the top with at most 5
-                    // entries. If no maps remain, a "No Files Found" placeholder is shown and the
-                    // stage stays unchanged.
+                    // entries. If no maps remain, the stage goes back to Decision, as it stays
+                    // there when Load Custom Map finds no files.
                     saveDevice.Delete(customMapSelect.getSelectedName());
                     customMaps.Remove(customMapSelect.getSelectedName());
                     customMapSelect = new Menu(this);
@@ -572,6 +572,7 @@ namespace Four_Corners
                     else
                     {
                         customMapSelect.addMenuItem("No Files Found", menuStartPosition);
+                        editorStage = EditorStage.Decision;
                     }
                     checkDeleteSave = false;
                 }
@@ -687,6 +688,7 @@ namespace Four_Corners
                 }
                 cMap.Level = mapChoice;
                 mapBG = new MapTexture(this, mapChoice);
+                cursor = null;
                 editorStage = EditorStage.Structures;
             }
             else if ((player1NewState.IsButtonDown(Buttons.B) && player1OldState.IsButtonUp(Buttons.B)) ||

@@ -71,7 +71,7 @@ namespace Four_Corners.Tests
                 yield return Press(Buttons.DPadDown);
             yield return Press(Buttons.A);
             Assert.Equal("Map", Stage);
-            for (int i = 1; i < level; i++)
+            while (((Menu)this["customMapBGSelect"]).getSelectedName() != "Level " + level)
                 yield return Press(Buttons.DPadDown);
             yield return Press(Buttons.A);
             Assert.Equal("Structures", Stage);
@@ -137,9 +137,12 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.DPadDown);
             yield return p.Press(Buttons.A);
             Assert.Equal("Decision", p.Stage);
-            yield return p.CreateMap();
+            yield return p.CreateMap(level: 5);
             Assert.Empty(p.Map.Spires);
             Assert.Equal(Vector2.Zero, p.Map.CapitolOne);
+            // The cursor scrolls over the new background (1200 wide), not the first one.
+            yield return p.Move(1, 0, 120);
+            Assert.Equal(1024 - 1200, ((Cursor)p["cursor"]).Offset.X);
         }
 
         [Fact]
@@ -279,6 +282,12 @@ namespace Four_Corners.Tests
             Assert.Equal(kept, list[0]);
             Assert.Equal(new[] { kept }, Directory.GetFiles(Play.Saves).Select(Path.GetFileName));
             Assert.Equal("LoadMap", p.Stage);
+            // With the last map deleted the list is empty and A loads nothing.
+            yield return p.Press(Buttons.X);
+            yield return p.Press(Buttons.A);
+            Assert.Empty(Directory.GetFiles(Play.Saves));
+            yield return p.Press(Buttons.A);
+            Assert.Equal("Decision", p.Stage);
         }
 
         [Fact]
