@@ -13,7 +13,7 @@ namespace Four_Corners.Tests
 {
     public partial class Play
     {
-        public CustomMap Map { get { return (CustomMap)this["cMap"]; } }
+        public CustomMap CMap { get { return (CustomMap)this["cMap"]; } }
         public string Stage { get { return this["editorStage"].ToString(); } }
 
         /// <summary>The save folder of this run, as the save device names it.</summary>
@@ -110,11 +110,11 @@ namespace Four_Corners.Tests
         {
             yield return p.ToEditor();
             yield return p.CreateMap(level: 2);
-            Assert.Equal(2, p.Map.Level);
+            Assert.Equal(2, p.CMap.Level);
             yield return p.PlaceCapitals();
-            Assert.NotEqual(Vector2.Zero, p.Map.CapitolOne);
-            Assert.NotEqual(Vector2.Zero, p.Map.CapitolTwo);
-            Assert.NotEqual(p.Map.CapitolOne, p.Map.CapitolTwo);
+            Assert.NotEqual(Vector2.Zero, p.CMap.CapitolOne);
+            Assert.NotEqual(Vector2.Zero, p.CMap.CapitolTwo);
+            Assert.NotEqual(p.CMap.CapitolOne, p.CMap.CapitolTwo);
             Assert.Null(p["activeStructure"]);
             yield return p.Press(Buttons.DPadDown);
             yield return p.Press(Buttons.A);
@@ -124,8 +124,8 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.A);
             yield return p.Press(Buttons.B);
             yield return p.Press(Buttons.A);
-            Assert.Equal(2, p.Map.Spires.Count);
-            Assert.Single(p.Map.Quarries);
+            Assert.Equal(2, p.CMap.Spires.Count);
+            Assert.Single(p.CMap.Quarries);
             yield return p.Press(Buttons.RightShoulder);
             Assert.False((bool)p["editorShowDPad"]);
             yield return p.Press(Buttons.Start);
@@ -138,8 +138,8 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.A);
             Assert.Equal("Decision", p.Stage);
             yield return p.CreateMap(level: 5);
-            Assert.Empty(p.Map.Spires);
-            Assert.Equal(Vector2.Zero, p.Map.CapitolOne);
+            Assert.Empty(p.CMap.Spires);
+            Assert.Equal(Vector2.Zero, p.CMap.CapitolOne);
             // The cursor scrolls over the new background (1200 wide), not the first one.
             yield return p.Move(1, 0, 120);
             Assert.Equal(1024 - 1200, ((Cursor)p["cursor"]).Offset.X);
@@ -160,7 +160,7 @@ namespace Four_Corners.Tests
             yield return p.PlaceCapitals();
             yield return p.Press(Buttons.DPadDown);
             yield return p.Press(Buttons.A);
-            CustomMap made = p.Map;
+            CustomMap made = p.CMap;
             yield return p.Press(Buttons.Start);
             yield return p.Press(Buttons.DPadDown);
             yield return p.Press(Buttons.A);
@@ -301,15 +301,15 @@ namespace Four_Corners.Tests
             yield return p.ToEditor(two: true);
             yield return p.CreateMap();
             yield return p.PlaceCapitals(pad: 1);
-            Assert.NotEqual(Vector2.Zero, p.Map.CapitolTwo);
+            Assert.NotEqual(Vector2.Zero, p.CMap.CapitolTwo);
             yield return p.Press(Buttons.Start, 1);
             yield return p.Press(Buttons.DPadDown, 1);
             yield return p.Press(Buttons.DPadDown, 1);
             yield return p.Press(Buttons.A, 1);
             Assert.Equal("Decision", p.Stage);
             yield return p.CreateMap();
-            Assert.Equal(Vector2.Zero, p.Map.CapitolOne);
-            Assert.Equal(Vector2.Zero, p.Map.CapitolTwo);
+            Assert.Equal(Vector2.Zero, p.CMap.CapitolOne);
+            Assert.Equal(Vector2.Zero, p.CMap.CapitolTwo);
         }
     }
 }
