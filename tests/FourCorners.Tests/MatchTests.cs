@@ -20,14 +20,14 @@ namespace Four_Corners.Tests
         static IEnumerable OnePlayer(Play p)
         {
             yield return p.ToMainMenu();
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal("DifficultySelect", p.State);
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal("RaceSelect", p.State);
-            yield return p.Tap(Buttons.DPadDown);
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.DPadDown);
+            yield return p.Press(Buttons.A);
             Assert.Equal("LevelSelect", p.State);
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal("Playing", p.State);
             Assert.Equal(Game1.GameType.OnePlayer, p.Game1.gameType);
             Assert.Equal(Player.Race.Summer, p.P1.race);
@@ -48,17 +48,17 @@ namespace Four_Corners.Tests
         static IEnumerable TwoPlayer(Play p)
         {
             yield return p.ToMainMenu();
-            yield return p.Tap(Buttons.A, pad: 1);
+            yield return p.Press(Buttons.A, pad: 1);
             Assert.Equal(PlayerIndex.Two, p["Player2ControllerIndex"]);
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal("GameTypeSelect", p.State);
-            yield return p.Tap(Buttons.DPadDown);
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.DPadDown);
+            yield return p.Press(Buttons.A);
             Assert.Equal("RaceSelect", p.State);
-            yield return p.Tap(Buttons.A);
-            yield return p.Tap(Buttons.A, pad: 1);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.A, pad: 1);
             Assert.Equal("LevelSelect", p.State);
-            yield return p.Tap(Buttons.A, pad: 1);
+            yield return p.Press(Buttons.A, pad: 1);
             Assert.Equal("Playing", p.State);
             Assert.Equal(Game1.GameType.TwoPlayer, p.Game1.gameType);
             Assert.Equal(Player.Race.Spring, p.P1.race);
@@ -115,11 +115,11 @@ namespace Four_Corners.Tests
             yield return p.ToMatch();
             Player me = p.P1;
             yield return p.SpiritTo(me, () => me.MyCapital().MeRelative(me.MyOffset()));
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal(Player.State.Menu, me.state);
-            yield return p.Tap(Buttons.B);
+            yield return p.Press(Buttons.B);
             Assert.Equal(Player.State.Alive, me.state);
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal(Player.State.Menu, me.state);
 
             // Sensei on Guard costs 790 + 300, more than the 1000 (1079 after 1.5 s) at the start.
@@ -128,7 +128,7 @@ namespace Four_Corners.Tests
             Assert.Equal(Player.SelectedPrototype.Three, me.unitOptions[me.unitOptionsIndex]);
             int money = me.MyCurrency();
             Assert.True(money < 1090);
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.False(me.IsBuildingUnit());
             Assert.Equal(Player.State.Menu, me.state);
             Assert.InRange(me.MyCurrency(), money, money + 79);
@@ -138,7 +138,7 @@ namespace Four_Corners.Tests
             Assert.Equal(Player.SelectedPrototype.Essence, me.unitOptions[me.unitOptionsIndex]);
             Assert.Equal(Unit.Stance.Move, me.selectedStance[me.selectedStanceIndex]);
             money = me.MyCurrency();
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.True(me.IsBuildingUnit());
             Assert.Equal(Player.State.Alive, me.state);
             Assert.InRange(money - me.MyCurrency(), 400 - 79, 400);
@@ -169,7 +169,7 @@ namespace Four_Corners.Tests
                 yield return p.Until(() => me.MyCurrency() >= order.Item3, "money for " + order.Item2, 20);
                 Assert.Equal(order.Item3, p.Shown(me, order.Item2));
                 int money = me.MyCurrency();
-                yield return p.Tap(order.Item1);
+                yield return p.Press(order.Item1);
                 Assert.Equal(order.Item2, unit.stance);
                 Assert.InRange(money - me.MyCurrency(), order.Item3 - 79, order.Item3);
             }
@@ -188,7 +188,7 @@ namespace Four_Corners.Tests
             yield return p.BuildFirstUnit(me);
             Unit unit = p.Units(me).Single();
             yield return p.SpiritTo(me, () => unit.MeRelative(me.MyOffset()));
-            yield return p.Tap(Buttons.Y);
+            yield return p.Press(Buttons.Y);
             Assert.Equal(Player.State.Possessing, me.state);
             Assert.Same(unit, me.MyPossessedUnit());
             yield return p.Until(() => me.possessTimer >= 1, "the possession");
@@ -202,17 +202,17 @@ namespace Four_Corners.Tests
             yield return p.Until(() => p.Projectiles.Any(shot => shot.sourceUnit == unit), "a shot");
             p.Pads[0].Set(Buttons.B, false);
 
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal(Player.State.UnitMenu, me.state);
             yield return p.Hold(-1, 0, 3);
             yield return p.Until(() => me.MyCurrency() >= 250, "money for Suicide", 10);
             int money = me.MyCurrency();
-            yield return p.Tap(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal(Unit.Stance.Suicide, unit.stance);
             Assert.Equal(Player.State.Possessing, me.state);
             Assert.InRange(money - me.MyCurrency(), 250 - 79, 250);
 
-            yield return p.Tap(Buttons.Y);
+            yield return p.Press(Buttons.Y);
             yield return p.Until(() => me.state == Player.State.Alive, "the release");
             Assert.Null(me.MyPossessedUnit());
             Assert.Equal(Unit.State.Alive, unit.state);
@@ -238,21 +238,6 @@ namespace Four_Corners.Tests
         {
             string field = stance == Unit.Stance.Assault ? "assaultCalCost" : stance == Unit.Stance.Guard ? "guardCalCost" : "suicideCalCost";
             return (int)typeof(Player).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
-        }
-
-        /// <summary>
-        /// Presses a button until the game has read it down, then lets it go until it has read it
-        /// up. (A game running behind makes several updates between two reads of the pads, so a
-        /// press of a few updates can go unseen.)
-        /// </summary>
-        public IEnumerable Tap(Buttons button, int pad = 0)
-        {
-            Pads[pad].Set(button, true);
-            while (!GamePad.GetState((PlayerIndex)pad).IsButtonDown(button))
-                yield return 1;
-            Pads[pad].Set(button, false);
-            while (GamePad.GetState((PlayerIndex)pad).IsButtonDown(button))
-                yield return 1;
         }
 
         /// <summary>Holds the left stick for the given updates from when the game reads it, then centres it.</summary>
@@ -296,8 +281,8 @@ namespace Four_Corners.Tests
         public IEnumerable BuildFirstUnit(Player player)
         {
             yield return SpiritTo(player, () => player.MyCapital().MeRelative(player.MyOffset()));
-            yield return Tap(Buttons.A);
-            yield return Tap(Buttons.A);
+            yield return Press(Buttons.A);
+            yield return Press(Buttons.A);
             yield return Until(() => Units(player).Any(), "the first unit", 20);
         }
     }

@@ -23,10 +23,10 @@ namespace Four_Corners.Tests
         static IEnumerable SecondPlayer(Play p)
         {
             yield return p.ToMainMenu();
-            yield return Hold(p, Buttons.A, pad: 1);
+            yield return p.Press(Buttons.A, pad: 1);
             Assert.Equal(PlayerIndex.Two, p["Player2ControllerIndex"]);
             Assert.Equal("MainMenu", p.State);
-            yield return Hold(p, Buttons.B, pad: 1);
+            yield return p.Press(Buttons.B, pad: 1);
             Assert.Equal("Splash", p.State);
             Assert.Null(p["Player1ControllerIndex"]);
             Assert.Null(p["Player2ControllerIndex"]);
@@ -44,18 +44,18 @@ namespace Four_Corners.Tests
             yield return Choose(p, "Instructions");
             Assert.Equal("Instructions", p.State);
             for (int page = 1; page < 8; page++)
-                yield return Hold(p, Buttons.A);
+                yield return p.Press(Buttons.A);
             Assert.Equal(7, p["instructionScreenIndex"]);
-            yield return Hold(p, Buttons.B);
-            yield return Hold(p, Buttons.A);
-            yield return Hold(p, Buttons.A);
+            yield return p.Press(Buttons.B);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal("MainMenu", p.State);
-            yield return Hold(p, Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal(0, p["instructionScreenIndex"]);
-            yield return Hold(p, Buttons.A);
-            yield return Hold(p, Buttons.B);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.B);
             Assert.Equal("Instructions", p.State);
-            yield return Hold(p, Buttons.B);
+            yield return p.Press(Buttons.B);
             Assert.Equal("MainMenu", p.State);
         }
 
@@ -70,36 +70,36 @@ namespace Four_Corners.Tests
             yield return p.ToMatch();
             Assert.Equal(MediaState.Playing, MediaPlayer.State);
             Assert.Single(Quarries(p));
-            yield return Hold(p, Buttons.Start);
+            yield return p.Press(Buttons.Start);
             yield return Choose(p, "Options");
             Assert.Equal("Options", p.State);
-            yield return Hold(p, Buttons.A);
-            yield return Hold(p, Buttons.DPadDown);
-            yield return Hold(p, Buttons.A);
-            yield return Hold(p, Buttons.DPadDown);
-            yield return Hold(p, Buttons.A);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.DPadDown);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.DPadDown);
+            yield return p.Press(Buttons.A);
             Assert.False(Flag(p, typeof(Game1), "sound"));
             foreach (Type owner in new[] { typeof(Game1), typeof(Unit), typeof(Spire), typeof(Quary) })
                 Assert.False(Flag(p, owner, "soundEffects"), owner.Name);
             Assert.False(Map.golems);
-            yield return Hold(p, Buttons.B);
+            yield return p.Press(Buttons.B);
             yield return Choose(p, "Resume");
             yield return 30;
             Assert.Equal("Playing", p.State);
             Assert.Equal(MediaState.Paused, MediaPlayer.State);
-            yield return Hold(p, Buttons.Start);
+            yield return p.Press(Buttons.Start);
             yield return Choose(p, "New Game");
-            yield return Hold(p, Buttons.A);
-            yield return Hold(p, Buttons.A);
-            yield return Hold(p, Buttons.A);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.A);
             Assert.Equal("Playing", p.State);
             Assert.Empty(Quarries(p));
             Assert.Equal(MediaState.Stopped, MediaPlayer.State);
-            yield return Hold(p, Buttons.Start);
+            yield return p.Press(Buttons.Start);
             yield return Choose(p, "Options");
             yield return Choose(p, "Background Music", "options");
             Assert.True(Flag(p, typeof(Game1), "sound"));
-            yield return Hold(p, Buttons.B);
+            yield return p.Press(Buttons.B);
             yield return Choose(p, "Resume");
             yield return p.Until(() => MediaPlayer.State == MediaState.Playing, "the music");
         }
@@ -118,7 +118,7 @@ namespace Four_Corners.Tests
             float top = (float)p["creditsOffset"];
             yield return 20;
             Assert.True((float)p["creditsOffset"] >= top + 20, "credits scrolled");
-            yield return Hold(p, Buttons.B);
+            yield return p.Press(Buttons.B);
             Assert.Equal("MainMenu", p.State);
         }
 
@@ -155,27 +155,27 @@ namespace Four_Corners.Tests
             yield return 10;
             Assert.Equal("MainMenu", p.State);
             Assert.True(Guide.IsTrialMode);
-            yield return Hold(p, Buttons.A, pad: 1);
+            yield return p.Press(Buttons.A, pad: 1);
             yield return Choose(p, "New Game");
-            yield return Hold(p, Buttons.A);
-            yield return Hold(p, Buttons.DPadDown);
-            yield return Hold(p, Buttons.DPadUp);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.DPadDown);
+            yield return p.Press(Buttons.DPadUp);
             Assert.Equal("Easy", Menu(p, "difficultySelect").getSelectedName());
-            yield return Hold(p, Buttons.B);
+            yield return p.Press(Buttons.B);
             yield return Choose(p, "Two Player", "typeSelect");
-            yield return Hold(p, Buttons.DPadUp);
+            yield return p.Press(Buttons.DPadUp);
             Assert.Equal("Summer", Menu(p, "raceSelect").getSelectedName());
-            yield return Hold(p, Buttons.DPadDown);
+            yield return p.Press(Buttons.DPadDown);
             Assert.Equal("Spring", Menu(p, "raceSelect").getSelectedName());
-            yield return Hold(p, Buttons.A);
-            yield return Hold(p, Buttons.A, pad: 1);
-            yield return Hold(p, Buttons.DPadDown);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.A, pad: 1);
+            yield return p.Press(Buttons.DPadDown);
             Assert.Equal("Level 1", Menu(p, "levelSelect").getSelectedName());
             // Back to the races with both picks freed: the cursor was left on a locked one.
-            yield return Hold(p, Buttons.B);
+            yield return p.Press(Buttons.B);
             Assert.Equal("Autumn", Menu(p, "raceSelect").getSelectedName());
-            yield return Hold(p, Buttons.A);
-            yield return Hold(p, Buttons.A, pad: 1);
+            yield return p.Press(Buttons.A);
+            yield return p.Press(Buttons.A, pad: 1);
             Assert.Equal("RaceSelect", p.State);
             Assert.Null(p["Player1Race"]);
             Assert.Null(p["Player2Race"]);
@@ -194,7 +194,7 @@ namespace Four_Corners.Tests
             yield return 2;
             Menu main = Menu(p, "mainMenu");
             Assert.Equal(new[] { "New Game", "Instructions", "Options", "Credits", "Quit" }, Enumerable.Range(0, main.Count).Select(i => main[i]));
-            yield return Hold(p, Buttons.A);
+            yield return p.Press(Buttons.A);
             yield return Choose(p, "Hard", "difficultySelect");
             Assert.Equal("RaceSelect", p.State);
             yield return Choose(p, "Winter", "raceSelect");
@@ -206,28 +206,15 @@ namespace Four_Corners.Tests
             Assert.Equal(Player.Race.Winter, ((Player)p["player1"]).race);
         }
 
-        /// <summary>
-        /// Holds a button until the game has seen it, then lets it go until the game has seen that:
-        /// a slow frame (a match drawn in software) runs several updates on one reading of the pads,
-        /// and a press as short as Press's can fall between two readings.
-        /// </summary>
-        static IEnumerable Hold(Play p, Buttons button, int pad = 0)
-        {
-            p.Pads[pad].Set(button, true);
-            yield return p.Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonDown(button), button + " down");
-            p.Pads[pad].Set(button, false);
-            yield return p.Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonUp(button), button + " up");
-        }
-
         static Menu Menu(Play p, string field) { return (Menu)p[field]; }
 
         /// <summary>Steps down the menu with the D-pad to the entry, then presses A.</summary>
         static IEnumerable Choose(Play p, string entry, string menu = "mainMenu")
         {
             for (int i = 0; i < 10 && Menu(p, menu).getSelectedName() != entry; i++)
-                yield return Hold(p, Buttons.DPadDown);
+                yield return p.Press(Buttons.DPadDown);
             Assert.True(entry == Menu(p, menu).getSelectedName(), "no " + entry + " in " + menu + "; state " + p.State);
-            yield return Hold(p, Buttons.A);
+            yield return p.Press(Buttons.A);
         }
 
         static bool Flag(Play p, Type owner, string field)
