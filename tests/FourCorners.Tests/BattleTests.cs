@@ -1,0 +1,136 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace Four_Corners.Tests
+{
+    public partial class Play
+    {
+        /// <summary>The player that pad 0 or 1 drives (player2 is the computer in a one-player match).</summary>
+        public Player Side(int pad) { return (Player)this[pad == 0 ? "player1" : "player2"]; }
+        public List<Entity> Entities { get { return (List<Entity>)this["Entities"]; } }
+        public IEnumerable<T> All<T>() { return Entities.OfType<T>(); }
+
+        /// <summary>A private field of any object of the game.</summary>
+        public static object FieldOf(object o, string field)
+        {
+            return o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+        }
+
+        /// <summary>
+        /// Holds a pad's button until the game has done what it should, then lets it go and waits
+        /// until the pad reads released (the game may run several updates between two reads of the
+        /// pads, so a press of a fixed number of updates can go unseen).
+        /// </summary>
+        public IEnumerable PressTill(Buttons button, int pad, Func<bool> done, string what)
+        {
+            Pads[pad].Set(button, true);
+            yield return Until(done, what, 5);
+            Pads[pad].Set(button, false);
+            yield return Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonUp(button), "the button let go", 5);
+            yield return 1;
+        }
+
+        /// <summary>Holds a pad's stick one way until the game has done what it should, then centres it.</summary>
+        public IEnumerable PullTill(int pad, float x, float y, Func<bool> done, string what)
+        {
+            Pads[pad].SetStick(x, y);
+            yield return Until(done, what, 5);
+            Pads[pad].SetStick(0, 0);
+            yield return Until(() => GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left == Vector2.Zero, "the stick centred", 5);
+            yield return 1;
+        }
+
+        /// <summary>From the title to a two-player match on Level 1: pad One plays Spring, pad Two Summer.</summary>
+        public IEnumerable ToTwoPlayerMatch()
+        {
+            yield return ToMainMenu();
+            yield return PressTill(Buttons.A, 1, () => this["Player2ControllerIndex"] != null, "pad Two joined");
+            yield return PressTill(Buttons.A, 0, () => State == "GameTypeSelect", "the game type select");
+            yield return PressTill(Buttons.DPadDown, 0, () => ((Menu)this["typeSelect"]).getSelectedName() == "Two Player", "Two Player");
+            yield return PressTill(Buttons.A, 0, () => State == "RaceSelect", "the race select");
+            yield return PressTill(Buttons.A, 0, () => this["Player1Race"] != null, "player 1's race");
+            yield return PressTill(Buttons.A, 1, () => State == "LevelSelect", "the level select");
+            yield return PressTill(Buttons.A, 0, () => State == "Playing", "the match");
+        }
+
+        /// <summary>Pushes a pad's stick until its spirit is over a spot on its screen.</summary>
+        public IEnumerable SpiritTo(int pad, Func<Rectangle> onScreen, double seconds = 10)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!Side(pad).MySpirit().MyCenter().Intersects(onScreen()))
+            {
+                if (clock.Elapsed.TotalSeconds > seconds)
+                    throw new TimeoutException("the spirit did not reach " + onScreen() + "; it is at " + Side(pad).MySpirit().MyCenter());
+                Point spirit = Side(pad).MySpirit().MyCenter().Center;
+                Vector2 d = new Vector2(onScreen().Center.X - spirit.X, spirit.Y - onScreen().Center.Y) / 100f;
+                if (d.Length() > 1)
+                    d.Normalize();
+                Pads[pad].SetStick(d.X, d.Y);
+                yield return 1;
+            }
+            yield return PullTill(pad, 0, 0, () => true, "");
+        }
+
+        /// <summary>Takes a pad's spirit to its capital, waits for the last build, then builds the unit on the mission.</summary>
+        public IEnumerable Build(int pad, Player.SelectedPrototype unit, Unit.Stance mission)
+        {
+            Player p = Side(pad);
+            yield return SpiritTo(pad, () => p.MyCapital().MeRelative(p.MyOffset()));
+            yield return Until(() => !p.IsBuildingUnit(), "the last build", 15);
+            yield return PressTill(Buttons.A, pad, () => p.state == Player.State.Menu, "the build menu");
+            while (p.unitOptions[p.unitOptionsIndex] != unit)
+            {
+                int option = p.unitOptionsIndex;
+                yield return PullTill(pad, 1, 0, () => p.unitOptionsIndex != option, "the next unit");
+            }
+            yield return PullTill(pad, 0, -1, () => p.option == Player.Option.Bottom, "the mission row");
+            while (p.selectedStance[p.selectedStanceIndex] != mission)
+            {
+                int stance = p.selectedStanceIndex;
+                yield return PullTill(pad, 1, 0, () => p.selectedStanceIndex != stance, "the next mission");
+            }
+            yield return PressTill(Buttons.A, pad, () => p.IsBuildingUnit(), "building " + unit + " on " + mission);
+        }
+    }
+
+    public class BattleTests
+    {
+        [Fact]
+        public void EssencesOnInfiltrateTakeASpireOnTheFourthOrbAndItBuildsAndPaysFaster()
+        {
+            Play.Run(Spire);
+        }
+
+        static IEnumerable Spire(Play p)
+        {
+            yield return p.ToTwoPlayerMatch();
+            Player me = p.Side(0);
+            for (int i = 0; i < 4; i++)
+                yield return p.Build(0, Player.SelectedPrototype.Essence, Unit.Stance.Move);
+            Spire spire = null;
+            yield return p.Until(() => (spire = p.All<Spire>().FirstOrDefault(s => s.OrbColor(2) == me.myColor)) != null, "three orbs taken", 30);
+            Assert.Null(spire.MyOwner());
+            Assert.Equal(0, me.numberOfSpires);
+            yield return p.Until(() => spire.MyOwner() == me, "the fourth orb", 15);
+            Assert.Equal(1, me.numberOfSpires);
+            Assert.Empty(p.All<Essence>());
+
+            // Income: paid every 1.2 s with one spire instead of 1.5 s (the game's clock is 16 ms a frame).
+            yield return p.Until(() => (float)Play.FieldOf(me, "currencyTimer") == 0, "a payout", 3);
+            int frames = 0;
+            do { yield return 1; frames++; } while ((float)Play.FieldOf(me, "currencyTimer") != 0);
+            Assert.InRange(frames, 74, 77);
+
+            yield return p.SpiritTo(0, () => spire.MeRelative(me.MyOffset()));
+            yield return p.PressTill(Buttons.A, 0, () => me.state == Player.State.Menu, "the spire's build menu");
+            Assert.Equal(spire.Me(), me.MyBuildLoc());
+        }
+    }
+}
