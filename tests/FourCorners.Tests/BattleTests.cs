@@ -23,6 +23,11 @@ namespace Four_Corners.Tests
             return o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
         }
 
+        public static void SetFieldOf(object o, string field, object value)
+        {
+            o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(o, value);
+        }
+
         /// <summary>
         /// Holds a pad's button until the game has done what it should, then lets it go and waits
         /// until the pad reads released (the game may run several updates between two reads of the
@@ -78,7 +83,7 @@ namespace Four_Corners.Tests
             yield return PullTill(pad, 0, 0, () => true, "");
         }
 
-        /// <summary>Takes a pad's spirit to its capital, waits for the last build, then builds the unit on the mission.</summary>
+        /// <summary>Takes a pad's spirit to its capital, waits for the last build, then builds the unit on the mission as soon as it has the money.</summary>
         public IEnumerable Build(int pad, Player.SelectedPrototype unit, Unit.Stance mission)
         {
             Player p = Side(pad);
@@ -96,6 +101,7 @@ namespace Four_Corners.Tests
                 int stance = p.selectedStanceIndex;
                 yield return PullTill(pad, 1, 0, () => p.selectedStanceIndex != stance, "the next mission");
             }
+            yield return Until(() => p.MyCurrency() >= p.unitCost[p.unitOptionsIndex] + p.stanceCost[p.selectedStanceIndex], "the money", 30);
             yield return PressTill(Buttons.A, pad, () => p.IsBuildingUnit(), "building " + unit + " on " + mission);
         }
     }
@@ -131,6 +137,33 @@ namespace Four_Corners.Tests
             yield return p.SpiritTo(0, () => spire.MeRelative(me.MyOffset()));
             yield return p.PressTill(Buttons.A, 0, () => me.state == Player.State.Menu, "the spire's build menu");
             Assert.Equal(spire.Me(), me.MyBuildLoc());
+        }
+    
+        [Fact]
+        public void EssencesOnPossessGolemTakeAFinishedQuarrysOrbsAndAGolemJoinsTheirSide()
+        {
+            Play.Run(Quarry);
+        }
+
+        static IEnumerable Quarry(Play p)
+        {
+            yield return p.ToTwoPlayerMatch();
+            Player me = p.Side(0);
+            Quary quarry = p.All<Quary>().Single();
+            Assert.False(quarry.GolemReady());
+            // A quarry takes 60 s to build; its clock is put near the end so the game finishes it.
+            Play.SetFieldOf(quarry, "buildTimer", 59f);
+            for (int i = 0; i < 2; i++)
+                yield return p.Build(0, Player.SelectedPrototype.Essence, Unit.Stance.FindGolem);
+            Assert.True(quarry.GolemReady());
+            yield return p.Until(() => quarry.OrbColor(0) == me.myColor, "the first orb", 20);
+            Assert.Empty(p.All<GolemOne>());
+            yield return p.Until(() => p.All<GolemOne>().Any(), "a golem", 15);
+            GolemOne golem = p.All<GolemOne>().Single();
+            Assert.Same(me, golem.MyOwner());
+            Assert.Equal(1, me.numberOfGolems);
+            Assert.Empty(p.All<Essence>());
+            Assert.False(quarry.GolemReady());
         }
     }
 }
