@@ -1644,7 +1644,7 @@ AIHaltTimer = cooldown;
                 // mission cost.
                 if (chosenUnit == null)
                     chosenUnit = probability;
-                if (currency >= unitCost[(int)chosenUnit])
+                if (!IsBuildingUnit() && currency >= unitCost[(int)chosenUnit])
                 {
                     currency -= unitCost[(int)chosenUnit];
                     unitOptionsIndex = (int)chosenUnit;
