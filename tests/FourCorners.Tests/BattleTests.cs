@@ -65,6 +65,22 @@ namespace Four_Corners.Tests
             yield return PressTill(Buttons.A, 0, () => State == "Playing", "the match");
         }
 
+        /// <summary>From the title to a one-player match against the computer at a difficulty, as Spring on Level 1.</summary>
+        public IEnumerable ToMatchAt(string difficulty)
+        {
+            yield return ToMainMenu();
+            yield return PressTill(Buttons.A, 0, () => State == "DifficultySelect", "the difficulty select");
+            Menu menu = (Menu)this["difficultySelect"];
+            while (menu.getSelectedName() != difficulty)
+            {
+                string before = menu.getSelectedName();
+                yield return PressTill(Buttons.DPadDown, 0, () => menu.getSelectedName() != before, "the next difficulty");
+            }
+            yield return PressTill(Buttons.A, 0, () => State == "RaceSelect", "the race select");
+            yield return PressTill(Buttons.A, 0, () => State == "LevelSelect", "the level select");
+            yield return PressTill(Buttons.A, 0, () => State == "Playing", "the match");
+        }
+
         /// <summary>Pushes a pad's stick until its spirit is over a spot on its screen.</summary>
         public IEnumerable SpiritTo(int pad, Func<Rectangle> onScreen, double seconds = 10)
         {
@@ -164,6 +180,130 @@ namespace Four_Corners.Tests
             Assert.Equal(1, me.numberOfGolems);
             Assert.Empty(p.All<Essence>());
             Assert.False(quarry.GolemReady());
+        }
+    
+        [Fact]
+        public void StartInAMatchGoesToTheMainMenuOnResumeWhichReturnsToTheSameMatch()
+        {
+            Play.Run(PauseAndResume);
+        }
+
+        static IEnumerable PauseAndResume(Play p)
+        {
+            yield return p.ToMatchAt("Easy");
+            Player me = p.Side(0), computer = p.Side(1);
+            yield return p.Build(0, Player.SelectedPrototype.One, Unit.Stance.Guard);
+            yield return p.PressTill(Buttons.Start, 0, () => p.State == "MainMenu", "the main menu");
+            Menu menu = (Menu)p["mainMenu"];
+            Assert.Equal("Resume", menu.getSelectedName());
+            float seconds = (float)p["seconds"], built = me.BuildPercentage();
+            int money = computer.MyCurrency();
+            List<Entity> entities = p.Entities.ToList();
+            yield return 120;
+            Assert.Equal(seconds, (float)p["seconds"]);
+            Assert.Equal(built, me.BuildPercentage());
+            Assert.Equal(money, computer.MyCurrency());
+
+            yield return p.PressTill(Buttons.A, 0, () => p.State == "Playing", "the match again");
+            Assert.Same(me, p.Side(0));
+            Assert.Same(computer, p.Side(1));
+            Assert.Equal(entities, p.Entities.Take(entities.Count));
+            yield return p.Until(() => (float)p["seconds"] > seconds && me.BuildPercentage() > built, "the match going on", 3);
+        }
+    
+        [Fact]
+        public void AnAssaultUnitFindsShootsAndKillsAGuardWhichGoesAwayThenShootsTheCapital()
+        {
+            Play.Run(Combat);
+        }
+
+        static IEnumerable Combat(Play p)
+        {
+            yield return p.ToTwoPlayerMatch();
+            Player me = p.Side(0), enemy = p.Side(1);
+            yield return p.Build(1, Player.SelectedPrototype.One, Unit.Stance.Guard);
+            yield return p.Build(0, Player.SelectedPrototype.Two, Unit.Stance.Assault);
+            Unit guard = null, ninja = null;
+            yield return p.Until(() => (guard = p.All<SummerPrototypeOne>().FirstOrDefault()) != null && (ninja = p.All<SpringPrototypeTwo>().FirstOrDefault()) != null, "both units", 15);
+            yield return p.Until(() => guard.state == Unit.State.Dying, "the guard shot down", 20);
+            Assert.True(ninja.MyHp() < ninja.MyMaxHp(), "the guard shot back");
+            Assert.Equal(1, me.unitsSlain);
+            Assert.Equal(0, enemy.unitsSlain);
+            yield return p.Until(() => !p.Entities.Contains(guard), "the dead guard gone", 2);
+            yield return p.Until(() => enemy.MyCapital().MyHp() < enemy.MyCapital().MyMaxHp(), "the capital shot", 10);
+            Assert.Equal(Unit.State.Alive, ninja.state);
+            Assert.Equal(me.MyCapital().MyMaxHp(), me.MyCapital().MyHp());
+        }
+
+        [Fact]
+        public void ACapitalAtNoHpEndsTheMatchOnTheGameOverScreenAndStartGoesToTheMainMenu()
+        {
+            Play.Run(GameOver);
+        }
+
+        static IEnumerable GameOver(Play p)
+        {
+            yield return p.ToTwoPlayerMatch();
+            Player me = p.Side(0), enemy = p.Side(1);
+            // A capital has 5000 hp; the enemy's is put at two hits from a Samurai.
+            Play.SetFieldOf(enemy.MyCapital(), "hp", 30);
+            yield return p.Build(0, Player.SelectedPrototype.One, Unit.Stance.Suicide);
+            yield return p.Until(() => p.State == "GameOver", "the game over screen", 30);
+            Assert.Equal(0, enemy.MyCapital().MyHp());
+            Assert.Equal(Player.Controller.Player1, p["winner"]);
+            Assert.Equal(1, me.unitsMade);
+            Assert.Equal(0, enemy.unitsMade);
+            float seconds = (float)p["seconds"];
+            Assert.True(seconds > 10, "the match lasted " + seconds + " s");
+            yield return 60;
+            Assert.Equal(seconds, (float)p["seconds"]);
+            Assert.Equal("GameOver", p.State);
+            yield return p.PressTill(Buttons.Start, 0, () => p.State == "MainMenu", "the main menu");
+        }
+    
+        [Fact]
+        public void TheComputerAtHardBuildsOneUnitAtATimeAtOnceAndSendsItsUnitsOnSuicideAtAWeakCapital()
+        {
+            Play.Run(ComputerAtHard);
+        }
+
+        static IEnumerable ComputerAtHard(Play p)
+        {
+            Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = false;
+            yield return p.ToMatchAt("Hard");
+            Player me = p.Side(0), computer = p.Side(1);
+            // Hard buys at once, paying the unit's cost only.
+            yield return p.Until(() => computer.IsBuildingUnit(), "the computer's first build", 1);
+            int chosen = computer.unitOptionsIndex;
+            Assert.Equal(1000 - computer.unitCost[chosen], computer.MyCurrency());
+
+            // With money to spare it still buys nothing more until that unit is out.
+            Play.SetFieldOf(computer, "currency", 5000);
+            int money = 5000;
+            Stopwatch clock = Stopwatch.StartNew();
+            while (computer.unitsMade == 0)
+            {
+                Assert.True(computer.MyCurrency() >= money, "bought while building, " + money + " -> " + computer.MyCurrency());
+                Assert.True(clock.Elapsed.TotalSeconds < 15, "no unit");
+                money = computer.MyCurrency();
+                yield return 1;
+            }
+            Unit first = p.All<Unit>().Single(u => u.MyOwner() == computer);
+            if (chosen == 3)
+                Assert.True(first.isEssence, "an Essence");
+            else
+            {
+                Assert.EndsWith(new[] { "One", "Two", "Three" }[chosen], first.GetType().Name);
+                Assert.Equal(Unit.Stance.Guard, first.stance);
+            }
+            yield return p.Until(() => computer.IsBuildingUnit(), "the next build", 1);
+
+            // Below a tenth of hp on the enemy capital, Hard sends its units on Suicide.
+            Play.SetFieldOf(me.MyCapital(), "hp", 400);
+            Unit sent = null;
+            yield return p.Until(() => (sent = p.All<Unit>().FirstOrDefault(u => u.MyOwner() == computer && !u.isEssence && u.stance == Unit.Stance.Suicide)) != null, "a unit on Suicide", 25);
+            int x = sent.Me().X;
+            yield return p.Until(() => sent.Me().X < x - 50, "the unit going for the capital", 5);
         }
     }
 }
