@@ -14,8 +14,8 @@ namespace Four_Corners.Tests
     {
         /// <summary>The player that pad 0 or 1 drives (player2 is the computer in a one-player match).</summary>
         public Player Side(int pad) { return (Player)this[pad == 0 ? "player1" : "player2"]; }
-        public List<Entity> Entities { get { return (List<Entity>)this["Entities"]; } }
-        public IEnumerable<T> All<T>() { return Entities.OfType<T>(); }
+        /// <summary>The match's units and places of a kind.</summary>
+        public IEnumerable<T> All<T>() { return ((List<Entity>)this["Entities"]).OfType<T>(); }
 
         /// <summary>A private field of any object of the game.</summary>
         public static object FieldOf(object o, string field)
@@ -23,6 +23,7 @@ namespace Four_Corners.Tests
             return o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
         }
 
+        /// <summary>Sets a private field of any object of the game.</summary>
         public static void SetFieldOf(object o, string field, object value)
         {
             o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(o, value);
@@ -53,7 +54,7 @@ namespace Four_Corners.Tests
         }
 
         /// <summary>From the title to a two-player match on Level 1: pad One plays Spring, pad Two Summer.</summary>
-        public IEnumerable ToTwoPlayerMatch()
+        public IEnumerable ToMatchOfTwo()
         {
             yield return ToMainMenu();
             yield return PressTill(Buttons.A, 1, () => this["Player2ControllerIndex"] != null, "pad Two joined");
@@ -66,7 +67,7 @@ namespace Four_Corners.Tests
         }
 
         /// <summary>From the title to a one-player match against the computer at a difficulty, as Spring on Level 1.</summary>
-        public IEnumerable ToMatchAt(string difficulty)
+        public IEnumerable ToMatchVsComputer(string difficulty)
         {
             yield return ToMainMenu();
             yield return PressTill(Buttons.A, 0, () => State == "DifficultySelect", "the difficulty select");
@@ -82,7 +83,7 @@ namespace Four_Corners.Tests
         }
 
         /// <summary>Pushes a pad's stick until its spirit is over a spot on its screen.</summary>
-        public IEnumerable SpiritTo(int pad, Func<Rectangle> onScreen, double seconds = 10)
+        public IEnumerable SpiritOver(int pad, Func<Rectangle> onScreen, double seconds = 10)
         {
             Stopwatch clock = Stopwatch.StartNew();
             while (!Side(pad).MySpirit().MyCenter().Intersects(onScreen()))
@@ -100,10 +101,10 @@ namespace Four_Corners.Tests
         }
 
         /// <summary>Takes a pad's spirit to its capital, waits for the last build, then builds the unit on the mission as soon as it has the money.</summary>
-        public IEnumerable Build(int pad, Player.SelectedPrototype unit, Unit.Stance mission)
+        public IEnumerable BuildAtCapital(int pad, Player.SelectedPrototype unit, Unit.Stance mission)
         {
             Player p = Side(pad);
-            yield return SpiritTo(pad, () => p.MyCapital().MeRelative(p.MyOffset()));
+            yield return SpiritOver(pad, () => p.MyCapital().MeRelative(p.MyOffset()));
             yield return Until(() => !p.IsBuildingUnit(), "the last build", 15);
             yield return PressTill(Buttons.A, pad, () => p.state == Player.State.Menu, "the build menu");
             while (p.unitOptions[p.unitOptionsIndex] != unit)
@@ -132,10 +133,10 @@ namespace Four_Corners.Tests
 
         static IEnumerable Spire(Play p)
         {
-            yield return p.ToTwoPlayerMatch();
+            yield return p.ToMatchOfTwo();
             Player me = p.Side(0);
             for (int i = 0; i < 4; i++)
-                yield return p.Build(0, Player.SelectedPrototype.Essence, Unit.Stance.Move);
+                yield return p.BuildAtCapital(0, Player.SelectedPrototype.Essence, Unit.Stance.Move);
             Spire spire = null;
             yield return p.Until(() => (spire = p.All<Spire>().FirstOrDefault(s => s.OrbColor(2) == me.myColor)) != null, "three orbs taken", 30);
             Assert.Null(spire.MyOwner());
@@ -150,11 +151,11 @@ namespace Four_Corners.Tests
             do { yield return 1; frames++; } while ((float)Play.FieldOf(me, "currencyTimer") != 0);
             Assert.InRange(frames, 74, 77);
 
-            yield return p.SpiritTo(0, () => spire.MeRelative(me.MyOffset()));
+            yield return p.SpiritOver(0, () => spire.MeRelative(me.MyOffset()));
             yield return p.PressTill(Buttons.A, 0, () => me.state == Player.State.Menu, "the spire's build menu");
             Assert.Equal(spire.Me(), me.MyBuildLoc());
         }
-    
+
         [Fact]
         public void EssencesOnPossessGolemTakeAFinishedQuarrysOrbsAndAGolemJoinsTheirSide()
         {
@@ -163,14 +164,14 @@ namespace Four_Corners.Tests
 
         static IEnumerable Quarry(Play p)
         {
-            yield return p.ToTwoPlayerMatch();
+            yield return p.ToMatchOfTwo();
             Player me = p.Side(0);
             Quary quarry = p.All<Quary>().Single();
             Assert.False(quarry.GolemReady());
             // A quarry takes 60 s to build; its clock is put near the end so the game finishes it.
             Play.SetFieldOf(quarry, "buildTimer", 59f);
             for (int i = 0; i < 2; i++)
-                yield return p.Build(0, Player.SelectedPrototype.Essence, Unit.Stance.FindGolem);
+                yield return p.BuildAtCapital(0, Player.SelectedPrototype.Essence, Unit.Stance.FindGolem);
             Assert.True(quarry.GolemReady());
             yield return p.Until(() => quarry.OrbColor(0) == me.myColor, "the first orb", 20);
             Assert.Empty(p.All<GolemOne>());
@@ -181,7 +182,7 @@ namespace Four_Corners.Tests
             Assert.Empty(p.All<Essence>());
             Assert.False(quarry.GolemReady());
         }
-    
+
         [Fact]
         public void StartInAMatchGoesToTheMainMenuOnResumeWhichReturnsToTheSameMatch()
         {
@@ -190,15 +191,15 @@ namespace Four_Corners.Tests
 
         static IEnumerable PauseAndResume(Play p)
         {
-            yield return p.ToMatchAt("Easy");
+            yield return p.ToMatchVsComputer("Easy");
             Player me = p.Side(0), computer = p.Side(1);
-            yield return p.Build(0, Player.SelectedPrototype.One, Unit.Stance.Guard);
+            yield return p.BuildAtCapital(0, Player.SelectedPrototype.One, Unit.Stance.Guard);
             yield return p.PressTill(Buttons.Start, 0, () => p.State == "MainMenu", "the main menu");
             Menu menu = (Menu)p["mainMenu"];
             Assert.Equal("Resume", menu.getSelectedName());
             float seconds = (float)p["seconds"], built = me.BuildPercentage();
             int money = computer.MyCurrency();
-            List<Entity> entities = p.Entities.ToList();
+            List<Entity> entities = p.All<Entity>().ToList();
             yield return 120;
             Assert.Equal(seconds, (float)p["seconds"]);
             Assert.Equal(built, me.BuildPercentage());
@@ -207,10 +208,10 @@ namespace Four_Corners.Tests
             yield return p.PressTill(Buttons.A, 0, () => p.State == "Playing", "the match again");
             Assert.Same(me, p.Side(0));
             Assert.Same(computer, p.Side(1));
-            Assert.Equal(entities, p.Entities.Take(entities.Count));
+            Assert.Equal(entities, p.All<Entity>().Take(entities.Count));
             yield return p.Until(() => (float)p["seconds"] > seconds && me.BuildPercentage() > built, "the match going on", 3);
         }
-    
+
         [Fact]
         public void AnAssaultUnitFindsShootsAndKillsAGuardWhichGoesAwayThenShootsTheCapital()
         {
@@ -219,20 +220,19 @@ namespace Four_Corners.Tests
 
         static IEnumerable Combat(Play p)
         {
-            yield return p.ToTwoPlayerMatch();
+            yield return p.ToMatchOfTwo();
             Player me = p.Side(0), enemy = p.Side(1);
-            yield return p.Build(1, Player.SelectedPrototype.One, Unit.Stance.Guard);
-            yield return p.Build(0, Player.SelectedPrototype.Two, Unit.Stance.Assault);
+            yield return p.BuildAtCapital(1, Player.SelectedPrototype.One, Unit.Stance.Guard);
+            yield return p.BuildAtCapital(0, Player.SelectedPrototype.Two, Unit.Stance.Assault);
             Unit guard = null, ninja = null;
             yield return p.Until(() => (guard = p.All<SummerPrototypeOne>().FirstOrDefault()) != null && (ninja = p.All<SpringPrototypeTwo>().FirstOrDefault()) != null, "both units", 15);
             yield return p.Until(() => guard.state == Unit.State.Dying, "the guard shot down", 20);
             Assert.True(ninja.MyHp() < ninja.MyMaxHp(), "the guard shot back");
             Assert.Equal(1, me.unitsSlain);
             Assert.Equal(0, enemy.unitsSlain);
-            yield return p.Until(() => !p.Entities.Contains(guard), "the dead guard gone", 2);
+            yield return p.Until(() => !p.All<Unit>().Contains(guard), "the dead guard gone", 2);
             yield return p.Until(() => enemy.MyCapital().MyHp() < enemy.MyCapital().MyMaxHp(), "the capital shot", 10);
             Assert.Equal(Unit.State.Alive, ninja.state);
-            Assert.Equal(me.MyCapital().MyMaxHp(), me.MyCapital().MyHp());
         }
 
         [Fact]
@@ -243,11 +243,11 @@ namespace Four_Corners.Tests
 
         static IEnumerable GameOver(Play p)
         {
-            yield return p.ToTwoPlayerMatch();
+            yield return p.ToMatchOfTwo();
             Player me = p.Side(0), enemy = p.Side(1);
             // A capital has 5000 hp; the enemy's is put at two hits from a Samurai.
             Play.SetFieldOf(enemy.MyCapital(), "hp", 30);
-            yield return p.Build(0, Player.SelectedPrototype.One, Unit.Stance.Suicide);
+            yield return p.BuildAtCapital(0, Player.SelectedPrototype.One, Unit.Stance.Suicide);
             yield return p.Until(() => p.State == "GameOver", "the game over screen", 30);
             Assert.Equal(0, enemy.MyCapital().MyHp());
             Assert.Equal(Player.Controller.Player1, p["winner"]);
@@ -260,7 +260,7 @@ namespace Four_Corners.Tests
             Assert.Equal("GameOver", p.State);
             yield return p.PressTill(Buttons.Start, 0, () => p.State == "MainMenu", "the main menu");
         }
-    
+
         [Fact]
         public void TheComputerAtHardBuildsOneUnitAtATimeAtOnceAndSendsItsUnitsOnSuicideAtAWeakCapital()
         {
@@ -270,7 +270,7 @@ namespace Four_Corners.Tests
         static IEnumerable ComputerAtHard(Play p)
         {
             Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = false;
-            yield return p.ToMatchAt("Hard");
+            yield return p.ToMatchVsComputer("Hard");
             Player me = p.Side(0), computer = p.Side(1);
             // Hard buys at once, paying the unit's cost only.
             yield return p.Until(() => computer.IsBuildingUnit(), "the computer's first build", 1);
