@@ -1,128 +1,12 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
-using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Four_Corners.Tests
 {
-    public partial class Play
-    {
-        /// <summary>The player that pad 0 or 1 drives (player2 is the computer in a one-player match).</summary>
-        public Player Side(int pad) { return (Player)this[pad == 0 ? "player1" : "player2"]; }
-        /// <summary>The match's units and places of a kind.</summary>
-        public IEnumerable<T> All<T>() { return ((List<Entity>)this["Entities"]).OfType<T>(); }
-
-        /// <summary>A private field of any object of the game.</summary>
-        public static object FieldOf(object o, string field)
-        {
-            return o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-        }
-
-        /// <summary>Sets a private field of any object of the game.</summary>
-        public static void SetFieldOf(object o, string field, object value)
-        {
-            o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(o, value);
-        }
-
-        /// <summary>
-        /// Holds a pad's button until the game has done what it should, then lets it go and waits
-        /// until the pad reads released (the game may run several updates between two reads of the
-        /// pads, so a press of a fixed number of updates can go unseen).
-        /// </summary>
-        public IEnumerable PressTill(Buttons button, int pad, Func<bool> done, string what)
-        {
-            Pads[pad].Set(button, true);
-            yield return Until(done, what, 5);
-            Pads[pad].Set(button, false);
-            yield return Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonUp(button), "the button let go", 5);
-            yield return 1;
-        }
-
-        /// <summary>Holds a pad's stick one way until the game has done what it should, then centres it.</summary>
-        public IEnumerable PullTill(int pad, float x, float y, Func<bool> done, string what)
-        {
-            Pads[pad].SetStick(x, y);
-            yield return Until(done, what, 5);
-            Pads[pad].SetStick(0, 0);
-            yield return Until(() => GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left == Vector2.Zero, "the stick centred", 5);
-            yield return 1;
-        }
-
-        /// <summary>From the title to a two-player match on Level 1: pad One plays Spring, pad Two Summer.</summary>
-        public IEnumerable ToMatchOfTwo()
-        {
-            yield return ToMainMenu();
-            yield return PressTill(Buttons.A, 1, () => this["Player2ControllerIndex"] != null, "pad Two joined");
-            yield return PressTill(Buttons.A, 0, () => State == "GameTypeSelect", "the game type select");
-            yield return PressTill(Buttons.DPadDown, 0, () => ((Menu)this["typeSelect"]).getSelectedName() == "Two Player", "Two Player");
-            yield return PressTill(Buttons.A, 0, () => State == "RaceSelect", "the race select");
-            yield return PressTill(Buttons.A, 0, () => this["Player1Race"] != null, "player 1's race");
-            yield return PressTill(Buttons.A, 1, () => State == "LevelSelect", "the level select");
-            yield return PressTill(Buttons.A, 0, () => State == "Playing", "the match");
-        }
-
-        /// <summary>From the title to a one-player match against the computer at a difficulty, as Spring on Level 1.</summary>
-        public IEnumerable ToMatchVsComputer(string difficulty)
-        {
-            yield return ToMainMenu();
-            yield return PressTill(Buttons.A, 0, () => State == "DifficultySelect", "the difficulty select");
-            Menu menu = (Menu)this["difficultySelect"];
-            while (menu.getSelectedName() != difficulty)
-            {
-                string before = menu.getSelectedName();
-                yield return PressTill(Buttons.DPadDown, 0, () => menu.getSelectedName() != before, "the next difficulty");
-            }
-            yield return PressTill(Buttons.A, 0, () => State == "RaceSelect", "the race select");
-            yield return PressTill(Buttons.A, 0, () => State == "LevelSelect", "the level select");
-            yield return PressTill(Buttons.A, 0, () => State == "Playing", "the match");
-        }
-
-        /// <summary>Pushes a pad's stick until its spirit is over a spot on its screen.</summary>
-        public IEnumerable SpiritOver(int pad, Func<Rectangle> onScreen, double seconds = 10)
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            while (!Side(pad).MySpirit().MyCenter().Intersects(onScreen()))
-            {
-                if (clock.Elapsed.TotalSeconds > seconds)
-                    throw new TimeoutException("the spirit did not reach " + onScreen() + "; it is at " + Side(pad).MySpirit().MyCenter());
-                Point spirit = Side(pad).MySpirit().MyCenter().Center;
-                Vector2 d = new Vector2(onScreen().Center.X - spirit.X, spirit.Y - onScreen().Center.Y) / 100f;
-                if (d.Length() > 1)
-                    d.Normalize();
-                Pads[pad].SetStick(d.X, d.Y);
-                yield return 1;
-            }
-            yield return PullTill(pad, 0, 0, () => true, "");
-        }
-
-        /// <summary>Takes a pad's spirit to its capital, waits for the last build, then builds the unit on the mission as soon as it has the money.</summary>
-        public IEnumerable BuildAtCapital(int pad, Player.SelectedPrototype unit, Unit.Stance mission)
-        {
-            Player p = Side(pad);
-            yield return SpiritOver(pad, () => p.MyCapital().MeRelative(p.MyOffset()));
-            yield return Until(() => !p.IsBuildingUnit(), "the last build", 15);
-            yield return PressTill(Buttons.A, pad, () => p.state == Player.State.Menu, "the build menu");
-            while (p.unitOptions[p.unitOptionsIndex] != unit)
-            {
-                int option = p.unitOptionsIndex;
-                yield return PullTill(pad, 1, 0, () => p.unitOptionsIndex != option, "the next unit");
-            }
-            yield return PullTill(pad, 0, -1, () => p.option == Player.Option.Bottom, "the mission row");
-            while (p.selectedStance[p.selectedStanceIndex] != mission)
-            {
-                int stance = p.selectedStanceIndex;
-                yield return PullTill(pad, 1, 0, () => p.selectedStanceIndex != stance, "the next mission");
-            }
-            yield return Until(() => p.MyCurrency() >= p.unitCost[p.unitOptionsIndex] + p.stanceCost[p.selectedStanceIndex], "the money", 30);
-            yield return PressTill(Buttons.A, pad, () => p.IsBuildingUnit(), "building " + unit + " on " + mission);
-        }
-    }
-
     public class BattleTests
     {
         [Fact]
@@ -151,7 +35,7 @@ namespace Four_Corners.Tests
             do { yield return 1; frames++; } while ((float)Play.FieldOf(me, "currencyTimer") != 0);
             Assert.InRange(frames, 74, 77);
 
-            yield return p.SpiritOver(0, () => spire.MeRelative(me.MyOffset()));
+            yield return p.SpiritTo(0, () => spire.MeRelative(me.MyOffset()));
             yield return p.PressTill(Buttons.A, 0, () => me.state == Player.State.Menu, "the spire's build menu");
             Assert.Equal(spire.Me(), me.MyBuildLoc());
         }
@@ -191,11 +75,11 @@ namespace Four_Corners.Tests
 
         static IEnumerable PauseAndResume(Play p)
         {
-            yield return p.ToMatchVsComputer("Easy");
+            yield return p.ToMatch();
             Player me = p.Side(0), computer = p.Side(1);
             yield return p.BuildAtCapital(0, Player.SelectedPrototype.One, Unit.Stance.Guard);
             yield return p.PressTill(Buttons.Start, 0, () => p.State == "MainMenu", "the main menu");
-            Menu menu = (Menu)p["mainMenu"];
+            Menu menu = p.Menu("mainMenu");
             Assert.Equal("Resume", menu.getSelectedName());
             float seconds = (float)p["seconds"], built = me.BuildPercentage();
             int money = computer.MyCurrency();
@@ -270,7 +154,7 @@ namespace Four_Corners.Tests
         static IEnumerable ComputerAtHard(Play p)
         {
             Microsoft.Xna.Framework.GamerServices.Guide.IsTrialMode = false;
-            yield return p.ToMatchVsComputer("Hard");
+            yield return p.ToMatch("Hard");
             Player me = p.Side(0), computer = p.Side(1);
             // Hard buys at once, paying the unit's cost only.
             yield return p.Until(() => computer.IsBuildingUnit(), "the computer's first build", 1);
@@ -288,7 +172,7 @@ namespace Four_Corners.Tests
                 money = computer.MyCurrency();
                 yield return 1;
             }
-            Unit first = p.All<Unit>().Single(u => u.MyOwner() == computer);
+            Unit first = p.Units(computer).Single();
             if (chosen == 3)
                 Assert.True(first.isEssence, "an Essence");
             else
@@ -301,7 +185,7 @@ namespace Four_Corners.Tests
             // Below a tenth of hp on the enemy capital, Hard sends its units on Suicide.
             Play.SetFieldOf(me.MyCapital(), "hp", 400);
             Unit sent = null;
-            yield return p.Until(() => (sent = p.All<Unit>().FirstOrDefault(u => u.MyOwner() == computer && !u.isEssence && u.stance == Unit.Stance.Suicide)) != null, "a unit on Suicide", 25);
+            yield return p.Until(() => (sent = p.Units(computer).FirstOrDefault(u => !u.isEssence && u.stance == Unit.Stance.Suicide)) != null, "a unit on Suicide", 25);
             int x = sent.Me().X;
             yield return p.Until(() => sent.Me().X < x - 50, "the unit going for the capital", 5);
         }

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -32,59 +31,21 @@ namespace Four_Corners.Tests
                 return (CustomMap)new XmlSerializer(typeof(CustomMap)).Deserialize(stream);
         }
 
-        /// <summary>
-        /// From the title with trial turned off to the editor's first screen (Level 6); with two
-        /// set, pad Two joins at the main menu as player 2.
-        /// </summary>
+        /// <summary>From the title with trial turned off to the editor's first screen (Level 6), one-player or with pad Two as player 2.</summary>
         public IEnumerable ToEditor(bool two = false)
         {
             Guide.IsTrialMode = false;
-            yield return ToMainMenu();
-            if (two)
-                yield return Press(Buttons.A, 1);
-            yield return Press(Buttons.A);
-            if (two)
-            {
-                yield return Until(() => State == "GameTypeSelect", "the game type select");
-                yield return Press(Buttons.DPadDown);
-                yield return Press(Buttons.A);
-                yield return Press(Buttons.A);
-                yield return Press(Buttons.A, 1);
-            }
-            else
-            {
-                yield return Until(() => State == "DifficultySelect", "the difficulty select");
-                yield return Press(Buttons.A);
-                yield return Press(Buttons.A);
-            }
-            yield return Until(() => State == "LevelSelect", "the level select");
-            for (int i = 0; i < 5; i++)
-                yield return Press(Buttons.DPadDown);
-            yield return Press(Buttons.A);
+            yield return two ? ToMatchOfTwo("Level 6") : ToMatch(level: "Level 6");
             yield return Until(() => State == "Editor" && Stage == "Decision", "the editor");
         }
 
         /// <summary>From the editor's first screen: Create New Map on the given background.</summary>
         public IEnumerable CreateMap(int level = 1)
         {
-            if (((Menu)this["editorDecision"]).getSelectedName() != "Create New Map")
-                yield return Press(Buttons.DPadDown);
-            yield return Press(Buttons.A);
+            yield return Choose("Create New Map", "editorDecision");
             Assert.Equal("Map", Stage);
-            while (((Menu)this["customMapBGSelect"]).getSelectedName() != "Level " + level)
-                yield return Press(Buttons.DPadDown);
-            yield return Press(Buttons.A);
+            yield return Choose("Level " + level, "customMapBGSelect");
             Assert.Equal("Structures", Stage);
-        }
-
-        /// <summary>Moves the editor's cursor with the left stick for some frames.</summary>
-        public IEnumerable Move(float x, float y, int frames, int pad = 0)
-        {
-            Pads[pad].SetStick(x, y);
-            yield return Until(() => GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left != Vector2.Zero, "the stick");
-            yield return frames;
-            Pads[pad].SetStick(0, 0);
-            yield return Until(() => GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left == Vector2.Zero, "the stick back");
         }
 
         /// <summary>Places both capitals, the first one here and the second one moved from it.</summary>
@@ -92,7 +53,7 @@ namespace Four_Corners.Tests
         {
             yield return Press(Buttons.DPadLeft, pad);
             yield return Press(Buttons.A, pad);
-            yield return Move(1, 0, 20, pad);
+            yield return Hold(1, 0, 20, pad);
             yield return Press(Buttons.DPadRight, pad);
             yield return Press(Buttons.A, pad);
         }
@@ -118,7 +79,7 @@ namespace Four_Corners.Tests
             Assert.Null(p["activeStructure"]);
             yield return p.Press(Buttons.DPadDown);
             yield return p.Press(Buttons.A);
-            yield return p.Move(0, 1, 10);
+            yield return p.Hold(0, 1, 10);
             yield return p.Press(Buttons.A);
             yield return p.Press(Buttons.DPadUp);
             yield return p.Press(Buttons.A);
@@ -141,7 +102,7 @@ namespace Four_Corners.Tests
             Assert.Empty(p.CMap.Spires);
             Assert.Equal(Vector2.Zero, p.CMap.CapitolOne);
             // The cursor scrolls over the new background (1200 wide), not the first one.
-            yield return p.Move(1, 0, 120);
+            yield return p.Hold(1, 0, 120);
             Assert.Equal(1024 - 1200, ((Cursor)p["cursor"]).Offset.X);
         }
 
@@ -189,7 +150,7 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.Start);
             yield return p.Press(Buttons.DPadDown);
             yield return p.Press(Buttons.A);
-            Menu menu = (Menu)p["inGameMenu"];
+            Menu menu = p.Menu("inGameMenu");
             Assert.Equal("Must have both capitols to save", menu[3]);
             Assert.False(Guide.IsVisible);
             foreach (string name in new[] { "Bad!Map", "Old Map" })
@@ -227,7 +188,7 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.A);
             Assert.Equal("LoadMap", p.Stage);
             List<string> maps = (List<string>)p["customMaps"];
-            Menu list = (Menu)p["customMapSelect"];
+            Menu list = p.Menu("customMapSelect");
             Assert.Equal(6, maps.Count);
             Assert.Equal(5, list.Count);
             for (int i = 0; i < 5; i++)
@@ -243,9 +204,9 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.A);
             Assert.Equal("Playing", p.State);
             Map match = (Map)p["curMap"];
-            Assert.Equal(chosen.Level, typeof(Map).GetField("myLevel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(match));
-            Assert.Equal(chosen.CapitolOne, ((Player)p["player1"]).MyCapital().Location);
-            Assert.Equal(chosen.CapitolTwo, ((Player)p["player2"]).MyCapital().Location);
+            Assert.Equal(chosen.Level, Play.FieldOf(match, "myLevel"));
+            Assert.Equal(chosen.CapitolOne, p.Side(0).MyCapital().Location);
+            Assert.Equal(chosen.CapitolTwo, p.Side(1).MyCapital().Location);
             Assert.Equal(new[] { chosen.CapitolOne, chosen.CapitolTwo, chosen.Spires[0], chosen.Quarries[0] },
                 match.Structures.Select(s => ((Location)s).MyPos()));
             yield return 60;
@@ -277,7 +238,7 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.A);
             Assert.False((bool)p["checkDeleteSave"]);
             Assert.Equal(new[] { kept }, maps);
-            Menu list = (Menu)p["customMapSelect"];
+            Menu list = p.Menu("customMapSelect");
             Assert.Equal(1, list.Count);
             Assert.Equal(kept, list[0]);
             Assert.Equal(new[] { kept }, Directory.GetFiles(Play.Saves).Select(Path.GetFileName));

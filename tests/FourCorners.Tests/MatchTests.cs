@@ -1,8 +1,6 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -30,11 +28,11 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.A);
             Assert.Equal("Playing", p.State);
             Assert.Equal(Game1.GameType.OnePlayer, p.Game1.gameType);
-            Assert.Equal(Player.Race.Summer, p.P1.race);
-            Assert.Equal(Player.Controller.Computer, p.P2.ID());
-            Assert.NotEqual(Player.Race.Summer, p.P2.race);
-            Assert.Contains(p.P1.MyCapital(), p.Entities);
-            Assert.Contains(p.P2.MyCapital(), p.Entities);
+            Assert.Equal(Player.Race.Summer, p.Side(0).race);
+            Assert.Equal(Player.Controller.Computer, p.Side(1).ID());
+            Assert.NotEqual(Player.Race.Summer, p.Side(1).race);
+            Assert.Contains(p.Side(0).MyCapital(), p.All<Entity>());
+            Assert.Contains(p.Side(1).MyCapital(), p.All<Entity>());
             yield return 30;
             Assert.Equal("Playing", p.State);
         }
@@ -61,21 +59,21 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.A, pad: 1);
             Assert.Equal("Playing", p.State);
             Assert.Equal(Game1.GameType.TwoPlayer, p.Game1.gameType);
-            Assert.Equal(Player.Race.Spring, p.P1.race);
-            Assert.Equal(Player.Race.Summer, p.P2.race);
-            Assert.Equal(Player.Controller.Player2, p.P2.ID());
+            Assert.Equal(Player.Race.Spring, p.Side(0).race);
+            Assert.Equal(Player.Race.Summer, p.Side(1).race);
+            Assert.Equal(Player.Controller.Player2, p.Side(1).ID());
 
-            Vector2 one = p.P1.MySpirit().MyPosition(), two = p.P2.MySpirit().MyPosition();
+            Vector2 one = p.Side(0).MySpirit().MyPosition(), two = p.Side(1).MySpirit().MyPosition();
             yield return p.Hold(1, 0, 20, pad: 1);
-            Assert.Equal(one, p.P1.MySpirit().MyPosition());
-            Assert.True(p.P2.MySpirit().MyPosition().X > two.X + 50, "pad Two moves player 2's spirit");
-            two = p.P2.MySpirit().MyPosition();
+            Assert.Equal(one, p.Side(0).MySpirit().MyPosition());
+            Assert.True(p.Side(1).MySpirit().MyPosition().X > two.X + 50, "pad Two moves player 2's spirit");
+            two = p.Side(1).MySpirit().MyPosition();
             yield return p.Hold(0, -1, 10);
-            Assert.Equal(two, p.P2.MySpirit().MyPosition());
-            Assert.True(p.P1.MySpirit().MyPosition().Y > one.Y + 50, "pad One moves player 1's spirit");
+            Assert.Equal(two, p.Side(1).MySpirit().MyPosition());
+            Assert.True(p.Side(0).MySpirit().MyPosition().Y > one.Y + 50, "pad One moves player 1's spirit");
             p.Pads[1].Set(Buttons.A, true);
-            yield return p.Until(() => p.P2.state == Player.State.ViewMap, "player 2's map view");
-            Assert.Equal(Player.State.Alive, p.P1.state);
+            yield return p.Until(() => p.Side(1).state == Player.State.ViewMap, "player 2's map view");
+            Assert.Equal(Player.State.Alive, p.Side(0).state);
             p.Pads[1].Set(Buttons.A, false);
         }
 
@@ -88,20 +86,20 @@ namespace Four_Corners.Tests
         static IEnumerable SpiritAndCamera(Play p)
         {
             yield return p.ToMatch();
-            Vector2 start = p.P1.MySpirit().MyPosition(), offset = p.P1.MyOffset();
+            Vector2 start = p.Side(0).MySpirit().MyPosition(), offset = p.Side(0).MyOffset();
             yield return p.Hold(1, 0, 10);
-            Assert.True(p.P1.MySpirit().MyPosition().X > start.X + 50, "the spirit moves right");
-            Assert.Equal(offset, p.P1.MyOffset());
+            Assert.True(p.Side(0).MySpirit().MyPosition().X > start.X + 50, "the spirit moves right");
+            Assert.Equal(offset, p.Side(0).MyOffset());
             yield return p.Hold(1, 0, 120);
-            Assert.True(p.P1.MyOffset().X < offset.X - 100, "the view scrolls at the right edge");
-            Assert.True(p.P1.MySpirit().MyPosition().X < 1024, "the spirit stays in view");
+            Assert.True(p.Side(0).MyOffset().X < offset.X - 100, "the view scrolls at the right edge");
+            Assert.True(p.Side(0).MySpirit().MyPosition().X < 1024, "the spirit stays in view");
 
             p.Pads[0].Set(Buttons.A, true);
-            yield return p.Until(() => p.P1.state == Player.State.ViewMap, "the map view");
+            yield return p.Until(() => p.Side(0).state == Player.State.ViewMap, "the map view");
             yield return 10;
-            Assert.Equal(Player.State.ViewMap, p.P1.state);
+            Assert.Equal(Player.State.ViewMap, p.Side(0).state);
             p.Pads[0].Set(Buttons.A, false);
-            yield return p.Until(() => p.P1.state == Player.State.Alive, "the map view to close");
+            yield return p.Until(() => p.Side(0).state == Player.State.Alive, "the map view to close");
         }
 
         [Fact]
@@ -113,8 +111,8 @@ namespace Four_Corners.Tests
         static IEnumerable Building(Play p)
         {
             yield return p.ToMatch();
-            Player me = p.P1;
-            yield return p.SpiritTo(me, () => me.MyCapital().MeRelative(me.MyOffset()));
+            Player me = p.Side(0);
+            yield return p.SpiritTo(0, () => me.MyCapital().MeRelative(me.MyOffset()));
             yield return p.Press(Buttons.A);
             Assert.Equal(Player.State.Menu, me.state);
             yield return p.Press(Buttons.B);
@@ -160,8 +158,9 @@ namespace Four_Corners.Tests
         static IEnumerable GlobalOrders(Play p)
         {
             yield return p.ToMatch();
-            Player me = p.P1;
-            yield return p.BuildFirstUnit(me);
+            Player me = p.Side(0);
+            yield return p.BuildAtCapital(0, Player.SelectedPrototype.One, Unit.Stance.Guard);
+            yield return p.Until(() => p.Units(me).Any(), "the first unit", 20);
             Unit unit = p.Units(me).Single();
 
             foreach (var order in new[] { (Buttons.DPadRight, Unit.Stance.Suicide, 250), (Buttons.DPadLeft, Unit.Stance.Guard, 300), (Buttons.DPadDown, Unit.Stance.Assault, 500) })
@@ -184,10 +183,11 @@ namespace Four_Corners.Tests
         static IEnumerable Possession(Play p)
         {
             yield return p.ToMatch();
-            Player me = p.P1;
-            yield return p.BuildFirstUnit(me);
+            Player me = p.Side(0);
+            yield return p.BuildAtCapital(0, Player.SelectedPrototype.One, Unit.Stance.Guard);
+            yield return p.Until(() => p.Units(me).Any(), "the first unit", 20);
             Unit unit = p.Units(me).Single();
-            yield return p.SpiritTo(me, () => unit.MeRelative(me.MyOffset()));
+            yield return p.SpiritTo(0, () => unit.MeRelative(me.MyOffset()));
             yield return p.Press(Buttons.Y);
             Assert.Equal(Player.State.Possessing, me.state);
             Assert.Same(unit, me.MyPossessedUnit());
@@ -222,68 +222,13 @@ namespace Four_Corners.Tests
 
     public partial class Play
     {
-        public Player P1 { get { return (Player)this["player1"]; } }
-        public Player P2 { get { return (Player)this["player2"]; } }
-        public List<Entity> Entities { get { return (List<Entity>)this["Entities"]; } }
         public List<Projectile> Projectiles { get { return (List<Projectile>)this["projectiles"]; } }
         public float GameSeconds { get { return (int)this["minutes"] * 60 + (float)this["seconds"]; } }
-
-        public IEnumerable<Unit> Units(Player owner)
-        {
-            return Entities.OfType<Unit>().Where(u => u.MyOwner() == owner);
-        }
 
         /// <summary>The cost of a global order as the player's overlay shows it.</summary>
         public int Shown(Player player, Unit.Stance stance)
         {
-            string field = stance == Unit.Stance.Assault ? "assaultCalCost" : stance == Unit.Stance.Guard ? "guardCalCost" : "suicideCalCost";
-            return (int)typeof(Player).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(player);
-        }
-
-        /// <summary>Holds the left stick for the given updates from when the game reads it, then centres it.</summary>
-        public IEnumerable Hold(float x, float y, int updates, int pad = 0)
-        {
-            Pads[pad].SetStick(x, y);
-            while (GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left == Vector2.Zero)
-                yield return 1;
-            yield return updates;
-            yield return Centre(pad);
-        }
-
-        IEnumerable Centre(int pad)
-        {
-            Pads[pad].SetStick(0, 0);
-            while (GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left != Vector2.Zero)
-                yield return 1;
-        }
-
-        /// <summary>Steers the player's spirit with the stick until its centre is on the target.</summary>
-        public IEnumerable SpiritTo(Player player, Func<Rectangle> target, int pad = 0)
-        {
-            for (int i = 0; !target().Intersects(player.MySpirit().MyCenter()); i++)
-            {
-                if (i > 600)
-                    throw new TimeoutException("the spirit did not reach " + target());
-                Point d = target().Center - player.MySpirit().MyCenter().Center;
-                Pads[pad].SetStick(Axis(d.X), -Axis(d.Y));
-                yield return 1;
-                if (target().Intersects(player.MySpirit().MyCenter()))
-                    yield return Centre(pad);
-            }
-        }
-
-        static float Axis(int d)
-        {
-            return d == 0 ? 0 : Math.Sign(d) * Math.Clamp(Math.Abs(d) / 40f, 0.4f, 1f);
-        }
-
-        /// <summary>Builds the first unit on Guard at the capital (700 of the 1000 at the start for Spring) and waits for it.</summary>
-        public IEnumerable BuildFirstUnit(Player player)
-        {
-            yield return SpiritTo(player, () => player.MyCapital().MeRelative(player.MyOffset()));
-            yield return Press(Buttons.A);
-            yield return Press(Buttons.A);
-            yield return Until(() => Units(player).Any(), "the first unit", 20);
+            return (int)FieldOf(player, stance == Unit.Stance.Assault ? "assaultCalCost" : stance == Unit.Stance.Guard ? "guardCalCost" : "suicideCalCost");
         }
     }
 }

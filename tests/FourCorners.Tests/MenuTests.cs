@@ -1,8 +1,5 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -41,7 +38,7 @@ namespace Four_Corners.Tests
         static IEnumerable Instructions(Play p)
         {
             yield return p.ToMainMenu();
-            yield return Choose(p, "Instructions");
+            yield return p.Choose("Instructions");
             Assert.Equal("Instructions", p.State);
             for (int page = 1; page < 8; page++)
                 yield return p.Press(Buttons.A);
@@ -69,38 +66,38 @@ namespace Four_Corners.Tests
         {
             yield return p.ToMatch();
             Assert.Equal(MediaState.Playing, MediaPlayer.State);
-            Assert.Single(Quarries(p));
+            Assert.Single(p.All<Quary>());
             yield return p.Press(Buttons.Start);
-            yield return Choose(p, "Options");
+            yield return p.Choose("Options");
             Assert.Equal("Options", p.State);
             yield return p.Press(Buttons.A);
             yield return p.Press(Buttons.DPadDown);
             yield return p.Press(Buttons.A);
             yield return p.Press(Buttons.DPadDown);
             yield return p.Press(Buttons.A);
-            Assert.False(Flag(p, typeof(Game1), "sound"));
-            foreach (Type owner in new[] { typeof(Game1), typeof(Unit), typeof(Spire), typeof(Quary) })
-                Assert.False(Flag(p, owner, "soundEffects"), owner.Name);
+            Assert.False((bool)p["sound"]);
+            foreach (object owner in new object[] { p.Game1, typeof(Unit), typeof(Spire), typeof(Quary) })
+                Assert.False((bool)Play.FieldOf(owner, "soundEffects"), owner.ToString());
             Assert.False(Map.golems);
             yield return p.Press(Buttons.B);
-            yield return Choose(p, "Resume");
+            yield return p.Choose("Resume");
             yield return 30;
             Assert.Equal("Playing", p.State);
             Assert.Equal(MediaState.Paused, MediaPlayer.State);
             yield return p.Press(Buttons.Start);
-            yield return Choose(p, "New Game");
+            yield return p.Choose("New Game");
             yield return p.Press(Buttons.A);
             yield return p.Press(Buttons.A);
             yield return p.Press(Buttons.A);
             Assert.Equal("Playing", p.State);
-            Assert.Empty(Quarries(p));
+            Assert.Empty(p.All<Quary>());
             Assert.Equal(MediaState.Stopped, MediaPlayer.State);
             yield return p.Press(Buttons.Start);
-            yield return Choose(p, "Options");
-            yield return Choose(p, "Background Music", "options");
-            Assert.True(Flag(p, typeof(Game1), "sound"));
+            yield return p.Choose("Options");
+            yield return p.Choose("Background Music", "options");
+            Assert.True((bool)p["sound"]);
             yield return p.Press(Buttons.B);
-            yield return Choose(p, "Resume");
+            yield return p.Choose("Resume");
             yield return p.Until(() => MediaPlayer.State == MediaState.Playing, "the music");
         }
 
@@ -113,7 +110,7 @@ namespace Four_Corners.Tests
         static IEnumerable Credits(Play p)
         {
             yield return p.ToMainMenu();
-            yield return Choose(p, "Credits");
+            yield return p.Choose("Credits");
             Assert.Equal("Credits", p.State);
             float top = (float)p["creditsOffset"];
             yield return 20;
@@ -135,7 +132,7 @@ namespace Four_Corners.Tests
             yield return p.ToMainMenu();
             for (int answer = 0; answer < 3; answer++)
             {
-                yield return Choose(p, "Quit");
+                yield return p.Choose("Quit");
                 yield return p.Until(() => !Guide.IsVisible, "the answer");
                 yield return 10;
                 Assert.Equal("MainMenu", p.State);
@@ -151,29 +148,29 @@ namespace Four_Corners.Tests
         static IEnumerable BuyGame(Play p)
         {
             yield return p.ToMainMenu();
-            yield return Choose(p, "Buy Game");
+            yield return p.Choose("Buy Game");
             yield return 10;
             Assert.Equal("MainMenu", p.State);
             Assert.True(Guide.IsTrialMode);
             yield return p.Press(Buttons.A, pad: 1);
-            yield return Choose(p, "New Game");
+            yield return p.Choose("New Game");
             yield return p.Press(Buttons.A);
             yield return p.Press(Buttons.DPadDown);
             yield return p.Press(Buttons.DPadUp);
-            Assert.Equal("Easy", Menu(p, "difficultySelect").getSelectedName());
+            Assert.Equal("Easy", p.Menu("difficultySelect").getSelectedName());
             yield return p.Press(Buttons.B);
-            yield return Choose(p, "Two Player", "typeSelect");
+            yield return p.Choose("Two Player", "typeSelect");
             yield return p.Press(Buttons.DPadUp);
-            Assert.Equal("Summer", Menu(p, "raceSelect").getSelectedName());
+            Assert.Equal("Summer", p.Menu("raceSelect").getSelectedName());
             yield return p.Press(Buttons.DPadDown);
-            Assert.Equal("Spring", Menu(p, "raceSelect").getSelectedName());
+            Assert.Equal("Spring", p.Menu("raceSelect").getSelectedName());
             yield return p.Press(Buttons.A);
             yield return p.Press(Buttons.A, pad: 1);
             yield return p.Press(Buttons.DPadDown);
-            Assert.Equal("Level 1", Menu(p, "levelSelect").getSelectedName());
+            Assert.Equal("Level 1", p.Menu("levelSelect").getSelectedName());
             // Back to the races with both picks freed: the cursor was left on a locked one.
             yield return p.Press(Buttons.B);
-            Assert.Equal("Autumn", Menu(p, "raceSelect").getSelectedName());
+            Assert.Equal("Autumn", p.Menu("raceSelect").getSelectedName());
             yield return p.Press(Buttons.A);
             yield return p.Press(Buttons.A, pad: 1);
             Assert.Equal("RaceSelect", p.State);
@@ -192,37 +189,18 @@ namespace Four_Corners.Tests
             yield return p.ToMainMenu();
             Guide.IsTrialMode = false;
             yield return 2;
-            Menu main = Menu(p, "mainMenu");
+            Menu main = p.Menu("mainMenu");
             Assert.Equal(new[] { "New Game", "Instructions", "Options", "Credits", "Quit" }, Enumerable.Range(0, main.Count).Select(i => main[i]));
             yield return p.Press(Buttons.A);
-            yield return Choose(p, "Hard", "difficultySelect");
+            yield return p.Choose("Hard", "difficultySelect");
             Assert.Equal("RaceSelect", p.State);
-            yield return Choose(p, "Winter", "raceSelect");
+            yield return p.Choose("Winter", "raceSelect");
             Assert.Equal("LevelSelect", p.State);
-            yield return Choose(p, "Level 5", "levelSelect");
+            yield return p.Choose("Level 5", "levelSelect");
             Assert.Equal("Playing", p.State);
             Assert.Equal(5, p["level"]);
             Assert.Equal("Hard", p["difficulty"]);
-            Assert.Equal(Player.Race.Winter, ((Player)p["player1"]).race);
+            Assert.Equal(Player.Race.Winter, p.Side(0).race);
         }
-
-        static Menu Menu(Play p, string field) { return (Menu)p[field]; }
-
-        /// <summary>Steps down the menu with the D-pad to the entry, then presses A.</summary>
-        static IEnumerable Choose(Play p, string entry, string menu = "mainMenu")
-        {
-            for (int i = 0; i < 10 && Menu(p, menu).getSelectedName() != entry; i++)
-                yield return p.Press(Buttons.DPadDown);
-            Assert.True(entry == Menu(p, menu).getSelectedName(), "no " + entry + " in " + menu + "; state " + p.State);
-            yield return p.Press(Buttons.A);
-        }
-
-        static bool Flag(Play p, Type owner, string field)
-        {
-            FieldInfo f = owner.GetField(field, BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance);
-            return (bool)f.GetValue(f.IsStatic ? null : p.Game1);
-        }
-
-        static List<Quary> Quarries(Play p) { return ((List<Entity>)p["Entities"]).OfType<Quary>().ToList(); }
     }
 }

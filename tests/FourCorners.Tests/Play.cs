@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using Microsoft.Xna.Framework;
@@ -113,10 +114,31 @@ namespace Four_Corners.Tests
         /// <summary>A private field of the game.</summary>
         public object this[string field]
         {
-            get { return typeof(Game1).GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(Game1); }
+            get { return FieldOf(Game1, field); }
         }
 
         public string State { get { return this["gameState"].ToString(); } }
+
+        /// <summary>A private field of any object of the game, or a static one of a type.</summary>
+        public static object FieldOf(object o, string field) { return Field(o, field).GetValue(o); }
+
+        /// <summary>Sets a private field of any object of the game.</summary>
+        public static void SetFieldOf(object o, string field, object value) { Field(o, field).SetValue(o, value); }
+
+        static FieldInfo Field(object o, string field)
+        {
+            return (o as Type ?? o.GetType()).GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+        }
+
+        public Menu Menu(string field) { return (Menu)this[field]; }
+
+        /// <summary>The player that pad 0 or 1 drives (player2 is the computer in a one-player match).</summary>
+        public Player Side(int pad) { return (Player)this[pad == 0 ? "player1" : "player2"]; }
+
+        /// <summary>The match's units and places of a kind.</summary>
+        public IEnumerable<T> All<T>() { return ((List<Entity>)this["Entities"]).OfType<T>(); }
+
+        public IEnumerable<Unit> Units(Player owner) { return All<Unit>().Where(u => u.MyOwner() == owner); }
 
         /// <summary>
         /// Holds a button until the game has read it down for a few frames, then lets it go until
@@ -153,15 +175,119 @@ namespace Four_Corners.Tests
             yield return Until(() => State == "MainMenu", "the main menu");
         }
 
-        /// <summary>From the title to a one-player match on Easy as Spring on Level 1.</summary>
-        public IEnumerable ToMatch()
+        /// <summary>
+        /// Holds a pad's button until the game has done what it should, then lets it go and waits
+        /// until the pad reads released.
+        /// </summary>
+        public IEnumerable PressTill(Buttons button, int pad, Func<bool> done, string what)
+        {
+            Pads[pad].Set(button, true);
+            yield return Until(done, what, 5);
+            Pads[pad].Set(button, false);
+            yield return Until(() => GamePad.GetState((PlayerIndex)pad).IsButtonUp(button), "the button let go", 5);
+            yield return 1;
+        }
+
+        /// <summary>Steps down a menu with pad One's D-pad to the entry, then presses A.</summary>
+        public IEnumerable Choose(string entry, string menu = "mainMenu")
+        {
+            for (int i = 0; i < 10 && Menu(menu).getSelectedName() != entry; i++)
+                yield return Press(Buttons.DPadDown);
+            Assert.True(entry == Menu(menu).getSelectedName(), "no " + entry + " in " + menu + "; state " + State);
+            yield return Press(Buttons.A);
+        }
+
+        /// <summary>Holds the left stick for the given updates from when the game reads it, then centres it.</summary>
+        public IEnumerable Hold(float x, float y, int updates, int pad = 0)
+        {
+            Pads[pad].SetStick(x, y);
+            yield return Until(() => GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left != Vector2.Zero, "the stick");
+            yield return updates;
+            yield return Centre(pad);
+        }
+
+        /// <summary>Holds a pad's stick one way until the game has done what it should, then centres it.</summary>
+        public IEnumerable PullTill(int pad, float x, float y, Func<bool> done, string what)
+        {
+            Pads[pad].SetStick(x, y);
+            yield return Until(done, what, 5);
+            yield return Centre(pad);
+            yield return 1;
+        }
+
+        IEnumerable Centre(int pad)
+        {
+            Pads[pad].SetStick(0, 0);
+            yield return Until(() => GamePad.GetState((PlayerIndex)pad).ThumbSticks.Left == Vector2.Zero, "the stick centred");
+        }
+
+        /// <summary>From the title to a one-player match against the computer at a difficulty, as Spring, on a level (Level 6 is the editor).</summary>
+        public IEnumerable ToMatch(string difficulty = "Easy", string level = "Level 1")
         {
             yield return ToMainMenu();
-            foreach (string state in new[] { "DifficultySelect", "RaceSelect", "LevelSelect", "Playing" })
+            yield return PressTill(Buttons.A, 0, () => State == "DifficultySelect", "the difficulty select");
+            yield return Choose(difficulty, "difficultySelect");
+            yield return Until(() => State == "RaceSelect", "the race select");
+            yield return PressTill(Buttons.A, 0, () => State == "LevelSelect", "the level select");
+            yield return Choose(level, "levelSelect");
+            yield return Until(() => State != "LevelSelect", level);
+        }
+
+        /// <summary>From the title to a two-player match on a level (Level 6 is the editor): pad One plays Spring, pad Two Summer.</summary>
+        public IEnumerable ToMatchOfTwo(string level = "Level 1")
+        {
+            yield return ToMainMenu();
+            yield return PressTill(Buttons.A, 1, () => this["Player2ControllerIndex"] != null, "pad Two joined");
+            yield return PressTill(Buttons.A, 0, () => State == "GameTypeSelect", "the game type select");
+            yield return Choose("Two Player", "typeSelect");
+            yield return Until(() => State == "RaceSelect", "the race select");
+            yield return PressTill(Buttons.A, 0, () => this["Player1Race"] != null, "player 1's race");
+            yield return PressTill(Buttons.A, 1, () => State == "LevelSelect", "the level select");
+            yield return Choose(level, "levelSelect");
+            yield return Until(() => State != "LevelSelect", level);
+        }
+
+        /// <summary>Steers a pad's spirit with the stick until its centre is over a spot on its screen, again if it drifts off.</summary>
+        public IEnumerable SpiritTo(int pad, Func<Rectangle> onScreen)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            while (!onScreen().Intersects(Side(pad).MySpirit().MyCenter()))
             {
-                yield return Press(Buttons.A);
-                yield return Until(() => State == state, state);
+                if (clock.Elapsed.TotalSeconds > 10)
+                    throw new TimeoutException("the spirit did not reach " + onScreen() + "; it is at " + Side(pad).MySpirit().MyCenter());
+                Point d = onScreen().Center - Side(pad).MySpirit().MyCenter().Center;
+                Pads[pad].SetStick(Axis(d.X), -Axis(d.Y));
+                yield return 1;
+                if (onScreen().Intersects(Side(pad).MySpirit().MyCenter()))
+                    yield return Centre(pad);
             }
+        }
+
+        static float Axis(int d)
+        {
+            return d == 0 ? 0 : Math.Sign(d) * Math.Clamp(Math.Abs(d) / 40f, 0.4f, 1f);
+        }
+
+        /// <summary>Takes a pad's spirit to its capital, waits for the last build, then builds the unit on the mission as soon as it has the money.</summary>
+        public IEnumerable BuildAtCapital(int pad, Player.SelectedPrototype unit, Unit.Stance mission)
+        {
+            Player p = Side(pad);
+            yield return SpiritTo(pad, () => p.MyCapital().MeRelative(p.MyOffset()));
+            yield return Until(() => !p.IsBuildingUnit(), "the last build", 15);
+            yield return PressTill(Buttons.A, pad, () => p.state == Player.State.Menu, "the build menu");
+            while (p.unitOptions[p.unitOptionsIndex] != unit)
+            {
+                int option = p.unitOptionsIndex;
+                yield return PullTill(pad, 1, 0, () => p.unitOptionsIndex != option, "the next unit");
+            }
+            yield return PullTill(pad, 0, -1, () => p.option == Player.Option.Bottom, "the mission row");
+            while (p.selectedStance[p.selectedStanceIndex] != mission)
+            {
+                int stance = p.selectedStanceIndex;
+                yield return PullTill(pad, 1, 0, () => p.selectedStanceIndex != stance, "the next mission");
+            }
+            yield return Until(() => p.MyCurrency() >= p.unitCost[p.unitOptionsIndex] + p.stanceCost[p.selectedStanceIndex], "the money", 30);
+            yield return PressTill(Buttons.A, pad, () => p.IsBuildingUnit(), "building " + unit + " on " + mission);
         }
     }
 }
