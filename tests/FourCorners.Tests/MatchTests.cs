@@ -120,12 +120,12 @@ namespace Four_Corners.Tests
             yield return p.Press(Buttons.A);
             Assert.Equal(Player.State.Menu, me.state);
 
-            // Sensei on Guard costs 790 + 300, more than the 1000 (1079 after 1.5 s) at the start.
+            // Sensei on Guard costs 790 + 300, more than 1000 (1079 after a payout).
             yield return p.Hold(1, 0, 3);
             yield return p.Hold(1, 0, 3);
             Assert.Equal(Player.SelectedPrototype.Three, me.unitOptions[me.unitOptionsIndex]);
+            Play.SetFieldOf(me, "currency", 1000);
             int money = me.MyCurrency();
-            Assert.True(money < 1090);
             yield return p.Press(Buttons.A);
             Assert.False(me.IsBuildingUnit());
             Assert.Equal(Player.State.Menu, me.state);
