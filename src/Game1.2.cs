@@ -52,7 +52,8 @@ namespace Four_Corners
             }
             // When the window loses focus, the current state is saved in beforeGuide before
             // switching to Paused, and the check against Paused keeps a later frame from
-            // overwriting the saved state with Paused itself.
+            // overwriting the saved state with Paused itself. Play goes on once the window is
+            // active again and the guide is gone.
             if (!base.IsActive && gameState != GameState.Paused)
             {
                 beforeGuide = gameState;
@@ -64,7 +65,7 @@ namespace Four_Corners
                     MediaPlayer.Pause();
                 }
             }
-            else if (!Guide.IsVisible && gameState == GameState.Paused)
+            else if (base.IsActive && !Guide.IsVisible && gameState == GameState.Paused)
             {
                 gameState = beforeGuide;
             }
@@ -128,14 +129,9 @@ namespace Four_Corners
                     {
                         // When nothing is playing, the current map's song starts again from the
                         // top.
+                        // The game loop does not wait for playback to report Playing; while it
+                        // still reports Stopped, a later frame asks for the song again.
                         MediaPlayer.Play(curMap.song());
-                        // Busy-waits until playback reports Playing, so the Stopped check on the
-                        // next frame does not start the song a second time; this blocks the game
-                        // loop until the player starts.
-                        while (MediaPlayer.State != MediaState.Playing)
-                        {
-                            ;
-                        }
                     }
                 }
                 // The weather effects only update during play, so they freeze while a menu is

@@ -250,6 +250,7 @@ namespace Four_Corners
                                 if (loc_temp.MyOwner().ID() != temp.ID())
                                     loc_temp.TakeDamage(temp.MyDamage());
                                 temp.Die();
+                                break;
                             }
                         }
                     }
@@ -265,6 +266,7 @@ namespace Four_Corners
                             if (target_temp.MyOwner().ID() != temp.ID())
                                 target_temp.TakeDamage(temp.MyDamage());
                             temp.Die();
+                            break;
                         }
                     }
                 }
@@ -598,6 +600,7 @@ namespace Four_Corners
                     {
                         customMapSelect.removeMenuItem(customMapSelect[0]);
                         customMapSelect.addMenuItem(customMaps[customMapTopIndex + 5], new Vector2(menuStartPosition.X, menuStartPosition.Y + (menuItemSeparation * 4)));
+                        customMapSelect.selectNextNoWrap();
                         customMapTopIndex++;
                     }
                     else

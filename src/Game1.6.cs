@@ -81,13 +81,13 @@ namespace Four_Corners
                                 }
                                 else if (otherUnit.movementType == Unit.MovementType.Moving)
                                 {
-                                    // Here the other unit is the moving one; the idle current unit
-                                    // pauses while the mover pushes it aside, mirroring the case
-                                    // above.
+                                    // Here the other unit is the moving one; the mover pauses
+                                    // while the idle current unit is nudged aside, mirroring the
+                                    // case above.
                                     if (otherUnit.MyOwner() == curUnit.MyOwner())
                                     {
-                                        curUnit.Wait();
-                                        otherUnit.MoveAwayFromMe(curUnit);
+                                        otherUnit.Wait();
+                                        curUnit.MoveAwayFromMe(otherUnit);
                                     }
                                     else
                                         otherUnit.MoveAwayFrom(curUnit.Me());

@@ -116,14 +116,17 @@ namespace Four_Corners
             try
             {
                 // IndexOf gives -1 for an unknown name and RemoveAt then throws. The empty catch
-                // lets the name removal and count decrement still run.
+                // lets the name removal run, which then leaves the menu as it was.
                 menuTextures.RemoveAt(menuItems.IndexOf(removeThis));
             }
             catch
             {
             }
-            menuItems.Remove(removeThis);
-            menuItemCount--;
+            if (menuItems.Remove(removeThis))
+                menuItemCount--;
+            // A removed last item that was selected leaves the one above it selected.
+            if (curMenuItem == menuItemCount && curMenuItem > 0)
+                curMenuItem--;
         }
         /// <summary>
         /// Drops the name and its position but leaves menuTextures untouched.
@@ -141,10 +144,10 @@ namespace Four_Corners
 
         public void Update(GameTime gameTime) // update
         {
-            // Items named "" act as spacers and are stepped over. Only one step is taken per
-            // update.
+            // Items named "" act as spacers and are stepped over; selectPrev steps over them
+            // upwards itself. Only one step is taken per update, wrapping past the end.
             if (menuItems[curMenuItem] == "")
-                curMenuItem++;
+                selectNext();
 
             // Next's upper bound is exclusive, giving 1..4, one per switch case.
             int RandomSpirit = generator.Next(1, 5);
@@ -277,11 +280,13 @@ namespace Four_Corners
             {
                 curMenuItem = menuItemCount - 1;
             }
+            if (menuItems[curMenuItem] == "")
+                this.selectPrev();
             foreach (String name in ucanttouchthis)
             {
-                // Unlike selectNext there is no all-blocked check here. Every item being blocked
-                // keeps recursing.
-                if (menuItems[curMenuItem] == name)
+                // As in selectNext, the count check stops endless recursion when every item is
+                // blocked.
+                if (menuItems[curMenuItem] == name && ucanttouchthis.Count != menuItems.Count)
                     this.selectPrev();
             }
         }
@@ -291,6 +296,8 @@ namespace Four_Corners
             {
                 curMenuItem--;
             }
+            if (menuItems[curMenuItem] == "")
+                this.selectPrev();
             foreach (String name in ucanttouchthis)
             {
                 // Falls back to the wrapping selectPrev when it lands on a blocked item. So
@@ -300,7 +307,8 @@ namespace Four_Corners
             }
         }
         /// <summary>
-        /// Names not listed here add no entry to the list.
+        /// Names not listed here add a null entry, drawn as text, so the list stays aligned with
+        /// the items.
         /// </summary>
         private void addTexture(List<Texture2D> list, string name)
         {          
@@ -363,6 +371,8 @@ namespace Four_Corners
                 list.Add(game.Content.Load<Texture2D>("Menu/Options/SoundEffects"));
             else if (name == "Golems")
                 list.Add(game.Content.Load<Texture2D>("Menu/Options/Golems"));
+            else
+                list.Add(null);
 
         }
 

@@ -1426,13 +1426,15 @@ namespace Four_Corners
             startLocation = SL;
             // The camera is centred horizontally on the start point and placed 100 pixels above
             // the vertical centre of a 512 by 576 view. It then gets the same clamp as in
-            // OffsetPlayer, using the split-screen width in every case.
+            // OffsetPlayer, with the full-screen width in a one-player game.
             offset = new Vector2(256 - SL.X, 288 - SL.Y - 100);
 
             if (offset.X >= 0)
                 offset.X = 0;
-            else if (offset.X <= -curMap.MyBounds().Width + 512)
+            else if (offset.X <= -curMap.MyBounds().Width + 512 && !OnePlayer)
                 offset.X = -curMap.MyBounds().Width + 512;
+            else if (offset.X <= -curMap.MyBounds().Width + 1024 && OnePlayer)
+                offset.X = -curMap.MyBounds().Width + 1024;
             if (offset.Y >= 0)
                 offset.Y = 0;
             else if (offset.Y <= -curMap.MyBounds().Height + 576)

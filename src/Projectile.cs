@@ -62,10 +62,9 @@ namespace Four_Corners
         //Draws the projectile using the rotation from its source unit
         public void Draw(SpriteBatch sp, Vector2 Offset)
         {
-            Vector2 pos = new Vector2(position.X + Offset.X, position.Y + Offset.Y);
             // Drawing uses the sprite's center as the origin while position is the top-left
-            // corner, so the drawn image sits half a sprite up and left of the collision box
-            // center.
+            // corner, so the image is drawn at the center, over the collision box.
+            Vector2 pos = new Vector2(position.X + Offset.X + sprite.Width / 2, position.Y + Offset.Y + sprite.Height / 2);
             sp.Draw(sprite, pos, null, colour, rotation,
                 new Vector2(sprite.Width / 2, sprite.Height / 2),
                 1f, SpriteEffects.None, 0

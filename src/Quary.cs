@@ -333,7 +333,7 @@ namespace Four_Corners
                    // Taking the second orb completes the capture: both orbs go back to neutral and
                    // the build restarts from zero.
                    orbOwners[1] = p.race;
-                   PlayCaptureOrb();
+                   PlayCaptureSpire();
 
                    // you're back in the spire, you took over the spire!
                    orbOwners[0] = Player.Race.None;

@@ -621,7 +621,7 @@ namespace Four_Corners
                 }
             }
                 //Move toward the enemy capital
-            else if (!EnemyInRange && !StrucInRange)
+            else if (!EnemyInRange && !StrucInRange && enemyCapital != null)
             {
                 Location temp = (Location)enemyTarget;
                 MoveTo(enemyCapital.Me());
@@ -639,7 +639,7 @@ namespace Four_Corners
             if (enemyCapital == null)
             {
                 // Runs only until a capital is cached. If Entities holds no enemy capital,
-                // enemyCapital stays null when it is read below.
+                // enemyCapital stays null and the unit stands where it is.
                 foreach (Entity ent in Entities)
                 {
                     if (ent.kind == Entity.Kind.Location)
@@ -656,6 +656,8 @@ namespace Four_Corners
                     }
                 }
             }
+            if (enemyCapital == null)
+                return;
 
             //Check if enemy is within range and there is a new enemy to set as primary targeting
             float deltaY = (float)Math.Abs(enemyCapital.Me().Center.Y - Me().Center.Y);
@@ -1616,7 +1618,9 @@ namespace Four_Corners
 
 
             // No lower limit is checked on Damage. Hp is clamped to 0 and the unit enters Dying,
-            // and Update turns it Dead after one second.
+            // and Update turns it Dead after one second. A dying or dead unit takes no more.
+            if (state == State.Dying || state == State.Dead)
+                return;
             hp -= Damage;
 
             if (hp <= 0)
@@ -1624,8 +1628,7 @@ namespace Four_Corners
                 hp = 0;
                 state = State.Dying;
 
-                // The kill is credited to the owner's enemy, if there is one. Each further hit on
-                // a unit at 0 hp repeats this branch.
+                // The kill is credited to the owner's enemy, if there is one.
                 if (owner.Enemy != null)
                     owner.Enemy.unitsSlain++;
 

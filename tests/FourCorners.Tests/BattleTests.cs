@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -94,6 +95,32 @@ namespace Four_Corners.Tests
             Assert.Same(computer, p.Side(1));
             Assert.Equal(entities, p.All<Entity>().Take(entities.Count));
             yield return p.Until(() => (float)p["seconds"] > seconds && me.BuildPercentage() > built, "the match going on", 3);
+        }
+
+        [Fact]
+        public void UnitsWithNoEnemyCapitalToGoForStandAndAMovingUnitKeepsItsPathThroughAnIdleAlly()
+        {
+            Play.Run(UnitRules);
+        }
+
+        static IEnumerable UnitRules(Play p)
+        {
+            yield return p.ToMatch();
+            Vector2 at = new Vector2(400, 400);
+            Unit moving = new SpringPrototypeOne(p.Game1, p.Side(0), at, Unit.Stance.Suicide);
+            Unit idle = new SpringPrototypeOne(p.Game1, p.Side(0), at, Unit.Stance.Assault);
+            foreach (Unit unit in new[] { moving, idle })
+            {
+                unit.Update(new GameTime(), new List<Entity>(), new List<Projectile>());
+                Assert.Equal(at, unit.MyPosition());
+            }
+            moving.movementType = Unit.MovementType.Moving;
+            object entities = p["Entities"];
+            Play.SetFieldOf(p.Game1, "Entities", new List<Entity> { moving, idle });
+            p.Game1.Slide();
+            Play.SetFieldOf(p.Game1, "Entities", entities);
+            Assert.Equal(at, moving.MyPosition());
+            Assert.NotEqual(at, idle.MyPosition());
         }
 
         [Fact]

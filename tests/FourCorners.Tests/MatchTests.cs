@@ -1,8 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 namespace Four_Corners.Tests
@@ -75,6 +77,30 @@ namespace Four_Corners.Tests
             yield return p.Until(() => p.Side(1).state == Player.State.ViewMap, "player 2's map view");
             Assert.Equal(Player.State.Alive, p.Side(0).state);
             p.Pads[1].Set(Buttons.A, false);
+        }
+
+        [Fact]
+        public void AMatchWhoseWindowLosesFocusStaysPausedUntilTheFocusComesBack()
+        {
+            Play.Run(FocusLost);
+        }
+
+        static IEnumerable FocusLost(Play p)
+        {
+            yield return p.ToMatch();
+            object platform = Play.FieldOf(p.Game1, "Platform");
+            PropertyInfo active = platform.GetType().GetProperty("IsActive");
+            active.SetValue(platform, false);
+            float seconds = p.GameSeconds;
+            for (int frame = 0; frame < 10; frame++)
+            {
+                yield return 1;
+                Assert.Equal("Paused", p.State);
+            }
+            Assert.Equal(seconds, p.GameSeconds);
+            Assert.Equal(MediaState.Paused, MediaPlayer.State);
+            active.SetValue(platform, true);
+            yield return p.Until(() => p.State == "Playing" && MediaPlayer.State == MediaState.Playing, "the match and its music again");
         }
 
         [Fact]

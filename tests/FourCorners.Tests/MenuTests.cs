@@ -1,7 +1,9 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
@@ -187,10 +189,14 @@ namespace Four_Corners.Tests
         static IEnumerable TrialOff(Play p)
         {
             yield return p.ToMainMenu();
+            yield return p.Press(Buttons.DPadUp);
+            Menu main = p.Menu("mainMenu");
+            Assert.Equal("Quit", main.getSelectedName());
             Guide.IsTrialMode = false;
             yield return 2;
-            Menu main = p.Menu("mainMenu");
             Assert.Equal(new[] { "New Game", "Instructions", "Options", "Credits", "Quit" }, Enumerable.Range(0, main.Count).Select(i => main[i]));
+            // The selection was on the last entry as the entries were taken out: it stays in the menu.
+            Assert.Equal("New Game", main.getSelectedName());
             yield return p.Press(Buttons.A);
             yield return p.Choose("Hard", "difficultySelect");
             Assert.Equal("RaceSelect", p.State);
@@ -201,6 +207,42 @@ namespace Four_Corners.Tests
             Assert.Equal(5, p["level"]);
             Assert.Equal("Hard", p["difficulty"]);
             Assert.Equal(Player.Race.Winter, p.Side(0).race);
+        }
+
+        [Fact]
+        public void MenusStepOverSpacersBothWaysKeepEachItemsTextureAndBearUnknownOrAllBlockedNames()
+        {
+            Play.Run(MenuLists);
+        }
+
+        static IEnumerable MenuLists(Play p)
+        {
+            yield return 1;
+            // A name with no texture and a spacer ("") before a textured item, and a spacer last.
+            Menu menu = new Menu(p.Game1);
+            foreach (string name in new[] { "No Files Found", "", "Quit", "" })
+                menu.addMenuItem(name, Vector2.Zero);
+            Assert.Same(p.Game1.Content.Load<Texture2D>("Menu/MainMenu/Quit"), ((List<Texture2D>)Play.FieldOf(menu, "menuTextures"))[2]);
+            GameTime time = new GameTime();
+            menu.selectPrev();
+            menu.Update(time);
+            Assert.Equal("Quit", menu.getSelectedName());
+            menu.selectPrev();
+            menu.Update(time);
+            Assert.Equal("No Files Found", menu.getSelectedName());
+            menu.selectPrev();
+            menu.selectNext();
+            menu.Update(time);
+            Assert.Equal("No Files Found", menu.getSelectedName());
+            menu.removeMenuItem("Credits");
+            Assert.Equal(4, menu.Count);
+
+            Menu blocked = new Menu(p.Game1);
+            blocked.addMenuItem("Easy", Vector2.Zero);
+            blocked.addMenuItem("Hard", Vector2.Zero);
+            blocked.ucanttouchthis.AddRange(new[] { "Easy", "Hard" });
+            blocked.selectPrev();
+            Assert.Equal("Hard", blocked.getSelectedName());
         }
     }
 }
