@@ -128,9 +128,8 @@ namespace Four_Corners
                     else if (MediaPlayer.State == MediaState.Stopped && gameState == GameState.Playing && sound == true && MediaPlayer.State != MediaState.Playing)
                     {
                         // When nothing is playing, the current map's song starts again from the
-                        // top.
-                        // The game loop does not wait for playback to report Playing; while it
-                        // still reports Stopped, a later frame asks for the song again.
+                        // top. The game loop does not wait for playback to report Playing; while
+                        // it still reports Stopped, a later frame asks for the song again.
                         MediaPlayer.Play(curMap.song());
                     }
                 }
