@@ -88,23 +88,23 @@ namespace Four_Corners
             // Past 90% of the width the cursor is pinned back one pixel inside and the map scrolls
             // 10 pixels. Once the map can scroll no further, the cursor may travel to the real
             // screen edge.
-            if (position.X >= ((1024f * .9f) - sprite.Width) && !IsMaxWest())
+            if (position.X >= ((1024f * .9f) - sprite.Width) && !IsMaxEast())
             {
                 position.X = (1024f * .9f) - sprite.Width - 1;
                 OffsetCursor(new Vector2(-10, 0));
             }
-            else if (position.X >= ((1024f * .9f) - sprite.Width) && IsMaxWest())
+            else if (position.X >= ((1024f * .9f) - sprite.Width) && IsMaxEast())
             {
                 if (position.X > 1024 - sprite.Width) position.X = 1024 - sprite.Width - 1;
             }
 
-            else if (position.X <= (1024f * 0.1f) && !IsMaxEast())
+            else if (position.X <= (1024f * 0.1f) && !IsMaxWest())
             {
                 position.X = (1024f * 0.1f) + 1;
                 OffsetCursor(new Vector2(10, 0));
             }
 
-            else if (position.X <= (1024f * 0.1f) && IsMaxEast())
+            else if (position.X <= (1024f * 0.1f) && IsMaxWest())
             {
                 if (position.X < 0) position.X = 1;
             }
@@ -193,7 +193,7 @@ namespace Four_Corners
             else if (offset.Y <= -Bounds.Height + 576) offset.Y = -Bounds.Height + 576;
         }
 
-        public bool IsMaxEast()
+        public bool IsMaxWest()
         {
             // Exact float comparison works because OffsetCursor writes these boundary values
             // exactly.
@@ -201,7 +201,7 @@ namespace Four_Corners
             else return false;
         }
 
-        public bool IsMaxWest()
+        public bool IsMaxEast()
         {
             if (offset.X == (-Bounds.Width + 1024)) return true;
             else return false;

@@ -467,11 +467,11 @@ namespace Four_Corners
             // width (moving right) or drops to 103 (moving left), the view is offset opposite to
             // the stick by stick times possessed speed. The unit then stays near the edge while
             // the map slides under it, unless the player is already at the max east or west.
-            if (p.MyPossessedUnit().MeRelative(p.MyOffset()).X >= 410 - p.MyPossessedUnit().Me().Width && moveDir.X > 0 && !p.IsMaxWest()) //move camera
+            if (p.MyPossessedUnit().MeRelative(p.MyOffset()).X >= 410 - p.MyPossessedUnit().Me().Width && moveDir.X > 0 && !p.IsMaxEast()) //move camera
             {
                 p.OffsetPlayer(new Vector2(-moveDir.X * p.MyPossessedUnit().MyPossessedSpeed(), 0));
             }
-            else if (p.MyPossessedUnit().MeRelative(p.MyOffset()).X <= 103 && moveDir.X < 0 && !p.IsMaxEast()) //move camera
+            else if (p.MyPossessedUnit().MeRelative(p.MyOffset()).X <= 103 && moveDir.X < 0 && !p.IsMaxWest()) //move camera
             {
                 p.OffsetPlayer(new Vector2(-moveDir.X * p.MyPossessedUnit().MyPossessedSpeed(), 0));
             }

@@ -1214,14 +1214,14 @@ namespace Four_Corners
             else if (offset.Y <= -curMap.MyBounds().Height + 576)
                 offset.Y = -curMap.MyBounds().Height + 576;
         }
-        public bool IsMaxEast()
+        public bool IsMaxWest()
         {
             if (offset.X == 0)
                 return true;
             else
                 return false;
         }
-        public bool IsMaxWest()
+        public bool IsMaxEast()
         {
             if(!OnePlayer)
             {

@@ -69,32 +69,32 @@ namespace Four_Corners
                 if (!OnePlayer)
                 {
                     // Check bounds
-                    if (position.X >= 1024 * 0.4f - sprite.Width && !owner.IsMaxWest())
+                    if (position.X >= 1024 * 0.4f - sprite.Width && !owner.IsMaxEast())
                     {
                         // Two-player mode uses the left 40% of a 1024-wide screen. The spirit is
                         // held 1 pixel inside the band and the view scrolls 10 pixels instead, so
                         // the branch fires again on the next push.
                         position.X = 1024 * 0.4f - sprite.Width-1;
-                        // Scrolling happens only while the owner is not at the map's west limit.
+                        // Scrolling happens only while the owner is not at the map's east limit.
                         // At the limit the spirit may continue up to the half-screen border, 512
                         // minus the sprite width.
                         owner.OffsetPlayer(new Vector2(-10, 0));
                     }
-                    else if (position.X >= 1024 * 0.4f - sprite.Width && owner.IsMaxWest())
+                    else if (position.X >= 1024 * 0.4f - sprite.Width && owner.IsMaxEast())
                     {
                         // Then check the view border
                         if (position.X > 1024 / 2 - sprite.Width)
                             position.X = 512 - sprite.Width - 1;
                     }
 
-                    else if (position.X <= 1024 * 0.1f && !owner.IsMaxEast())
+                    else if (position.X <= 1024 * 0.1f && !owner.IsMaxWest())
                     {
                         // The left band ends at 10% of 1024, which is 102.4. The spirit is parked
                         // at 103.4 while the view scrolls the other way.
                         position.X = 1024 * 0.1f + 1;
                         owner.OffsetPlayer(new Vector2(10, 0));
                     }
-                    else if (position.X <= 1024 * 0.1f && owner.IsMaxEast())
+                    else if (position.X <= 1024 * 0.1f && owner.IsMaxWest())
                     {
                         // Then check the view border
                         if (position.X < 0)
@@ -105,25 +105,25 @@ namespace Four_Corners
                 else
                 {
                     // Check bounds
-                    if (position.X >= 1024 * 0.9f - sprite.Width && !owner.IsMaxWest())
+                    if (position.X >= 1024 * 0.9f - sprite.Width && !owner.IsMaxEast())
                     {
                         // One-player mode uses the full 1024 width, so the right band starts at
                         // 921.6 minus the sprite width.
                         position.X = 1024 * 0.9f - sprite.Width-1;
                         owner.OffsetPlayer(new Vector2(-10, 0));
                     }
-                    else if (position.X >= 1024 * 0.9f - sprite.Width && owner.IsMaxWest())
+                    else if (position.X >= 1024 * 0.9f - sprite.Width && owner.IsMaxEast())
                     {
                         // Then check the view border
                         if (position.X > 1024 - sprite.Width)
                             position.X = 1024 - sprite.Width-1;
                     }
-                    else if (position.X <= 1024 * 0.1f && !owner.IsMaxEast())
+                    else if (position.X <= 1024 * 0.1f && !owner.IsMaxWest())
                     {
                         position.X = 1024 * 0.1f + 1;
                         owner.OffsetPlayer(new Vector2(10, 0));
                     }
-                    else if (position.X <= 1024 * 0.1f && owner.IsMaxEast())
+                    else if (position.X <= 1024 * 0.1f && owner.IsMaxWest())
                     {
                         // Then check the view border
                         if (position.X < 0)
