@@ -105,24 +105,24 @@ namespace Four_Corners
                         {
                             //you're in range of an aura
                             if (player1.race == Player.Race.Winter && un.MyOwner() != player1)
-                                un.EffectedByWinterAura = true;
+                                un.AffectedByWinterAura = true;
                             else if (player1.race == Player.Race.Autumn && un.MyOwner() == player1)
-                                un.EffectedByAutumnAura = true;
+                                un.AffectedByAutumnAura = true;
                             else if (player1.race == Player.Race.Spring && un.MyOwner() == player1)
-                                un.EffectedBySpringAura = true;
+                                un.AffectedBySpringAura = true;
                             else if (player1.race == Player.Race.Summer && un.MyOwner() != player1)
-                                un.EffectedBySummerAura = true;
+                                un.AffectedBySummerAura = true;
                         }
                         else
                         {
                             if (player1.race == Player.Race.Winter && un.MyOwner() != player1)
-                                un.EffectedByWinterAura = false;
+                                un.AffectedByWinterAura = false;
                             else if (player1.race == Player.Race.Autumn && un.MyOwner() == player1)
-                                un.EffectedByAutumnAura = false;
+                                un.AffectedByAutumnAura = false;
                             else if (player1.race == Player.Race.Spring && un.MyOwner() == player1)
-                                un.EffectedBySpringAura = false;
+                                un.AffectedBySpringAura = false;
                             else if (player1.race == Player.Race.Summer && un.MyOwner() != player1)
-                                un.EffectedBySummerAura = false;
+                                un.AffectedBySummerAura = false;
                         }
                          }
 
@@ -140,13 +140,13 @@ namespace Four_Corners
                     {
                         Unit un = (Unit)u;
                         if (player1.race == Player.Race.Winter && un.MyOwner() != player1)
-                            un.EffectedByWinterAura = false;
+                            un.AffectedByWinterAura = false;
                         else if (player1.race == Player.Race.Autumn && un.MyOwner() == player1)
-                            un.EffectedByAutumnAura = false;
+                            un.AffectedByAutumnAura = false;
                         else if (player1.race == Player.Race.Spring && un.MyOwner() == player1)
-                            un.EffectedBySpringAura = false;
+                            un.AffectedBySpringAura = false;
                         else if (player1.race == Player.Race.Summer && un.MyOwner() != player1)
-                            un.EffectedBySummerAura = false;
+                            un.AffectedBySummerAura = false;
 
                     }
                 }
@@ -171,24 +171,24 @@ namespace Four_Corners
                         {
                             //you're in range of an aura
                             if (player2.race == Player.Race.Winter && un.MyOwner() != player2)
-                                un.EffectedByWinterAura = true;
+                                un.AffectedByWinterAura = true;
                             else if (player2.race == Player.Race.Autumn && un.MyOwner() == player2)
-                                un.EffectedByAutumnAura = true;
+                                un.AffectedByAutumnAura = true;
                             else if (player2.race == Player.Race.Spring && un.MyOwner() == player2)
-                                un.EffectedBySpringAura = true;
+                                un.AffectedBySpringAura = true;
                             else if (player2.race == Player.Race.Summer && un.MyOwner() != player2)
-                                un.EffectedBySummerAura = true;
+                                un.AffectedBySummerAura = true;
                         }
                         else
                         {
                             if (player2.race == Player.Race.Winter && un.MyOwner() != player2)
-                                un.EffectedByWinterAura = false;
+                                un.AffectedByWinterAura = false;
                             else if (player2.race == Player.Race.Autumn && un.MyOwner() == player2)
-                                un.EffectedByAutumnAura = false;
+                                un.AffectedByAutumnAura = false;
                             else if (player2.race == Player.Race.Spring && un.MyOwner() == player2)
-                                un.EffectedBySpringAura = false;
+                                un.AffectedBySpringAura = false;
                             else if (player2.race == Player.Race.Summer && un.MyOwner() != player2)
-                                un.EffectedBySummerAura = false;
+                                un.AffectedBySummerAura = false;
                         }
                          }
 
@@ -206,13 +206,13 @@ namespace Four_Corners
                     {
                         Unit un = (Unit)u;
                         if (player2.race == Player.Race.Winter && un.MyOwner() != player2)
-                            un.EffectedByWinterAura = false;
+                            un.AffectedByWinterAura = false;
                         else if (player2.race == Player.Race.Autumn && un.MyOwner() == player2)
-                            un.EffectedByAutumnAura = false;
+                            un.AffectedByAutumnAura = false;
                         else if (player2.race == Player.Race.Spring && un.MyOwner() == player2)
-                            un.EffectedBySpringAura = false;
+                            un.AffectedBySpringAura = false;
                         else if (player2.race == Player.Race.Summer && un.MyOwner() != player2)
-                            un.EffectedBySummerAura = false;
+                            un.AffectedBySummerAura = false;
 
                     }
                 }

@@ -183,10 +183,10 @@ namespace Four_Corners
         /// Used for when a unit comes near summer aura (damage over time)
         /// </summary>
         public float summerAuraTimer = 0;
-        public bool EffectedBySummerAura = false;
-        public bool EffectedByWinterAura = false;
-        public bool EffectedByAutumnAura = false;
-        public bool EffectedBySpringAura = false;
+        public bool AffectedBySummerAura = false;
+        public bool AffectedByWinterAura = false;
+        public bool AffectedByAutumnAura = false;
+        public bool AffectedBySpringAura = false;
         public int winterDamageBonus = 0;
         public int autumnDamageBonus = 0;
         /// <summary>
@@ -201,7 +201,7 @@ namespace Four_Corners
 
             //Checks we are in a geothermal room to do damage over time.
             //Can be combatted by spring aura
-            if (EffectedBySummerAura)
+            if (AffectedBySummerAura)
             {
                 // Summer aura does 10 damage each time two seconds accumulate, about 5 hp per
                 // second. Leaving the aura resets the timer, so partial progress is lost.
@@ -215,7 +215,7 @@ namespace Four_Corners
             else
                 summerAuraTimer = 0;
 
-                if (EffectedBySpringAura)
+                if (AffectedBySpringAura)
             {
                 springAuraTimer += (float)gt.ElapsedGameTime.Milliseconds / 1000.0f;
                 // Spring aura heals 1 hp per 0.2 seconds, about 5 hp per second. The heal is
@@ -230,7 +230,7 @@ namespace Four_Corners
             }
             else
                 springAuraTimer = 0;
-            if (EffectedByAutumnAura)
+            if (AffectedByAutumnAura)
             {
                 // The bonus is 10% of base damage, truncated. For example, damage 25 gives +2 and
                 // damage 9 gives 0.
@@ -240,7 +240,7 @@ namespace Four_Corners
             {
                 autumnDamageBonus = 0;
             }
-            if (EffectedByWinterAura)
+            if (AffectedByWinterAura)
             {
                 // This is a penalty. The (int) cast truncates toward zero, so damage 25 gives -2.
                 // Both bonuses are added to every normal projectile's damage in ShootProjectile.

@@ -219,7 +219,7 @@ namespace Four_Corners.Tests
             Assert.Same(unit, me.MyPossessedUnit());
             yield return p.Until(() => me.possessTimer >= 1, "the possession");
             Assert.Equal(Unit.State.Possessed, unit.state);
-            Assert.True(unit.EffectedBySpringAura, "the Spring aura acts around the possessed unit");
+            Assert.True(unit.AffectedBySpringAura, "the Spring aura acts around the possessed unit");
 
             Vector2 at = unit.MyPosition();
             yield return p.Hold(0, -1, 20);
@@ -242,7 +242,7 @@ namespace Four_Corners.Tests
             yield return p.Until(() => me.state == Player.State.Alive, "the release");
             Assert.Null(me.MyPossessedUnit());
             Assert.Equal(Unit.State.Alive, unit.state);
-            Assert.False(unit.EffectedBySpringAura);
+            Assert.False(unit.AffectedBySpringAura);
         }
     }
 
