@@ -413,7 +413,7 @@ namespace Four_Corners
                 currencyTimer = 0f;
             }
 
-            //Unpossession Death Fix
+            //Unpossess at once when the possessed unit dies
             if ( !(possessedUnit == null) )
             {
                 // When the possessed unit is killed, control has to return to the spirit right
@@ -482,7 +482,7 @@ namespace Four_Corners
                    }
             }
 
-            //Possesssing transition overlay
+            //Possessing transition overlay
             if (possessedUnit != null)
                 possessTimer += gt.ElapsedGameTime.Milliseconds / 1000.0f;
             // This test runs even when possessedUnit is null. It is only reached with a nonzero
@@ -511,7 +511,7 @@ namespace Four_Corners
             }
 
 
-            //Calculating Casualties for Assign Mission Overlay (CalCost)
+            //Cost of switching all eligible units to each mission, for the Assign Mission overlay (CalCost)
             suicideCalCost = 0;
             assaultCalCost = 0;
             guardCalCost = 0;
@@ -562,8 +562,8 @@ namespace Four_Corners
                     selectedStanceIndex = 0;
             }
 
-            // This runs after the block above, so it overrides it: while a non-Essence unit is
-            // possessed, the index is always forced back into the 0 to 2 range.
+            // No entity's kind is Essence (an Essence's kind is Unit), so for any possessed unit
+            // this repeats the else branch above: the index goes back into the 0 to 2 range.
             if (possessedUnit != null)
                 if (possessedUnit.kind != Entity.Kind.Essence)
                 {
@@ -614,37 +614,37 @@ namespace Four_Corners
             sp.DrawString(mainFont, "Currency: " + currency.ToString(), new Vector2(10, 45), Color.White);
 
             //Display Calculated Cost
-            int one = 0, two = 0, three = 0;
-            // one, two and three count the extra digits in each cost, and each extra digit moves
-            // the text 5 pixels left so that the number stays centred. For example, 500 has three
-            // digits, so it is shifted 10 pixels.
-            if (guardCalCost > 9) { one++; }
-            if (guardCalCost > 99) { one++; }
-            if (guardCalCost > 999) { one++; }
-            if (guardCalCost > 9999) { one++; }
+            int guardDigits = 0, assaultDigits = 0, suicideDigits = 0;
+            // guardDigits, assaultDigits and suicideDigits count the extra digits in each cost, and
+            // each extra digit moves the text 5 pixels left so that the number stays centred. For
+            // example, 500 has three digits, so it is shifted 10 pixels.
+            if (guardCalCost > 9) { guardDigits++; }
+            if (guardCalCost > 99) { guardDigits++; }
+            if (guardCalCost > 999) { guardDigits++; }
+            if (guardCalCost > 9999) { guardDigits++; }
 
-            if (assaultCalCost > 9) { two++; }
-            if (assaultCalCost > 99) { two++; }
-            if (assaultCalCost > 999) { two++; }
-            if (assaultCalCost > 9999) { two++; }
+            if (assaultCalCost > 9) { assaultDigits++; }
+            if (assaultCalCost > 99) { assaultDigits++; }
+            if (assaultCalCost > 999) { assaultDigits++; }
+            if (assaultCalCost > 9999) { assaultDigits++; }
 
-            if (suicideCalCost > 9) { three++; }
-            if (suicideCalCost > 99) { three++; }
-            if (suicideCalCost > 999) { three++; }
-            if (suicideCalCost > 9999) { three++; }
+            if (suicideCalCost > 9) { suicideDigits++; }
+            if (suicideCalCost > 99) { suicideDigits++; }
+            if (suicideCalCost > 999) { suicideDigits++; }
+            if (suicideCalCost > 9999) { suicideDigits++; }
 
             if (displayTopTips)
             {
                 if (state == State.Alive || state == State.Dead || state == State.Possessing)
                 {
                     //Guard Icon + Calculated Cost
-                    sp.DrawString(mainFont, guardCalCost.ToString(), new Vector2(52 - one * 5, 145), Color.White);
+                    sp.DrawString(mainFont, guardCalCost.ToString(), new Vector2(52 - guardDigits * 5, 145), Color.White);
                     
                     //Assault Icon + Calculated Cost
-                    sp.DrawString(mainFont, assaultCalCost.ToString(), new Vector2(36 - two * 5 + buttonD.Width/2, buttonD.Height + 85 +5 ), Color.White);
+                    sp.DrawString(mainFont, assaultCalCost.ToString(), new Vector2(36 - assaultDigits * 5 + buttonD.Width/2, buttonD.Height + 85 +5 ), Color.White);
                     
                     //Suicide Icon + Calculated Cost
-                    sp.DrawString(mainFont, suicideCalCost.ToString(), new Vector2(16 - three * 5 + buttonD.Width, 145), Color.White);
+                    sp.DrawString(mainFont, suicideCalCost.ToString(), new Vector2(16 - suicideDigits * 5 + buttonD.Width, 145), Color.White);
                 }
             }
 
@@ -655,9 +655,8 @@ namespace Four_Corners
                 Vector2 buttonALocation = new Vector2(40, 526 - buttonA.Height);
                 Vector2 buttonBLocation = new Vector2(70, 476 - buttonB.Height);
                 Vector2 buttonYLocation = new Vector2(40, 426 - buttonY.Height);
-                // This local hides the buttonD texture field, which is why the texture is reached
-                // through this.buttonD below.
-                Vector2 buttonD = new Vector2(40, 85);
+                // Where the D-pad prompt, or RB when the top tips are hidden, is drawn.
+                Vector2 buttonDLocation = new Vector2(40, 85);
 
                 if (tipA != "" && displayBotTips)
                 {
@@ -676,14 +675,14 @@ namespace Four_Corners
                     sp.DrawString(outlineFont, tipY, new Vector2(buttonYLocation.X + 35, buttonYLocation.Y + 5), Color.White);
                 }
 
-                //Dpad Down Button w/ Label
+                //Dpad Down Button
                 if (displayTopTips)
-                    sp.Draw(this.buttonD, buttonD, Color.White);
+                    sp.Draw(buttonD, buttonDLocation, Color.White);
 
                 //Right/Left Button Prompts
                 if (!displayTopTips)
                 {
-                    sp.Draw(buttonRB, buttonD, Color.White);
+                    sp.Draw(buttonRB, buttonDLocation, Color.White);
                 }
                 if (!displayBotTips)
                 {
@@ -729,8 +728,8 @@ namespace Four_Corners
 
 
             Rectangle actionRec, spriteRec;
-            #region Changes
-            int i;
+            #region Two-player and one-player layouts
+            int cost;
             if (gameType == Game1.GameType.TwoPlayer)
             {
                 actionRec = new Rectangle(256 - guardIcon.Width / 2, 304, guardIcon.Width, guardIcon.Height);            
@@ -739,13 +738,12 @@ namespace Four_Corners
                 
                 if (!IsBuildingUnit()){
                 sp.Draw(menuPopup, new Vector2(81,88), Color.White);
-                i =0;
                 // The price shown is the unit cost plus the mission cost, found by index. This
                 // relies on unitCost being in the same order as unitOptions and stanceCost in the
                 // same order as selectedStance.
-                i=unitCost[unitOptionsIndex] + stanceCost[selectedStanceIndex];
+                cost=unitCost[unitOptionsIndex] + stanceCost[selectedStanceIndex];
                 sp.DrawString(mainFont, "Cost:", new Vector2(226, 108), Color.White);
-                sp.DrawString(mainFont, "" + i, new Vector2(226,128), Color.Yellow);
+                sp.DrawString(mainFont, "" + cost, new Vector2(226,128), Color.Yellow);
                 
                 if (option == Option.Top)
                 {
@@ -844,10 +842,9 @@ namespace Four_Corners
                 
                 if (!IsBuildingUnit()){
                 sp.Draw(menuPopup, new Vector2(337,88), Color.White);
-                i = 0;
-                i=unitCost[unitOptionsIndex] + stanceCost[selectedStanceIndex];
+                cost=unitCost[unitOptionsIndex] + stanceCost[selectedStanceIndex];
                 sp.DrawString(mainFont, "Cost:", new Vector2(482, 108), Color.White);
-                sp.DrawString(mainFont, "" + i, new Vector2(482,128), Color.Yellow);
+                sp.DrawString(mainFont, "" + cost, new Vector2(482,128), Color.Yellow);
 
 
                 if (option == Option.Top)
@@ -949,23 +946,22 @@ namespace Four_Corners
                 action = findGolemIcon;
             else if (buildStance == Unit.Stance.Move)
                 action = moveIcon;
-            #region Changes
+            #region Two-player and one-player layouts
             if (gameType == Game1.GameType.TwoPlayer)
             {
                 sp.Draw(buildingMenu, new Vector2(81, 88), Color.White);
          
                 sp.DrawString(mainFont, "Building...", new Vector2(216, 363), Color.Black);
-                // The local timer here is the build progress from 0 to 100, and it hides the match
-                // timer field. It matches BuildPercentage.
-                float timer = 0;
+                // buildPercent is the build progress from 0 to 100, as in BuildPercentage.
+                float buildPercent = 0;
                 if (buildingUnit1)
-                    timer = buildTimer / unit1BuildTime * 100;
+                    buildPercent = buildTimer / unit1BuildTime * 100;
                 else if (buildingUnit2)
-                    timer = buildTimer / unit2BuildTime * 100;
+                    buildPercent = buildTimer / unit2BuildTime * 100;
                 else if (buildingUnit3)
-                    timer = buildTimer / unit3BuildTime * 100;
+                    buildPercent = buildTimer / unit3BuildTime * 100;
                 else if (buildingUnit4)
-                    timer = buildTimer / unit4BuildTime * 100;
+                    buildPercent = buildTimer / unit4BuildTime * 100;
                     float maxbartimer = 0;
                     sp.Draw(barBegin, new Vector2(151, 338), Color.Gray);
                     // The grey track is always 98 segments at 2 pixels each. The gold fill draws
@@ -979,7 +975,7 @@ namespace Four_Corners
                     sp.Draw(barEnd, new Vector2(354, 338), Color.Gray);    
 
                     sp.Draw(barBegin, new Vector2(151, 338), Color.Gold);
-                    for (int j = 0; j < (int)timer; j++)
+                    for (int j = 0; j < (int)buildPercent; j++)
                     {
                         sp.Draw(bar, new Vector2(158 + 2 * j, 338), Color.Gold);
                         maxbartimer = j;
@@ -1002,15 +998,15 @@ namespace Four_Corners
                 sp.Draw(buildingMenu, new Vector2(337, 88), Color.White);
          
                 sp.DrawString(mainFont, "Building...", new Vector2(472, 363), Color.Black);
-                float timer = 0;
+                float buildPercent = 0;
                 if (buildingUnit1)
-                    timer = buildTimer / unit1BuildTime * 100;
+                    buildPercent = buildTimer / unit1BuildTime * 100;
                 else if (buildingUnit2)
-                    timer = buildTimer / unit2BuildTime * 100;
+                    buildPercent = buildTimer / unit2BuildTime * 100;
                 else if (buildingUnit3)
-                    timer = buildTimer / unit3BuildTime * 100;
+                    buildPercent = buildTimer / unit3BuildTime * 100;
                 else if (buildingUnit4)
-                    timer = buildTimer / unit4BuildTime * 100;
+                    buildPercent = buildTimer / unit4BuildTime * 100;
                     float maxbartimer = 0;
                     sp.Draw(barBegin, new Vector2(407, 338), Color.Gray);
                     for (int j = 0; j < 98; j++)
@@ -1021,7 +1017,7 @@ namespace Four_Corners
                     sp.Draw(barEnd, new Vector2(610, 338), Color.Gray);    
 
                     sp.Draw(barBegin, new Vector2(407, 338), Color.Gold);
-                    for (int j = 0; j < (int)timer; j++)
+                    for (int j = 0; j < (int)buildPercent; j++)
                     {
                         sp.Draw(bar, new Vector2(414 + 2 * j, 338), Color.Gold);
                         maxbartimer = j;
@@ -1045,13 +1041,13 @@ namespace Four_Corners
         public void DrawUnitMenu(SpriteBatch sp)
         {
             Rectangle actionRec, spriteRec;
-            Vector2 name;
+            Vector2 descriptionLocation;
             string description;
-            #region Changes
+            #region Two-player and one-player layouts
             if (gameType == Game1.GameType.TwoPlayer)
             {
                 actionRec = new Rectangle(256 - guardIcon.Width / 2, 304, guardIcon.Width, guardIcon.Height);
-                name = new Vector2(131, 133);
+                descriptionLocation = new Vector2(131, 133);
                 description = "";
                 sp.Draw(unitPopup, new Vector2(81, 88), Color.White);
                 sp.DrawString(mainFont, stanceCost[selectedStanceIndex].ToString(), new Vector2(239, 368), Color.Black);
@@ -1094,13 +1090,13 @@ namespace Four_Corners
                 }
 
 
-                sp.DrawString(mainFont, description, name, Color.Bisque);
+                sp.DrawString(mainFont, description, descriptionLocation, Color.Bisque);
             }
 
             else if (gameType == Game1.GameType.OnePlayer)
             {
                 actionRec = new Rectangle(512 - guardIcon.Width / 2, 304, guardIcon.Width, guardIcon.Height);
-                name = new Vector2(387, 133);
+                descriptionLocation = new Vector2(387, 133);
                 description = "";
                 sp.Draw(unitPopup, new Vector2(337, 88), Color.White);
                 sp.DrawString(mainFont, stanceCost[selectedStanceIndex].ToString(), new Vector2(495, 368), Color.Black);
@@ -1143,33 +1139,33 @@ namespace Four_Corners
                 }
 
 
-                sp.DrawString(mainFont, description, name, Color.Bisque);
+                sp.DrawString(mainFont, description, descriptionLocation, Color.Bisque);
             }
             #endregion
         }
 
         public void DrawViewMap(SpriteBatch sp)
         {
-            Rectangle currentView, mb, miniFront;
-            #region Changes
+            Rectangle currentView, miniBack, miniFront;
+            #region Two-player and one-player layouts
             if (gameType == Game1.GameType.TwoPlayer)
             {
                 currentView = new Rectangle(141, 173, 230, 230);
-                mb = new Rectangle(119, 151, 298, 298);
+                miniBack = new Rectangle(119, 151, 298, 298);
                 // The frame overlay is centred on the backdrop horizontally, moved 10 pixels left,
                 // and placed across its bottom edge. The sizes come from the textures, not from
                 // the 298-pixel rectangle.
-                miniFront = new Rectangle(mb.X + miniMapBack.Width / 2 - miniMapFront.Width / 2 -10, mb.Y + miniMapBack.Height - miniMapFront.Height / 2 - 27, miniMapFront.Width, miniMapFront.Height);
-                sp.Draw(miniMapBack, mb, Color.White);
+                miniFront = new Rectangle(miniBack.X + miniMapBack.Width / 2 - miniMapFront.Width / 2 -10, miniBack.Y + miniMapBack.Height - miniMapFront.Height / 2 - 27, miniMapFront.Width, miniMapFront.Height);
+                sp.Draw(miniMapBack, miniBack, Color.White);
                 sp.Draw(curMap.MyMiniMap(), currentView, Color.White);
                 sp.Draw(miniMapFront, miniFront, Color.White);
             }
             else if (gameType == Game1.GameType.OnePlayer)
             {
                 currentView = new Rectangle(397, 173, 230, 230);
-                mb = new Rectangle(375, 151, 298, 298);
-                miniFront = new Rectangle(mb.X + miniMapBack.Width / 2 - miniMapFront.Width / 2 -10, mb.Y + miniMapBack.Height - miniMapFront.Height / 2 - 27, miniMapFront.Width, miniMapFront.Height);
-                sp.Draw(miniMapBack, mb, Color.White);
+                miniBack = new Rectangle(375, 151, 298, 298);
+                miniFront = new Rectangle(miniBack.X + miniMapBack.Width / 2 - miniMapFront.Width / 2 -10, miniBack.Y + miniMapBack.Height - miniMapFront.Height / 2 - 27, miniMapFront.Width, miniMapFront.Height);
+                sp.Draw(miniMapBack, miniBack, Color.White);
                 sp.Draw(curMap.MyMiniMap(), currentView, Color.White);
                 sp.Draw(miniMapFront, miniFront, Color.White);
             }
@@ -1456,46 +1452,46 @@ namespace Four_Corners
             if(race == Race.Winter)
             {
                 if (unitOptions[unitOptionsIndex] == SelectedPrototype.One)
-                    Entities.Add((Entity)new WinterPrototypeOne(g, this, pos, stance));
+                    Entities.Add(new WinterPrototypeOne(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Two)
-                    Entities.Add((Entity)new WinterPrototypeTwo(g, this, pos, stance));
+                    Entities.Add(new WinterPrototypeTwo(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Three)
-                    Entities.Add((Entity)new WinterPrototypeThree(g, this, pos, stance));
+                    Entities.Add(new WinterPrototypeThree(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Essence)
-                    Entities.Add((Entity)new Essence(g, this, pos, stance));
+                    Entities.Add(new Essence(g, this, pos, stance));
             }
             else if(race == Race.Spring)
             {
                 if (unitOptions[unitOptionsIndex] == SelectedPrototype.One)
-                    Entities.Add((Entity)new SpringPrototypeOne(g, this, pos, stance));
+                    Entities.Add(new SpringPrototypeOne(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Two)
-                    Entities.Add((Entity)new SpringPrototypeTwo(g, this, pos, stance));
+                    Entities.Add(new SpringPrototypeTwo(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Three)
-                    Entities.Add((Entity)new SpringPrototypeThree(g, this, pos, stance));
+                    Entities.Add(new SpringPrototypeThree(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Essence)
-                    Entities.Add((Entity)new Essence(g, this, pos, stance));
+                    Entities.Add(new Essence(g, this, pos, stance));
             }
             else if(race == Race.Autumn)
             {
                 if (unitOptions[unitOptionsIndex] == SelectedPrototype.One)
-                    Entities.Add((Entity)new AutumnPrototypeOne(g, this, pos, stance));
+                    Entities.Add(new AutumnPrototypeOne(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Two)
-                    Entities.Add((Entity)new AutumnPrototypeTwo(g, this, pos, stance));
+                    Entities.Add(new AutumnPrototypeTwo(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Three)
-                    Entities.Add((Entity)new AutumnPrototypeThree(g, this, pos, stance));
+                    Entities.Add(new AutumnPrototypeThree(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Essence)
-                    Entities.Add((Entity)new Essence(g, this, pos, stance));
+                    Entities.Add(new Essence(g, this, pos, stance));
             }
             else if(race == Race.Summer)
             {
                 if (unitOptions[unitOptionsIndex] == SelectedPrototype.One)
-                    Entities.Add((Entity)new SummerPrototypeOne(g, this, pos, stance));
+                    Entities.Add(new SummerPrototypeOne(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Two)
-                    Entities.Add((Entity)new SummerPrototypeTwo(g, this, pos, stance));
+                    Entities.Add(new SummerPrototypeTwo(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Three)
-                    Entities.Add((Entity)new SummerPrototypeThree(g, this, pos, stance));
+                    Entities.Add(new SummerPrototypeThree(g, this, pos, stance));
                 else if (unitOptions[unitOptionsIndex] == SelectedPrototype.Essence)
-                    Entities.Add((Entity)new Essence(g, this, pos, stance));
+                    Entities.Add(new Essence(g, this, pos, stance));
             }
 
             // A finished build closes the build menu if it is still open.
@@ -1517,17 +1513,17 @@ AIHaltTimer = cooldown;
 }
                 if (!IsBuildingUnit() && AIHaltTimer == cooldown)
                 {
-                    unitOptionsIndex = randGen.Next(0, 4); //for Easy, randomize normally
-                    int type;
+                    unitOptionsIndex = randGen.Next(0, unitOptions.Length); //for Easy, randomize normally
+                    int stanceIndex;
                     Unit.Stance stance = Unit.Stance.Guard;
                     if (unitOptionsIndex != 3)
                     {
-                        type = randGen.Next(0, 3);
-                        if (type == 0)
+                        stanceIndex = randGen.Next(0, 3);
+                        if (stanceIndex == 0)
                             stance = Unit.Stance.Guard;
-                        else if (type == 1)
+                        else if (stanceIndex == 1)
                             stance = Unit.Stance.Assault;
-                        else if (type == 2)
+                        else if (stanceIndex == 2)
                             stance = Unit.Stance.Suicide;
                         // During the first 30 seconds of the match, Easy always builds guards,
                         // although it still charges the cost of whatever mission was rolled.
@@ -1538,17 +1534,17 @@ AIHaltTimer = cooldown;
                     }
                     else
                     {
-                        type = randGen.Next(3, 5);
-                        if (type == 3)
+                        stanceIndex = randGen.Next(3, 5);
+                        if (stanceIndex == 3)
                             stance = Unit.Stance.Move;
-                        else if (type == 4)
+                        else if (stanceIndex == 4)
                             stance = Unit.Stance.FindGolem;
                     }
-                    // type is used both as the stance roll and as the index into stanceCost. This
+                    // stanceIndex is used both as the stance roll and as the index into stanceCost. This
                     // works because the rolls 0 to 4 line up with the order of selectedStance.
-                    if (currency >= unitCost[unitOptionsIndex] + stanceCost[type]) //add type directly to stance cost to get its cost.
+                    if (currency >= unitCost[unitOptionsIndex] + stanceCost[stanceIndex]) //stanceIndex indexes stanceCost directly.
                     {
-                        ChangeCurrency(-(unitCost[unitOptionsIndex] + stanceCost[type]));
+                        ChangeCurrency(-(unitCost[unitOptionsIndex] + stanceCost[stanceIndex]));
                         BuildUnit(unitOptions[unitOptionsIndex], stance);
                     }
                     else
@@ -1570,8 +1566,8 @@ AIHaltTimer = cooldown;
 }
                 if (!IsBuildingUnit() && AIHaltTimer == cooldown)
                 {
-                    unitOptionsIndex = randGen.Next(0, 4);
-                    int type = 0;
+                    unitOptionsIndex = randGen.Next(0, unitOptions.Length);
+                    int stanceIndex = 0;
                     Unit.Stance stance = Unit.Stance.Guard;
                     if (unitOptionsIndex != 3)
                     {
@@ -1579,20 +1575,20 @@ AIHaltTimer = cooldown;
                         if (GuardingUnitsCount(Entities) >= 5)
                         {
                             stance = Unit.Stance.Assault;
-                            type = 1;
+                            stanceIndex = 1;
                         }
                     }
                     else if (unitOptionsIndex == 3)
                     {
-                        type = randGen.Next(3, 5);
-                        if (type == 3)
+                        stanceIndex = randGen.Next(3, 5);
+                        if (stanceIndex == 3)
                             stance = Unit.Stance.Move;
-                        else if (type == 4)
+                        else if (stanceIndex == 4)
                             stance = Unit.Stance.FindGolem;
                     }
-                    if (currency >= unitCost[unitOptionsIndex] + stanceCost[type])
+                    if (currency >= unitCost[unitOptionsIndex] + stanceCost[stanceIndex])
                     {
-                        ChangeCurrency(-(unitCost[unitOptionsIndex] + stanceCost[type]));
+                        ChangeCurrency(-(unitCost[unitOptionsIndex] + stanceCost[stanceIndex]));
                         BuildUnit(unitOptions[unitOptionsIndex], stance);
                     }
                     else
@@ -1607,32 +1603,31 @@ AIHaltTimer = cooldown;
                 Random rng = new Random();
                 // Hard runs every frame with no cooldown, and it reassigns missions across all of
                 // its units based on how many guards it has and the health of both capitals.
-                int probability = rng.Next(1, 4);
-                Unit.Stance guard = Unit.Stance.Guard;
+                int roll = rng.Next(1, 4);
                 int numGuard = 0;
-                Capital enemy = null;
+                Capital enemyCapital = null;
                 foreach (Entity entity in Entities)
                 {
                     if (entity.kind.Equals(Entity.Kind.Unit))
                     {
-                        Unit possUnit = (Unit)entity;
-                        if (possUnit.stance.Equals(Unit.Stance.Guard) && possUnit.MyOwner().id == Controller.Computer)
+                        Unit unit = (Unit)entity;
+                        if (unit.stance.Equals(Unit.Stance.Guard) && unit.MyOwner().id == Controller.Computer)
                             numGuard++;
                     }
                     if (entity.kind.Equals(Entity.Kind.Location))
                     {
-                        Location temp = (Location)entity;
+                        Location location = (Location)entity;
                         // A Location of type 0 is treated as a capital and cast to Capital. If no
-                        // such location belongs to a non-computer owner, enemy stays null.
-                        if (temp.type == 0 && temp.MyOwner().id != Controller.Computer)
-                            enemy = (Capital)entity;
+                        // such location belongs to a non-computer owner, enemyCapital stays null.
+                        if (location.type == 0 && location.MyOwner().id != Controller.Computer)
+                            enemyCapital = (Capital)entity;
                     }
                 }
-                if (numGuard > 2) //Global Guards
+                if (numGuard > 2) //More than two guards: send them on assault
                 {
                     GlobalAssault(this, Entities);
                 }
-                else if (capital.MyHp() > capital.MyMaxHp() / 10 && enemy.MyHp() < capital.MyMaxHp() / 10)
+                else if (capital.MyHp() > capital.MyMaxHp() / 10 && enemyCapital.MyHp() < capital.MyMaxHp() / 10)
                 {
                     GlobalSuicide(this, Entities);
                 }
@@ -1640,26 +1635,26 @@ AIHaltTimer = cooldown;
                 {
                     GlobalGuard(this, Entities);
                 }
-                probability = rng.Next(0, 4);
+                roll = rng.Next(0, unitOptions.Length);
                 // The unit choice is kept until it can be afforded, so Hard saves up for that unit
                 // instead of picking a new one each frame. Only the unit cost is charged, not the
                 // mission cost.
                 if (chosenUnit == null)
-                    chosenUnit = probability;
+                    chosenUnit = roll;
                 if (!IsBuildingUnit() && currency >= unitCost[(int)chosenUnit])
                 {
                     currency -= unitCost[(int)chosenUnit];
                     unitOptionsIndex = (int)chosenUnit;
                     if (unitOptions[unitOptionsIndex] == SelectedPrototype.Essence)
                     {
-                        probability = rng.Next(0, 2);
-                        if (probability == 0)
+                        roll = rng.Next(0, 2);
+                        if (roll == 0)
                             BuildUnit(unitOptions[unitOptionsIndex], Unit.Stance.Move);
-                        else if (probability == 1)
+                        else if (roll == 1)
                             BuildUnit(unitOptions[unitOptionsIndex], Unit.Stance.FindGolem);
                     }
                     else
-                        BuildUnit(unitOptions[unitOptionsIndex], guard);
+                        BuildUnit(unitOptions[unitOptionsIndex], Unit.Stance.Guard);
                     chosenUnit = null;
                 }
             #endregion
