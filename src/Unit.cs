@@ -141,7 +141,7 @@ namespace Four_Corners
         private Microsoft.Xna.Framework.Rectangle guardLocation;
 
         /// <summary>
-        /// ONLY USE FOR CHECKING DEAD STATUS. Dead is getting changed to boolean soon. Don't take it out or save will break. k thanks
+        /// Life cycle of the unit: Alive or Possessed, then Dying for one second, then Dead.
         /// </summary>
         public Unit.State state = State.Alive;
         public Unit.MovementType movementType = MovementType.Still;
@@ -166,7 +166,7 @@ namespace Four_Corners
         public Spire nearestSpire = null;
         public Quary nearestQuary = null;
         //Unit-Spire Stuff
-        private bool wait = false;//Turns on and off MoveTo() and MoveAwayFrom()
+        private bool wait = false;//Turns on and off MoveTo()
         /// <summary>
         /// Squared distances. They start huge so the first candidate found always wins.
         /// </summary>
@@ -192,7 +192,7 @@ namespace Four_Corners
         /// <summary>
         /// Updates this Unit's position, position of team orb,
         /// it's stance type, checks if it is dead.
-        /// Called by the Player class
+        /// Called by Game1.PlayingUpdate for every unit in Entities
         /// </summary>
         /// <param name="gt"></param>
         /// <returns></returns>
@@ -433,8 +433,8 @@ namespace Four_Corners
             //First find an enemy, if we aren't already attacking
             if (enemyTarget == null)
             {
-                //Pathagorean themo
-                float shortestDist = (agroRange*agroRange) + 1;//Add one so if an enemy is on top of us it will register
+                //Pythagorean theorem
+                float shortestDist = (agroRange*agroRange) + 1;//Add one so an enemy exactly at agroRange still registers
                 foreach (Entity ent in Entities)
                 {
                     if (ent.kind == Entity.Kind.Unit)
@@ -452,7 +452,7 @@ namespace Four_Corners
                             // best candidate found so far. Only Unit entities are considered, so a
                             // guard never targets structures.
                             if (distanceSquared <= (agroRange*agroRange)  //close enough
-                                && owner.ID() != tempUnit.MyOwner().ID()//Not me
+                                && owner.ID() != tempUnit.MyOwner().ID()//Not my team
                                 && tempUnit.state != State.Dying && tempUnit.state != State.Dead
                                 && distanceSquared < shortestDist
                                     )
@@ -519,8 +519,8 @@ namespace Four_Corners
             enemyTarget = null;
             //First find an enemy, if we aren't already attacking
 
-            //Pathagorean themo
-            float shortestDist = (agroRange * agroRange) + 1;//Add one so if an enemy is on top of us it will register
+            //Pythagorean theorem
+            float shortestDist = (agroRange * agroRange) + 1;//Add one so an enemy exactly at agroRange still registers
             foreach (Entity ent in Entities)
             {
                 if (ent.kind == Entity.Kind.Unit)
@@ -535,7 +535,7 @@ namespace Four_Corners
                         float distanceSquared = (deltaY * deltaY) + (deltaX * deltaX);
 
                         if (distanceSquared <= (agroRange * agroRange)  //close enough
-                            && tempUnit.MyOwner().ID() != owner.ID()//Not me
+                            && tempUnit.MyOwner().ID() != owner.ID()//Not my team
                             && tempUnit.state != State.Dead && tempUnit.state != State.Dying
                             && distanceSquared < shortestDist)
                         { enemyTarget = tempUnit; EnemyInRange = true; shortestDist = distanceSquared; }
@@ -623,7 +623,6 @@ namespace Four_Corners
                 //Move toward the enemy capital
             else if (!EnemyInRange && !StrucInRange && enemyCapital != null)
             {
-                Location temp = (Location)enemyTarget;
                 MoveTo(enemyCapital.Me());
             }
         }
@@ -635,7 +634,7 @@ namespace Four_Corners
         {
 
 
-            //Find closest capital
+            //Find the first enemy capital in Entities
             if (enemyCapital == null)
             {
                 // Runs only until a capital is cached. If Entities holds no enemy capital,
@@ -781,7 +780,7 @@ namespace Four_Corners
                 //Check quarry doesn't have a golem
                 if (!nearestQuary.GolemReady())
                     nearestQuary = null;
-            //First find a neutral, if we aren't already capturing
+            //First find a quarry with a golem ready, if we don't already have one
             if (nearestQuary == null)
             {
                 //Pathagorean themo
@@ -916,13 +915,13 @@ namespace Four_Corners
                         }
                         else if (state == State.Possessed)
                         {
-                            // This literal .5 matches the default possessedAttackSpeed. The
+                            // The 4 frames play over the first half of possessedAttackSpeed; at its 0.5 seconds the
                             // thresholds are 0.0625, 0.125 and 0.1875 seconds.
-                            if (possessedAttackAnimationTimer > (.5f / 2 / 4 * 3))
+                            if (possessedAttackAnimationTimer > (possessedAttackSpeed / 2 / 4 * 3))
                                 spriteRectangle = new Rectangle(attackSheet.Width / 4 * 3, 0, attackSheet.Width / 4, attackSheet.Height);
-                            else if (possessedAttackAnimationTimer > (.5f / 2 / 4 * 2))
+                            else if (possessedAttackAnimationTimer > (possessedAttackSpeed / 2 / 4 * 2))
                                 spriteRectangle = new Rectangle(attackSheet.Width / 4 * 2, 0, attackSheet.Width / 4, attackSheet.Height);
-                            else if (possessedAttackAnimationTimer > (.5f / 2 / 4))
+                            else if (possessedAttackAnimationTimer > (possessedAttackSpeed / 2 / 4))
                                 spriteRectangle = new Rectangle(attackSheet.Width / 4, 0, attackSheet.Width / 4, attackSheet.Height);
                             else
                                 spriteRectangle = new Rectangle(0, 0, attackSheet.Width / 4, attackSheet.Height);
@@ -1020,7 +1019,7 @@ namespace Four_Corners
 
         /**************************************************************************************
          * Simple getters and setters for units needed by AI managers
-         * (See PlayerAI or PlayerDetectHandler Methods)
+         * (Used by Player and Game1)
          * ************************************************************************************/
 
         public Vector2 MyPosition()
@@ -1079,17 +1078,17 @@ namespace Four_Corners
 
         /***********************************************
          * End Simple getters and setters for units needed by AI managers
-         * (See PlayerAI or PlayerDetectHandler Methods)
+         * (Used by Player and Game1)
          * *********************************************/
 
 
 
 
         /*********************************
-         * Methods used to draw the unit acting in the correct way
+         * Range checks, movement, aiming and shooting
          ********************************/
         /// <summary>
-        /// Check if the target is whittin the attack range of teh unit
+        /// Check if the target is within the attack range of the unit
         /// </summary>
         /// <param name="tar"></param>
         /// <returns></returns>
@@ -1120,11 +1119,11 @@ namespace Four_Corners
         /// <summary>
         /// Possessed unit movement method
         /// </summary>
-        /// <param name="howMuch"></param>
+        /// <param name="moveDir"></param>
         /// <param name="gt"></param>
-        public void Move(Vector2 howMuch, GameTime gt)
+        public void Move(Vector2 moveDir, GameTime gt)
         {
-            rotation = (float)(System.Math.Atan2(-howMuch.X, howMuch.Y));
+            rotation = (float)(System.Math.Atan2(-moveDir.X, moveDir.Y));
 
             position.X -= (float)(possessedSpeed * System.Math.Sin(rotation));
             position.Y += (float)(possessedSpeed * System.Math.Cos(rotation));
@@ -1135,15 +1134,15 @@ namespace Four_Corners
         /// Moving toward enemy or friendly target
         /// which is denoted in the normal move method
         /// </summary>
-        /// <param name="t"></param>
-        public void MoveTo(Rectangle t)
+        /// <param name="target"></param>
+        public void MoveTo(Rectangle target)
         {
             // While waiting, the unit does not move but is still marked Moving, so it keeps the
             // walk animation.
             if (!wait)
             {
-                Vector2 movement = new Vector2(t.Center.X - Me().Center.X,
-                    t.Center.Y - this.Me().Center.Y);
+                Vector2 movement = new Vector2(target.Center.X - Me().Center.X,
+                    target.Center.Y - this.Me().Center.Y);
                 // The vector only sets direction, so normalising just avoids huge components. The
                 // step size always comes from speed through sin and cos.
                 if (movement.Length() > 1)
@@ -1166,10 +1165,10 @@ namespace Four_Corners
         /// </summary>
         public void MoveAwayFrom(Rectangle tar)
         {
-            Vector2 friendlyStructLoc = new Vector2(tar.Center.X, tar.Center.Y);
+            Vector2 targetLoc = new Vector2(tar.Center.X, tar.Center.Y);
             Vector2 unitLoc = new Vector2(Me().Center.X, Me().Center.Y);
-            float diffX = unitLoc.X - friendlyStructLoc.X;
-            float diffY = unitLoc.Y - friendlyStructLoc.Y;
+            float diffX = unitLoc.X - targetLoc.X;
+            float diffY = unitLoc.Y - targetLoc.Y;
 
 
             Vector2 movement = new Vector2(diffX, diffY);
@@ -1192,10 +1191,10 @@ namespace Four_Corners
         /// </summary>
         public void MoveAwayFromMe(Unit asker)
         {
-            Vector2 unitLoc = new Vector2(asker.Me().Center.X, asker.Me().Center.Y);
-            Vector2 friendlyStructLoc = new Vector2(Me().Center.X, Me().Center.Y);
-            float diffX = friendlyStructLoc.X - unitLoc.X;
-            float diffY = friendlyStructLoc.Y - unitLoc.Y;
+            Vector2 askerLoc = new Vector2(asker.Me().Center.X, asker.Me().Center.Y);
+            Vector2 myLoc = new Vector2(Me().Center.X, Me().Center.Y);
+            float diffX = myLoc.X - askerLoc.X;
+            float diffY = myLoc.Y - askerLoc.Y;
 
             // Offsets under 5 pixels are pushed 2 further from zero, so two units sharing a centre
             // still get a direction. A difference of (0, 0) becomes (2, 2), a diagonal push.
@@ -1244,15 +1243,15 @@ namespace Four_Corners
         /// <summary>
         /// Handy Method for Turning an angle to match a target
         /// </summary>
-        /// <param name="r"></param>
+        /// <param name="currentAngle"></param>
         /// <param name="target"></param>
         /// <param name="TurnRate"></param>
         /// <returns></returns>
-        public float TurnToFace(float r, Vector2 target, float TurnRate)
+        public float TurnToFace(float currentAngle, Vector2 target, float TurnRate)
         {
             // A zero target has no direction, so the angle is kept unchanged.
             if (target == Vector2.Zero)
-                return r;
+                return currentAngle;
             else
             {
 
@@ -1260,7 +1259,7 @@ namespace Four_Corners
 
                 // The difference is wrapped into [-π, π], so the turn always goes the shorter way
                 // round.
-                float difference = r - desiredAngle;
+                float difference = currentAngle - desiredAngle;
                 while (difference > MathHelper.Pi) difference -= MathHelper.TwoPi;
                 while (difference < -MathHelper.Pi) difference += MathHelper.TwoPi;
 
@@ -1269,8 +1268,8 @@ namespace Four_Corners
                 TurnRate *= Math.Abs(difference);//Turn faster the further we are off
 
                 return (difference < 0 ?
-                            r + Math.Min(TurnRate, -difference) :
-                                r - Math.Min(TurnRate, difference));
+                            currentAngle + Math.Min(TurnRate, -difference) :
+                                currentAngle - Math.Min(TurnRate, difference));
             }
         }
 
@@ -1299,26 +1298,26 @@ namespace Four_Corners
                 Dir.X = (float)Math.Cos(rotation);
                 Dir.Y = (float)Math.Sin(rotation);
 
-                // With a turn rate of 100, any difference of 0.01 radians or more is fully
-                // covered. TurnToFace then returns the angle of the vector given, which becomes
+                // With a turn rate of 100, the step always covers the whole difference.
+                // TurnToFace then returns the angle of the vector given, which becomes
                 // the extra projectile's sprite rotation.
-                float mtfr = TurnToFace(rotation, new Vector2((float)Math.Sin(rotation), (float)Math.Cos(rotation)), 100);
+                float extraShotRotation = TurnToFace(rotation, new Vector2((float)Math.Sin(rotation), (float)Math.Cos(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, range, damage+winterDamageBonus+autumnDamageBonus,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
                 //LEFT
                 Dir.X = -(float)Math.Cos(rotation);
                 Dir.Y = -(float)Math.Sin(rotation);
-                mtfr = TurnToFace(rotation, new Vector2(-(float)Math.Sin(rotation), -(float)Math.Cos(rotation)), 100);
+                extraShotRotation = TurnToFace(rotation, new Vector2(-(float)Math.Sin(rotation), -(float)Math.Cos(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, range, damage+winterDamageBonus+autumnDamageBonus,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
                 //BEHIND
                 Dir.X = (float)Math.Sin(rotation);
                 Dir.Y = -(float)Math.Cos(rotation);
-                mtfr = TurnToFace(rotation, new Vector2(-(float)Math.Cos(rotation), (float)Math.Sin(rotation)), 100);
+                extraShotRotation = TurnToFace(rotation, new Vector2(-(float)Math.Cos(rotation), (float)Math.Sin(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, range, damage+winterDamageBonus+autumnDamageBonus,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
             }
             else if (name == "Sol")
             {
@@ -1327,23 +1326,23 @@ namespace Four_Corners
                 Dir.X = (float)Math.Cos(rotation);
                 Dir.Y = (float)Math.Sin(rotation);
 
-                float mtfr = TurnToFace(rotation, new Vector2((float)Math.Sin(rotation), (float)Math.Cos(rotation)), 100);
+                float extraShotRotation = TurnToFace(rotation, new Vector2((float)Math.Sin(rotation), (float)Math.Cos(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, range, damage+winterDamageBonus+autumnDamageBonus,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
                 //LEFT
                 Dir.X = -(float)Math.Cos(rotation);
                 Dir.Y = -(float)Math.Sin(rotation);
-                mtfr = TurnToFace(rotation, new Vector2(-(float)Math.Sin(rotation), -(float)Math.Cos(rotation)), 100);
+                extraShotRotation = TurnToFace(rotation, new Vector2(-(float)Math.Sin(rotation), -(float)Math.Cos(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, range, damage+winterDamageBonus+autumnDamageBonus,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
                 //BEHIND
                 Dir.X = (float)Math.Sin(rotation);
                 Dir.Y = -(float)Math.Cos(rotation);
-                mtfr = TurnToFace(rotation, new Vector2(-(float)Math.Cos(rotation), (float)Math.Sin(rotation)), 100);
+                extraShotRotation = TurnToFace(rotation, new Vector2(-(float)Math.Cos(rotation), (float)Math.Sin(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, range, damage+winterDamageBonus+autumnDamageBonus,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
 
                 //DIAGONALS!
@@ -1431,23 +1430,23 @@ namespace Four_Corners
                 Dir.X = (float)Math.Cos(rotation);
                 Dir.Y = (float)Math.Sin(rotation);
 
-                float mtfr = TurnToFace(rotation, new Vector2((float)Math.Sin(rotation), (float)Math.Cos(rotation)), 100);
+                float extraShotRotation = TurnToFace(rotation, new Vector2((float)Math.Sin(rotation), (float)Math.Cos(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, possessedRange, possessedDamage,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
                 //LEFT
                 Dir.X = -(float)Math.Cos(rotation);
                 Dir.Y = -(float)Math.Sin(rotation);
-                mtfr = TurnToFace(rotation, new Vector2(-(float)Math.Sin(rotation), -(float)Math.Cos(rotation)), 100);
+                extraShotRotation = TurnToFace(rotation, new Vector2(-(float)Math.Sin(rotation), -(float)Math.Cos(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, possessedRange, possessedDamage,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
                 //BEHIND
                 Dir.X = (float)Math.Sin(rotation);
                 Dir.Y = -(float)Math.Cos(rotation);
-                mtfr = TurnToFace(rotation, new Vector2(-(float)Math.Cos(rotation), (float)Math.Sin(rotation)), 100);
+                extraShotRotation = TurnToFace(rotation, new Vector2(-(float)Math.Cos(rotation), (float)Math.Sin(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, possessedRange, possessedDamage,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
             }
             else if (name == "Sol")
             {
@@ -1456,23 +1455,23 @@ namespace Four_Corners
                 Dir.X = (float)Math.Cos(rotation);
                 Dir.Y = (float)Math.Sin(rotation);
 
-                float mtfr = TurnToFace(rotation, new Vector2((float)Math.Sin(rotation), (float)Math.Cos(rotation)), 100);
+                float extraShotRotation = TurnToFace(rotation, new Vector2((float)Math.Sin(rotation), (float)Math.Cos(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, possessedRange, possessedDamage,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
                 //LEFT
                 Dir.X = -(float)Math.Cos(rotation);
                 Dir.Y = -(float)Math.Sin(rotation);
-                mtfr = TurnToFace(rotation, new Vector2(-(float)Math.Sin(rotation), -(float)Math.Cos(rotation)), 100);
+                extraShotRotation = TurnToFace(rotation, new Vector2(-(float)Math.Sin(rotation), -(float)Math.Cos(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, possessedRange, possessedDamage,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
                 //BEHIND
                 Dir.X = (float)Math.Sin(rotation);
                 Dir.Y = -(float)Math.Cos(rotation);
-                mtfr = TurnToFace(rotation, new Vector2(-(float)Math.Cos(rotation), (float)Math.Sin(rotation)), 100);
+                extraShotRotation = TurnToFace(rotation, new Vector2(-(float)Math.Cos(rotation), (float)Math.Sin(rotation)), 100);
                 proj.Add(new Projectile(game, projectileSprite, projectileSpeed, possessedRange, possessedDamage,
-                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, mtfr));
+                    new Vector2(Me().Center.X, Me().Center.Y), owner.ID(), projectileColor, Dir, this, extraShotRotation));
 
 
                 //DIAGONALS!
@@ -1531,7 +1530,7 @@ namespace Four_Corners
 
         /// <summary>
         /// Done in Unit method to make sure multiple sounds are being
-        /// played at the same time, who cares about diminishing youself ears
+        /// played at the same time, who cares about diminishing yourself ears
         /// </summary>
         private void PlayDeathSound()
         {
@@ -1542,10 +1541,10 @@ namespace Four_Corners
                 Random random = new Random();
                 // The upper bound of Random.Next is exclusive, so this picks 0 or 1, one death
                 // sound each.
-                int ri = random.Next(0, 2);
-                if (ri == 0)
+                int soundIndex = random.Next(0, 2);
+                if (soundIndex == 0)
                 { death1.Play(); }
-                else if (ri == 1)
+                else if (soundIndex == 1)
                 { death2.Play(); }
             }
         }
@@ -1561,12 +1560,12 @@ namespace Four_Corners
 
                 Random random = new Random();
                 // Picks one of the three projectile sounds.
-                int ri = random.Next(0, 3);
-                if (ri == 0)
+                int soundIndex = random.Next(0, 3);
+                if (soundIndex == 0)
                 { proj1.Play(); }
-                else if (ri == 1)
+                else if (soundIndex == 1)
                 { proj2.Play(); }
-                else if (ri == 2)
+                else if (soundIndex == 2)
                 { proj3.Play(); }
             }
         }
@@ -1576,14 +1575,14 @@ namespace Four_Corners
             {
                 Random random = new Random();
                 // Picks one of the four melee sounds.
-                int ri = random.Next(0, 4);
-                if (ri == 0)
+                int soundIndex = random.Next(0, 4);
+                if (soundIndex == 0)
                 { melee1.Play(); }
-                else if (ri == 1)
+                else if (soundIndex == 1)
                 { melee2.Play(); }
-                else if (ri == 2)
+                else if (soundIndex == 2)
                 { melee3.Play(); }
-                else if (ri == 3)
+                else if (soundIndex == 3)
                 { melee4.Play(); }
             }
         }
