@@ -81,10 +81,10 @@ namespace Four_Corners
                                     if (l.type == Location.Type.Spire)
                                     {
                                         spriteBatch.Draw(l.MyTop(), new Vector2(l.MyPos().X + player1.MyOffset().X, l.MyPos().Y + player1.MyOffset().Y), Color.White);
-                                        Spire t = (Spire)l;
+                                        Spire spire = (Spire)l;
                                         // orbTimer is shared, so the orbs on every spire animate
                                         // in step.
-                                        t.DrawOrbs(spriteBatch, player1.MyOffset(), orbTimer);
+                                        spire.DrawOrbs(spriteBatch, player1.MyOffset(), orbTimer);
                                     }
                                 }
                             }
@@ -157,18 +157,18 @@ namespace Four_Corners
                                 // The effect is anchored at the top centre of the capital.
                                 // Example: a capital at X 300 with width 80 gives an origin X of
                                 // 340.
-                                Vector2 xCapital = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
+                                Vector2 capitalTop = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
                                 // There is one snow emitter. Its origin is reassigned before each
                                 // half is drawn, and only one Winter capital gets snow; when both
                                 // players are Winter, each half anchors it to its own viewer's
                                 // capital.
-                                snow.origin = xCapital;
+                                snow.origin = capitalTop;
                                 snow.Draw(spriteBatch, player1.MyOffset());
                             }
                             else if (player2.race == Player.Race.Winter)
                             {
-                                Vector2 xCapital = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
-                                snow.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
+                                snow.origin = capitalTop;
                                 snow.Draw(spriteBatch, player1.MyOffset());
                             }
                             //END SNOW
@@ -176,14 +176,14 @@ namespace Four_Corners
                             //FALLING LEAVES
                             if (player1.race == Player.Race.Autumn)
                             {
-                                Vector2 xCapital = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
-                                fallingLeaves.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
+                                fallingLeaves.origin = capitalTop;
                                 fallingLeaves.Draw(spriteBatch, player1.MyOffset());
                             }
                             else if (player2.race == Player.Race.Autumn)
                             {
-                                Vector2 xCapital = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
-                                fallingLeaves.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
+                                fallingLeaves.origin = capitalTop;
                                 fallingLeaves.Draw(spriteBatch, player1.MyOffset());
                             }
                             //END FALLING LEAVES
@@ -233,8 +233,8 @@ namespace Four_Corners
                                     if (l.type == Location.Type.Spire)
                                     {
                                         spriteBatch.Draw(l.MyTop(), new Vector2(l.MyPos().X + player2.MyOffset().X, l.MyPos().Y + player2.MyOffset().Y), Color.White);
-                                        Spire t = (Spire)l;
-                                        t.DrawOrbs(spriteBatch, player2.MyOffset(), orbTimer);
+                                        Spire spire = (Spire)l;
+                                        spire.DrawOrbs(spriteBatch, player2.MyOffset(), orbTimer);
                                     }
                                 }
                             }
@@ -281,14 +281,14 @@ namespace Four_Corners
                             //SNOW
                             if (player2.race == Player.Race.Winter)
                             {
-                                Vector2 xCapital = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
-                                snow.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
+                                snow.origin = capitalTop;
                                 snow.Draw(spriteBatch, player2.MyOffset());
                             }
                             else if (player1.race == Player.Race.Winter)
                             {
-                                Vector2 xCapital = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
-                                snow.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
+                                snow.origin = capitalTop;
                                 snow.Draw(spriteBatch, player2.MyOffset());
                             }
                             //END SNOW
@@ -296,14 +296,14 @@ namespace Four_Corners
                             //FALLING LEAVES
                             if (player2.race == Player.Race.Autumn)
                             {
-                                Vector2 xCapital = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
-                                fallingLeaves.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
+                                fallingLeaves.origin = capitalTop;
                                 fallingLeaves.Draw(spriteBatch, player2.MyOffset());
                             }
                             else if (player1.race == Player.Race.Autumn)
                             {
-                                Vector2 xCapital = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
-                                fallingLeaves.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
+                                fallingLeaves.origin = capitalTop;
                                 fallingLeaves.Draw(spriteBatch, player2.MyOffset());
                             }
                             //END FALLING LEAVES
@@ -314,12 +314,12 @@ namespace Four_Corners
                             playerInterface.Draw(spriteBatch, player2);
                             player2.Draw(spriteBatch);
 
-                            // Flush the right half before going back to the full-screen viewport
+                            // Flush the right half before going back to the screen viewport (the whole play area)
                             // for the divider.
                             spriteBatch.End();
                             spriteBatch.Begin();
                             GraphicsDevice.Viewport = screen;
-                            // The divider is centred on x = 512 in full-screen coordinates, where
+                            // The divider is centred on x = 512 in screen coordinates (640 on the back buffer), where
                             // the two halves meet.
                             spriteBatch.Draw(divider, new Vector2(512 - divider.Width / 2, 0), Color.White);
                         }
@@ -328,7 +328,7 @@ namespace Four_Corners
                         {
 
                             // Single-player uses the same border-then-flush step, then draws the
-                            // whole world in the full screen viewport.
+                            // whole world in the screen viewport.
                             GraphicsDevice.Viewport = worldScreen;
                             spriteBatch.Draw(worldBorder, new Vector2(0, 0), Color.White);
                             spriteBatch.End();
@@ -365,8 +365,8 @@ namespace Four_Corners
                                     if (l.type == Location.Type.Spire)
                                     {
                                         spriteBatch.Draw(l.MyTop(), new Vector2(l.MyPos().X + player1.MyOffset().X, l.MyPos().Y + player1.MyOffset().Y), Color.White);
-                                        Spire t = (Spire)l;
-                                        t.DrawOrbs(spriteBatch, player1.MyOffset(), orbTimer);
+                                        Spire spire = (Spire)l;
+                                        spire.DrawOrbs(spriteBatch, player1.MyOffset(), orbTimer);
                                     }
                                 }
                             }
@@ -413,14 +413,14 @@ namespace Four_Corners
                             //SNOW
                             if (player1.race == Player.Race.Winter)
                             {
-                                Vector2 xCapital = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
-                                snow.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
+                                snow.origin = capitalTop;
                                 snow.Draw(spriteBatch, player1.MyOffset());
                             }
                             else if (player2.race == Player.Race.Winter)
                             {
-                                Vector2 xCapital = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
-                                snow.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
+                                snow.origin = capitalTop;
                                 snow.Draw(spriteBatch, player1.MyOffset());
                             }
                             //END SNOW
@@ -428,14 +428,14 @@ namespace Four_Corners
                             //FALLING LEAVES
                             if (player1.race == Player.Race.Autumn)
                             {
-                                Vector2 xCapital = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
-                                fallingLeaves.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player1.MyCapital().Me().X + player1.MyCapital().Me().Width / 2, player1.MyCapital().Me().Y);
+                                fallingLeaves.origin = capitalTop;
                                 fallingLeaves.Draw(spriteBatch, player1.MyOffset());
                             }
                             else if (player2.race == Player.Race.Autumn)
                             {
-                                Vector2 xCapital = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
-                                fallingLeaves.origin = xCapital;
+                                Vector2 capitalTop = new Vector2(player2.MyCapital().Me().X + player2.MyCapital().Me().Width / 2, player2.MyCapital().Me().Y);
+                                fallingLeaves.origin = capitalTop;
                                 fallingLeaves.Draw(spriteBatch, player1.MyOffset());
                             }
                             //END FALLING LEAVES
@@ -450,7 +450,7 @@ namespace Four_Corners
                         // End after the switch closes it.
                         break;
                     case GameState.GameOver:
-                        // The stats screen draws in the full viewport, so whatever viewport was
+                        // The stats screen draws in the screen viewport, so whatever viewport was
                         // set earlier in the frame is reset here.
                         GraphicsDevice.Viewport = screen;
                         spriteBatch.Draw(gameOverScreen, new Vector2(0, 0), Color.White);
@@ -493,29 +493,29 @@ namespace Four_Corners
                             spriteBatch.End();
                             spriteBatch.Begin();
                             GraphicsDevice.Viewport = worldScreen;
-                            Vector2 xminiMap = new Vector2(722, 234);
+                            Vector2 editorMiniMapPos = new Vector2(722, 234);
                             //Level Selection Background
                             spriteBatch.Draw(levelSelectionBack, new Vector2(0, 0), Color.White);
                             editorDecision.Draw(spriteBatch);
-                            spriteBatch.Draw(customMini, xminiMap, Color.White);
+                            spriteBatch.Draw(customMini, editorMiniMapPos, Color.White);
                             // A controller icon shows only while the slot is assigned and that pad
                             // reports connected. The null check must come first because the cast
                             // needs a value.
                             if (Player1ControllerIndex != null && GamePad.GetState((PlayerIndex)Player1ControllerIndex).IsConnected)
                             {
-                                spriteBatch.Draw(miniC, new Vector2(552, 510), Color.White);
+                                spriteBatch.Draw(miniController, new Vector2(552, 510), Color.White);
                             }
                             if (Player2ControllerIndex != null && GamePad.GetState((PlayerIndex)Player2ControllerIndex).IsConnected)
                             {
-                                spriteBatch.Draw(miniC, new Vector2(658, 510), Color.White);
+                                spriteBatch.Draw(miniController, new Vector2(658, 510), Color.White);
                             }
                         }
                         else if (editorStage == EditorStage.LoadMap)
                         {
-                            Vector2 xminiMap = new Vector2(722, 234);
+                            Vector2 editorMiniMapPos = new Vector2(722, 234);
                             spriteBatch.Draw(levelSelectionBack, new Vector2(0, 0), Color.White);
                             customMapSelect.Draw(spriteBatch);
-                            spriteBatch.Draw(customMini, xminiMap, Color.White);
+                            spriteBatch.Draw(customMini, editorMiniMapPos, Color.White);
                             // While a delete is pending, a confirm and cancel prompt replaces the
                             // delete hint at the same position.
                             if (checkDeleteSave)
@@ -543,11 +543,11 @@ namespace Four_Corners
                             }
                             if (Player1ControllerIndex != null && GamePad.GetState((PlayerIndex)Player1ControllerIndex).IsConnected)
                             {
-                                spriteBatch.Draw(miniC, new Vector2(552, 510), Color.White);
+                                spriteBatch.Draw(miniController, new Vector2(552, 510), Color.White);
                             }
                             if (Player2ControllerIndex != null && GamePad.GetState((PlayerIndex)Player2ControllerIndex).IsConnected)
                             {
-                                spriteBatch.Draw(miniC, new Vector2(658, 510), Color.White);
+                                spriteBatch.Draw(miniController, new Vector2(658, 510), Color.White);
                             }
                         }
                         else if (editorStage == EditorStage.Map)
@@ -556,43 +556,43 @@ namespace Four_Corners
                             spriteBatch.Draw(levelSelectionBack, new Vector2(0, 0), Color.White);
                             customMapBGSelect.Draw(spriteBatch);
                             // Create screen for minimap
-                            Vector2 xminiMap = new Vector2(722, 234);
+                            Vector2 editorMiniMapPos = new Vector2(722, 234);
                             // The preview is picked by exact menu item text. A renamed menu entry
                             // would show no minimap.
                             if (customMapBGSelect.getSelectedName() == "Level 1")
                             {
-                                spriteBatch.Draw(miniMap1Bare, xminiMap, Color.White);
+                                spriteBatch.Draw(miniMap1Bare, editorMiniMapPos, Color.White);
                             }
                             // Case: Level 2 Selected
                             if (customMapBGSelect.getSelectedName() == "Level 2")
                             {
-                                spriteBatch.Draw(miniMap2Bare, xminiMap, Color.White);
+                                spriteBatch.Draw(miniMap2Bare, editorMiniMapPos, Color.White);
                             }
 
                             // Case: Level 3 Selected
                             if (customMapBGSelect.getSelectedName() == "Level 3")
                             {
-                                spriteBatch.Draw(miniMap3Bare, xminiMap, Color.White);
+                                spriteBatch.Draw(miniMap3Bare, editorMiniMapPos, Color.White);
                             }
 
                             // Case: Level 4 Selected
                             if (customMapBGSelect.getSelectedName() == "Level 4")
                             {
-                                spriteBatch.Draw(miniMap4Bare, xminiMap, Color.White);
+                                spriteBatch.Draw(miniMap4Bare, editorMiniMapPos, Color.White);
                             }
 
                             // Case: Level 5 Selected
                             if (customMapBGSelect.getSelectedName() == "Level 5")
                             {
-                                spriteBatch.Draw(miniMap5Bare, xminiMap, Color.White);
+                                spriteBatch.Draw(miniMap5Bare, editorMiniMapPos, Color.White);
                             }
                             if (Player1ControllerIndex != null && GamePad.GetState((PlayerIndex)Player1ControllerIndex).IsConnected)
                             {
-                                spriteBatch.Draw(miniC, new Vector2(552, 510), Color.White);
+                                spriteBatch.Draw(miniController, new Vector2(552, 510), Color.White);
                             }
                             if (Player2ControllerIndex != null && GamePad.GetState((PlayerIndex)Player2ControllerIndex).IsConnected)
                             {
-                                spriteBatch.Draw(miniC, new Vector2(658, 510), Color.White);
+                                spriteBatch.Draw(miniController, new Vector2(658, 510), Color.White);
                             }
                         }
                         else if (editorStage == EditorStage.Structures || editorStage == EditorStage.Pause)
@@ -687,52 +687,52 @@ namespace Four_Corners
                         spriteBatch.Draw(levelSelectionBack, new Vector2(0, 0), Color.White);
                         levelSelect.Draw(spriteBatch);
                         // Create screen for minimap
-                        Vector2 miniMap = new Vector2(722, 234);
+                        Vector2 miniMapPos = new Vector2(722, 234);
                               
                         // Case: Level 1 Selected
                         
                             if (levelSelect.getSelectedName() == "Level 1")
                             {
-                                spriteBatch.Draw(miniMap1, miniMap, Color.White);
+                                spriteBatch.Draw(miniMap1, miniMapPos, Color.White);
                             }
                         
                         // Case: Level 2 Selected
                         if (levelSelect.getSelectedName() == "Level 2")
                         {
-                            spriteBatch.Draw(miniMap2, miniMap, Color.White);
+                            spriteBatch.Draw(miniMap2, miniMapPos, Color.White);
                         }
    
                         // Case: Level 3 Selected
                         if (levelSelect.getSelectedName() == "Level 3")
                         {
-                            spriteBatch.Draw(miniMap3, miniMap, Color.White);
+                            spriteBatch.Draw(miniMap3, miniMapPos, Color.White);
                         }
                                 
                         // Case: Level 4 Selected
                         if (levelSelect.getSelectedName() == "Level 4")
                             {
-                                spriteBatch.Draw(miniMap4, miniMap, Color.White);
+                                spriteBatch.Draw(miniMap4, miniMapPos, Color.White);
                             }
                         
                         // Case: Level 5 Selected
                         if (levelSelect.getSelectedName() == "Level 5")
                         {
-                            spriteBatch.Draw(miniMap5, miniMap, Color.White);
+                            spriteBatch.Draw(miniMap5, miniMapPos, Color.White);
                         }
 
                         // Case: Level 6 Selected
                         if (levelSelect.getSelectedName() == "Level 6")
                         {
-                            spriteBatch.Draw(customMini, miniMap, Color.White);
+                            spriteBatch.Draw(customMini, miniMapPos, Color.White);
                         }
                         
                         if (Player1ControllerIndex != null && GamePad.GetState((PlayerIndex)Player1ControllerIndex).IsConnected)
                         {
-                            spriteBatch.Draw(miniC, new Vector2(552, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(552, 510), Color.White);
                         }
                         if (Player2ControllerIndex != null && GamePad.GetState((PlayerIndex)Player2ControllerIndex).IsConnected)
                         {
-                            spriteBatch.Draw(miniC, new Vector2(658, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(658, 510), Color.White);
                         }
                         break;
 
@@ -908,11 +908,11 @@ namespace Four_Corners
 
                         if (Player1ControllerIndex != null && GamePad.GetState((PlayerIndex)Player1ControllerIndex).IsConnected)
                         {
-                            spriteBatch.Draw(miniC, new Vector2(552, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(552, 510), Color.White);
                         }
                         if (Player2ControllerIndex != null && GamePad.GetState((PlayerIndex)Player2ControllerIndex).IsConnected)
                         {
-                            spriteBatch.Draw(miniC, new Vector2(658, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(658, 510), Color.White);
                         }
                         break;
 
@@ -922,19 +922,18 @@ namespace Four_Corners
                         difficultySelect.Draw(spriteBatch);
                         if (Player1ControllerIndex != null && GamePad.GetState((PlayerIndex)Player1ControllerIndex).IsConnected)
                         {
-                            spriteBatch.Draw(miniC, new Vector2(552, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(552, 510), Color.White);
                         }
                         if (Player2ControllerIndex != null && GamePad.GetState((PlayerIndex)Player2ControllerIndex).IsConnected)
                         {
-                            spriteBatch.Draw(miniC, new Vector2(658, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(658, 510), Color.White);
                         }
                         break;
 
                     case GameState.Title:
-                        // The title image is stretched to a fixed 1280 by 720, whatever its own
+                        // The title image is stretched to the whole 1280 by 720 back buffer, whatever its own
                         // size.
-                        Rectangle destLoc = new Rectangle(0, 0, 1280, 720);
-                        spriteBatch.Draw(titleScreen, destLoc, Color.White);
+                        spriteBatch.Draw(titleScreen, new Rectangle(0, 0, worldScreen.Width, worldScreen.Height), Color.White);
                         break;
 
                     // Ending draws nothing, so only the black clear is visible.
@@ -944,8 +943,7 @@ namespace Four_Corners
                     case GameState.Splash:
                         // The four season images use positions updated elsewhere. The front image
                         // is centred on 640, 360, the middle of a 1280 by 720 screen.
-                        Rectangle destLoc2 = new Rectangle(0, 0, 1280, 720);
-                        spriteBatch.Draw(splashBack, destLoc2, Color.White);
+                        spriteBatch.Draw(splashBack, new Rectangle(0, 0, worldScreen.Width, worldScreen.Height), Color.White);
                         spriteBatch.Draw(splashSpring, splashSpringPos, Color.White);
                         spriteBatch.Draw(splashWinter, splashWinterPos, Color.White);
                         spriteBatch.Draw(splashSummer, splashSummerPos, Color.White);
@@ -1029,7 +1027,7 @@ namespace Four_Corners
                         bool once = false;
                         if (Player1ControllerIndex != null && GamePad.GetState((PlayerIndex)Player1ControllerIndex).IsConnected)
 	                    {
-                            spriteBatch.Draw(miniC, new Vector2(552, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(552, 510), Color.White);
 	                    }
                         else
                         {
@@ -1040,7 +1038,7 @@ namespace Four_Corners
                         }
                         if (Player2ControllerIndex != null && GamePad.GetState((PlayerIndex)Player2ControllerIndex).IsConnected)
                         {
-                            spriteBatch.Draw(miniC, new Vector2(658, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(658, 510), Color.White);
                         }
                         else if (!once)
                         {
@@ -1063,11 +1061,11 @@ namespace Four_Corners
                         typeSelect.Draw(spriteBatch);
                         if (Player1ControllerIndex != null && GamePad.GetState((PlayerIndex)Player1ControllerIndex).IsConnected)
                         {
-                            spriteBatch.Draw(miniC, new Vector2(552, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(552, 510), Color.White);
                         }
                         if (Player2ControllerIndex != null && GamePad.GetState((PlayerIndex)Player2ControllerIndex).IsConnected)
                         {
-                            spriteBatch.Draw(miniC, new Vector2(658, 510), Color.White);
+                            spriteBatch.Draw(miniController, new Vector2(658, 510), Color.White);
                         }
                         break;
 

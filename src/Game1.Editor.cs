@@ -23,9 +23,10 @@ namespace Four_Corners
         #region custom map editor
 
         /// <summary>
-        /// Runs once per frame while the editor is open. In Pause it drives the in-game menu; in
-        /// every other stage it moves the cursor and places structures. Each button test needs the
-        /// button down now and up in the previous state, so holding a button fires it only once.
+        /// Runs once per frame while the editor is in the Structures or Pause stage. In Pause it
+        /// drives the in-game menu; in Structures it moves the cursor and places structures. Each
+        /// button test needs the button down now and up in the previous state, so holding a button
+        /// fires it only once.
         /// </summary>
         private void AddStructures()
         {
@@ -184,7 +185,7 @@ namespace Four_Corners
                     || (gameType == GameType.TwoPlayer && player2NewState.IsButtonDown(Buttons.Start) && !player2OldState.IsButtonDown(Buttons.Start)))
                 {
                     editorStage = EditorStage.Pause;
-                    // The pause menu keeps three fixed items. Anything past index 3 is a warning
+                    // The pause menu keeps three fixed items. Anything from index 3 on is a warning
                     // added by a failed save, so it is stripped here before the menu is shown
                     // again.
                     while (inGameMenu.Count > 3)
@@ -250,8 +251,8 @@ namespace Four_Corners
             else if (name != null && name != "")
             {
                 inGameMenu.addMenuItem("Enter only letters and numbers", new Vector2(450, 200 + (3 * menuItemSeparation)));
-                // These warnings go to ucanttouchthis as strings, whereas the capital warning adds
-                // the menu item itself.
+                // These warnings go to ucanttouchthis by their text, whereas the capital warning adds
+                // the text read back from index 3.
                 inGameMenu.ucanttouchthis.Add("Enter only letters and numbers");
                 inGameMenu.addMenuItem("Do not duplicate file names", new Vector2(450, 200 + (4 * menuItemSeparation)));
                 inGameMenu.ucanttouchthis.Add("Do not duplicate file names");
@@ -272,14 +273,14 @@ namespace Four_Corners
 
         private void LoadCustomMap(string fileName)
         {
-            saveDevice.Load(fileName, DeseralizeCustomMap);
+            saveDevice.Load(fileName, DeserializeCustomMap);
         }
 
         /// <summary>
         /// Load callback. It builds a match from the stored layout and then moves to Playing. The
         /// capitals must have their locations before they are added to curMap.
         /// </summary>
-        private void DeseralizeCustomMap(System.IO.Stream stream)
+        private void DeserializeCustomMap(System.IO.Stream stream)
         {
             // The as-cast gives null for an object that is not a CustomMap, and the later accesses
             // to cMap then throw.
@@ -320,8 +321,8 @@ namespace Four_Corners
 
             // Entities receives a copy of curMap.Structures taken after every structure has been
             // added, so both collections hold the same structures.
-            List<Entity> AIs = new List<Entity>(curMap.Structures);
-            foreach (Entity entity in AIs)
+            List<Entity> structures = new List<Entity>(curMap.Structures);
+            foreach (Entity entity in structures)
             {
                 Entities.Add(entity);
             }

@@ -35,7 +35,7 @@ namespace Four_Corners
                 if (current.kind == Entity.Kind.Unit)
                 {
                     Unit curUnit = (Unit)current;
-                    foreach (Entity other in Entities) //for temp unit
+                    foreach (Entity other in Entities) //for other unit
                     {
                         if (other.kind == Entity.Kind.Location)
                         {
@@ -134,12 +134,12 @@ namespace Four_Corners
             // The speed is flipped only while the position lies past an edge of the 1280 by 720
             // screen; NewSplashPos must then pull the position back inside, or the next frame
             // would flip it again and the sprite would jitter.
-            if (pos.X < 0 || pos.X > (1280) - image.Width)
+            if (pos.X < 0 || pos.X > worldScreen.Width - image.Width)
             {
                 newSpeed.X = newSpeed.X * -1;
             }
 
-            if (pos.Y < 0 || pos.Y > (720) - image.Height)
+            if (pos.Y < 0 || pos.Y > worldScreen.Height - image.Height)
             {
                 newSpeed.Y = newSpeed.Y * -1;
             }
@@ -157,19 +157,19 @@ namespace Four_Corners
                 // bounds check no longer sees it as out of range.
                 newPos.X = 1;
             }
-            else if (pos.X > (1280) - image.Width)
+            else if (pos.X > worldScreen.Width - image.Width)
             {
                 // For example, a 200 wide image lands at 1280 - 200 - 1 = 1079.
-                newPos.X = (1280) - image.Width - 1;
+                newPos.X = worldScreen.Width - image.Width - 1;
             }
 
             if (pos.Y < 0)
             {
                 newPos.Y = 1;
             }
-            else if (pos.Y > (720) - image.Height)
+            else if (pos.Y > worldScreen.Height - image.Height)
             {
-                newPos.Y = (720) - image.Height - 1;
+                newPos.Y = worldScreen.Height - image.Height - 1;
             }
 
             return newPos;
@@ -345,7 +345,7 @@ namespace Four_Corners
             }
         }
  
-        //callbacks for post game menu
+        //player setup for a match on a loaded custom map
         private void BeginCustomGame()
         {
             // Same player setup as RestartGame, but no map is built and the music is left alone;

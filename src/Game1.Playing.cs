@@ -70,14 +70,14 @@ namespace Four_Corners
             if (orbTimer > 1)
                 orbTimer = 0;
 
-            foreach (Quary temp in capturedQuaries)
+            foreach (Quary quarry in capturedQuaries)
             {
                 // Each captured quarry spawns one golem for its master, offset by (15, 9) from the
                 // quarry position. The flag is then reset so the spawn happens only once per
                 // capture.
-                Entities.Add(new GolemOne(this, temp.master, new Vector2(temp.MyPos().X + 15, temp.MyPos().Y + 9)));
-                temp.master.numberOfGolems++;
-                temp.captured = false;
+                Entities.Add(new GolemOne(this, quarry.master, new Vector2(quarry.MyPos().X + 15, quarry.MyPos().Y + 9)));
+                quarry.master.numberOfGolems++;
+                quarry.captured = false;
             }
 
             #region update auras
@@ -97,11 +97,11 @@ namespace Four_Corners
                         // Squared distance in whole pixels is compared with 200 squared so no
                         // square root is needed. For example, dx 120 and dy 160 give 14400 + 25600
                         // = 40000, which is exactly on the edge and still counts as in range.
-                        int newX = (int)player1.MyPossessedUnit().MyPosition().X - (int)un.MyPosition().X;
-                        int newY = (int)player1.MyPossessedUnit().MyPosition().Y - (int)un.MyPosition().Y;
+                        int dx = (int)player1.MyPossessedUnit().MyPosition().X - (int)un.MyPosition().X;
+                        int dy = (int)player1.MyPossessedUnit().MyPosition().Y - (int)un.MyPosition().Y;
 
-                        int distToAura = (newX * newX) + (newY * newY);
-                        if (distToAura <= 200 * 200)
+                        int distSquared = (dx * dx) + (dy * dy);
+                        if (distSquared <= 200 * 200)
                         {
                             //you're in range of an aura
                             if (player1.race == Player.Race.Winter && un.MyOwner() != player1)
@@ -163,11 +163,11 @@ namespace Four_Corners
                         if (un.state != Unit.State.Dead && un.state != Unit.State.Dying)
                          {
 
-                        int newX = (int)player2.MyPossessedUnit().MyPosition().X - (int)un.MyPosition().X;
-                        int newY = (int)player2.MyPossessedUnit().MyPosition().Y - (int)un.MyPosition().Y;
+                        int dx = (int)player2.MyPossessedUnit().MyPosition().X - (int)un.MyPosition().X;
+                        int dy = (int)player2.MyPossessedUnit().MyPosition().Y - (int)un.MyPosition().Y;
 
-                        int distToAura = (newX * newX) + (newY * newY);
-                        if (distToAura <= 200 * 200)
+                        int distSquared = (dx * dx) + (dy * dy);
+                        if (distSquared <= 200 * 200)
                         {
                             //you're in range of an aura
                             if (player2.race == Player.Race.Winter && un.MyOwner() != player2)
@@ -232,14 +232,14 @@ namespace Four_Corners
                 projectiles.Remove(pp);
 
 
-            foreach (Projectile temp in projectiles)
+            foreach (Projectile projectile in projectiles)
             {
                 foreach (Entity target in Entities)
                 {
                     if (target.kind == Entity.Kind.Location)
                     {
                         Location loc_temp = (Location)target;
-                        if (loc_temp.Me().Intersects(temp.Me()))
+                        if (loc_temp.Me().Intersects(projectile.Me()))
                         {
                             if (loc_temp.type == Location.Type.Capital)
                             {
@@ -247,9 +247,9 @@ namespace Four_Corners
                                 // capital only when the capital's owner ID differs from the
                                 // projectile's ID. A shot therefore does not pass through its own
                                 // capital.
-                                if (loc_temp.MyOwner().ID() != temp.ID())
-                                    loc_temp.TakeDamage(temp.MyDamage());
-                                temp.Die();
+                                if (loc_temp.MyOwner().ID() != projectile.ID())
+                                    loc_temp.TakeDamage(projectile.MyDamage());
+                                projectile.Die();
                                 break;
                             }
                         }
@@ -260,12 +260,12 @@ namespace Four_Corners
                         // Units skip the projectile that came from them, dying or dead units, and
                         // units owned by the shooter, so a shot passes through friendly units. The
                         // inner owner check repeats the condition already tested here.
-                        if (target_temp.Me().Intersects(temp.Me()) && target_temp != temp.sourceUnit && target_temp.state != Unit.State.Dying && target_temp.state != Unit.State.Dead
-                            && target_temp.MyOwner().ID() != temp.ID())
+                        if (target_temp.Me().Intersects(projectile.Me()) && target_temp != projectile.sourceUnit && target_temp.state != Unit.State.Dying && target_temp.state != Unit.State.Dead
+                            && target_temp.MyOwner().ID() != projectile.ID())
                         {
-                            if (target_temp.MyOwner().ID() != temp.ID())
-                                target_temp.TakeDamage(temp.MyDamage());
-                            temp.Die();
+                            if (target_temp.MyOwner().ID() != projectile.ID())
+                                target_temp.TakeDamage(projectile.MyDamage());
+                            projectile.Die();
                             break;
                         }
                     }
@@ -538,7 +538,7 @@ namespace Four_Corners
 
         private void SelectCustomMap()
         {
-            // Moving through levels occurs with the up/down direction on the directional pad or the left stick
+            // Moving through saved maps occurs with the up/down direction on the directional pad or the left stick
             // of either controller.
             // Deleting a saved game is requested with the X button, confirmed with A and cancelled with B.
             // A loads the selected map, B goes back to the previous menu.

@@ -18,7 +18,7 @@ namespace Four_Corners
     public partial class Game1 : Microsoft.Xna.Framework.Game
     {
         /// <summary>
-        /// Runs once per frame as a single state machine on gameState; each branch reads the pads,
+        /// Runs once per frame as a single state machine on gameState; each menu branch reads the pads,
         /// compares against the previous frame's state for edge-triggered presses, and stores the
         /// new state as old at the end.
         /// </summary>
@@ -86,14 +86,15 @@ namespace Four_Corners
                 difficultySelect.ucanttouchthis.Remove("Medium");
                 difficultySelect.ucanttouchthis.Remove("Hard");
                 // The entries after "Buy Game" are taken out and added back so they close the gap;
-                // "Buy Game" was in the fourth slot, so the others move up one step each.
+                // "Buy Game" sat right after "New Game", so the others move up one step each.
                 mainMenu.removeMenuItem("Buy Game");
                 mainMenu.removeMenuItem("Instructions");
                 mainMenu.removeMenuItem("Options");
                 mainMenu.removeMenuItem("Credits");
                 mainMenu.removeMenuItem("Quit");
-                // Slot positions: menuStartPosition.Y plus n times menuItemSeparation, so with a
-                // separation of 50 "Instructions" sits 150 below the first entry.
+                // removeMenuItem leaves the position list as it was, so each entry added back takes
+                // the old slot one step above its own (Instructions at menuStartPosition.Y + 100);
+                // the positions passed below are stored past the item count and not drawn.
                 mainMenu.addMenuItem("Instructions", new Vector2(menuStartPosition.X, menuStartPosition.Y + 3 * menuItemSeparation));
                 mainMenu.addMenuItem("Options", new Vector2(menuStartPosition.X, menuStartPosition.Y + 4 * menuItemSeparation));
                 mainMenu.addMenuItem("Credits", new Vector2(menuStartPosition.X, menuStartPosition.Y + 5 * menuItemSeparation));
@@ -280,14 +281,14 @@ namespace Four_Corners
                         }
                         else if (mainMenu.getSelectedName() == "Quit")
                         {
-                            List<String> s = new List<String>();
-                            s.Add("Yes");
-                            s.Add("No");
+                            List<String> buttons = new List<String>();
+                            buttons.Add("Yes");
+                            buttons.Add("No");
                             try
                             {
                                 // Default button index 1 makes "No" the preselected answer; if the
                                 // Guide cannot show the box, the game exits right away.
-                                Guide.BeginShowMessageBox((PlayerIndex)Player1ControllerIndex, "Exit?", "Are you sure you want to completely exit Four Corners?", s, 1, MessageBoxIcon.Alert, ConfirmExit, null);
+                                Guide.BeginShowMessageBox((PlayerIndex)Player1ControllerIndex, "Exit?", "Are you sure you want to completely exit Four Corners?", buttons, 1, MessageBoxIcon.Alert, ConfirmExit, null);
                             }
                             catch
                             {
@@ -327,9 +328,9 @@ namespace Four_Corners
                                 {
                                     if (!Guide.IsVisible)
                                     {
-                                        List<String> s = new List<String>();
-                                        s.Add("OK");
-                                        Guide.BeginShowMessageBox((PlayerIndex)Player1ControllerIndex, "Sign In", "You need to sign in to a Live profile to purchase Four Corners.", s, 0, MessageBoxIcon.Alert, Confirm, null);
+                                        List<String> buttons = new List<String>();
+                                        buttons.Add("OK");
+                                        Guide.BeginShowMessageBox((PlayerIndex)Player1ControllerIndex, "Sign In", "You need to sign in to a Live profile to purchase Four Corners.", buttons, 0, MessageBoxIcon.Alert, Confirm, null);
                                     }
                                 }
                             }
@@ -357,15 +358,15 @@ namespace Four_Corners
                         }
                         else if (mainMenu.getSelectedName() == "Quit")
                         {
-                            List<String> s = new List<String>();
-                            s.Add("Yes");
-                            s.Add("No");
+                            List<String> buttons = new List<String>();
+                            buttons.Add("Yes");
+                            buttons.Add("No");
                             try
                             {
                                 // The cast unwraps the nullable index; this branch is reached only
-                                // when player2NewState came from a real second pad, or from the
-                                // copied first-pad state when Player2ControllerIndex is null.
-                                Guide.BeginShowMessageBox((PlayerIndex)Player2ControllerIndex, "Exit?", "Are you sure you want to completely exit Four Corners?", s, 1, MessageBoxIcon.Alert, ConfirmExit, null);
+                                // when player2NewState came from a real second pad, since with
+                                // Player2ControllerIndex null player 1's branch above takes the press.
+                                Guide.BeginShowMessageBox((PlayerIndex)Player2ControllerIndex, "Exit?", "Are you sure you want to completely exit Four Corners?", buttons, 1, MessageBoxIcon.Alert, ConfirmExit, null);
                             }
                             catch
                             {
@@ -399,9 +400,9 @@ namespace Four_Corners
                                 {
                                     if (!Guide.IsVisible)
                                     {
-                                        List<String> s = new List<String>();
-                                        s.Add("OK");
-                                        Guide.BeginShowMessageBox((PlayerIndex)Player2ControllerIndex, "Sign In", "You need to sign in to a Live profile to purchase Four Corners.", s, 0, MessageBoxIcon.Alert, Confirm, null);
+                                        List<String> buttons = new List<String>();
+                                        buttons.Add("OK");
+                                        Guide.BeginShowMessageBox((PlayerIndex)Player2ControllerIndex, "Sign In", "You need to sign in to a Live profile to purchase Four Corners.", buttons, 0, MessageBoxIcon.Alert, Confirm, null);
                                     }
                                 }
                             }
@@ -876,8 +877,7 @@ namespace Four_Corners
                 {
                     do
                     {
-                        int i = randGen.Next(1, 5);
-                        switch (i)
+                        switch (randGen.Next(1, 5))
                         {
                             case 1: Player2Race = Player.Race.Spring; break;
                             case 2: Player2Race = Player.Race.Summer; break;

@@ -93,7 +93,7 @@ namespace Four_Corners
         Texture2D titleScreen, splashScreen;
         GameState beforeGuide = GameState.MainMenu;
 
-        Texture2D miniC;
+        Texture2D miniController;
 
         Texture2D optionsOn, optionsOff;
 
@@ -146,8 +146,8 @@ namespace Four_Corners
             Content.RootDirectory = "Content";
             Components.Add(new Microsoft.Xna.Framework.GamerServices.GamerServicesComponent(this));
 
-            // Trial mode is read once at construction; the menu locks added in LoadContent depend
-            // on this flag and are not updated later if it changes while the game runs.
+            // Trial mode is first read at construction; the menu locks added in LoadContent depend
+            // on this flag, and Update lifts them once Guide.IsTrialMode turns false.
             if (Guide.IsTrialMode) trial = true; // declares whether the player in trial or full mode!!!
 
 
@@ -156,23 +156,23 @@ namespace Four_Corners
             // Settings must be in place before the SharedSaveDevice is created and prompts, so the
             // language is set first; the title string names the save container shared by every
             // save on the chosen device.
-            SharedSaveDevice s = new SharedSaveDevice("Four Corners");
+            SharedSaveDevice sharedSaveDevice = new SharedSaveDevice("Four Corners");
 
-            Components.Add(s);
+            Components.Add(sharedSaveDevice);
             // Forcing the response means cancelling the device selector reopens it instead of
             // leaving the game with no storage device, so saves always have a target once one is
             // picked.
-            s.DeviceSelectorCanceled += (sender, e) => e.Response = SaveDeviceEventResponse.Force;
+            sharedSaveDevice.DeviceSelectorCanceled += (sender, e) => e.Response = SaveDeviceEventResponse.Force;
             // Unplugging the chosen device also forces a new prompt rather than carrying on with a
             // device that is no longer there.
-            s.DeviceDisconnected += (sender, e) => e.Response = SaveDeviceEventResponse.Force;
+            sharedSaveDevice.DeviceDisconnected += (sender, e) => e.Response = SaveDeviceEventResponse.Force;
             // The prompt is raised in the constructor, before Initialize and LoadContent run, so
             // the player picks a device as the game starts up.
-            s.PromptForDevice();
+            sharedSaveDevice.PromptForDevice();
             // Stored through the interface field so the rest of the game talks to the device only
             // through ISaveDevice; the field is readonly and can only be set here in the
             // constructor.
-            saveDevice = s;
+            saveDevice = sharedSaveDevice;
             #endregion
 
         }
@@ -285,7 +285,7 @@ namespace Four_Corners
             //Control Images Load
             Abutton = Content.Load<Texture2D>("Interface/Buttons/ButtonA");
 
-            miniC = Content.Load<Texture2D>("Menu/MainMenu/MiniController");
+            miniController = Content.Load<Texture2D>("Menu/MainMenu/MiniController");
 
             optionsOn = Content.Load<Texture2D>("Menu/Options/On");
             optionsOff = Content.Load<Texture2D>("Menu/Options/Off");
