@@ -30,7 +30,7 @@ namespace Four_Corners
         /// Winter draws the SnowFlake texture for particles and this texture for the fixed aura
         /// underneath.
         /// </summary>
-        Texture2D sprite2;//for the winter auras.
+        Texture2D winterAuraSprite;//for the winter auras.
 
         Game game;
 
@@ -106,7 +106,7 @@ namespace Four_Corners
             {
                 sprite = game.Content.Load<Texture2D>("Weather/SnowFlake");
 
-                sprite2 = game.Content.Load<Texture2D>("Auras/WinterAura1");
+                winterAuraSprite = game.Content.Load<Texture2D>("Auras/WinterAura1");
 
                 particles = new List<Particle>();
                 freeParticles = new Queue<Particle>();
@@ -305,7 +305,7 @@ namespace Four_Corners
             else if (season == "Winter")
             {
 
-                sp.Draw(sprite2, new Vector2(pos.X - sprite2.Width/2, pos.Y - sprite2.Height/2), Color.White); 
+                sp.Draw(winterAuraSprite, new Vector2(pos.X - winterAuraSprite.Width/2, pos.Y - winterAuraSprite.Height/2), Color.White); 
 
                 foreach (Particle particle in particles)
                 {

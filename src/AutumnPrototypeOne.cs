@@ -8,7 +8,7 @@ using Microsoft.Xna.Framework.Input;
 
 namespace Four_Corners
 {
-    //Autumnn prototype ranged unit
+    //Autumn prototype ranged unit
     public class AutumnPrototypeOne : Unit
     {
         /// <summary>
@@ -72,7 +72,7 @@ namespace Four_Corners
             this.summerRune = game.Content.Load<Texture2D>("Units/SummerRune");
             this.spawn = game.Content.Load<SoundEffect>("Sounds/Spawn/spawn");
 
-            // The collision box covers the full width but only the top three quarters of the
+            // The collision box covers the full width but only the bottom three quarters of the
             // height; for example, a 40 by 64 sprite gives a 40 by 48 box.
             collisionSize.X = sprite.Width;
             collisionSize.Y = (float)sprite.Height * .75f;

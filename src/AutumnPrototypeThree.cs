@@ -21,7 +21,7 @@ namespace Four_Corners
             this.maxHp = 95;
             this.damage = 20;
             this.speed = 2.4f;
-            this.attackSpeed = 0.8f; // how many attacks per second
+            this.attackSpeed = 0.8f; // seconds between attacks
             this.agroRange = 350f;
             this.turnRate = 0.05f;
             this.attackType = AttackType.Melee;

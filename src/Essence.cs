@@ -35,7 +35,7 @@ namespace Four_Corners
             this.attackSpeed = 0.5f;
             this.maxHp = 40;
             this.speed = 1f;
-            this.attackType = AttackType.None; //Calls the None attack in 'attack'
+            this.attackType = AttackType.None; //None: the essence never attacks
 
             this.possessedSpeed = 2;
 

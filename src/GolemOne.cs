@@ -43,10 +43,10 @@ namespace Four_Corners
         }
 
         /// <summary>
-        /// The new keyword hides the base LoadContent, so calls made through a Unit reference do
-        /// not reach this method. The constructor calls it directly.
+        /// Called once from the constructor; content must load before collisionSize is derived
+        /// from the sprite.
         /// </summary>
-        public new void LoadContent()
+        public void LoadContent()
         {
             sprite = game.Content.Load<Texture2D>("Units/Golem1Pos");
             // The same texture is used for both the normal and the possessed sprite.
@@ -64,7 +64,7 @@ namespace Four_Corners
             spawn = game.Content.Load<SoundEffect>("Sounds/Spawn/golem spawn");
             orbRotateSheetBot = game.Content.Load<Texture2D>("Locations/OrbRotateSheetBot");
             orbRotateSheetTop = game.Content.Load<Texture2D>("Locations/OrbRotateSheetTop");
-            // Collision is based on the full width and the top 75 percent of the sprite height, so
+            // Collision is based on the full width and the bottom 75 percent of the sprite height, so
             // sprite must be loaded before this line.
             collisionSize.X = sprite.Width;
             collisionSize.Y = sprite.Height * 0.75f;

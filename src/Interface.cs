@@ -42,7 +42,7 @@ namespace Four_Corners
             mainFont = game.Content.Load<SpriteFont>("Fonts/InterfaceFont");
         }
 
-        //The draw method also contains the code for the "Capitol" and "Unit" hp bars as well, which uses alot of textures
+        //The draw method also contains the code for the "Capitol" and "Unit" hp bars as well, which uses a lot of textures
         //NOTE: Menu bars should be drawn last over entities, but current code requires capital (largest entity) to be drawn last, followed by interface
         public void Draw(SpriteBatch sp, Player p)
         {
@@ -86,7 +86,7 @@ namespace Four_Corners
             sp.Draw(barBegin, new Vector2(70 + computerOffset, 10), Color.Gray);
             // The gray bar is always a full 90 segments and acts as the background behind the gold
             // health bar.
-            float width = (float)((float)90);
+            float width = 90;
             float lastOne = 0;
             // Each segment is 2 pixels wide. For example, 90 segments span 180 pixels starting at
             // x 77.
@@ -121,7 +121,7 @@ namespace Four_Corners
                 float xOff = 281;
                 sp.DrawString(mainFont, "Unit", new Vector2(xOff, 5), Color.White);		
                 sp.Draw(barBegin, new Vector2(xOff + 40, 10), Color.Gray);
-                width = (float)((float)75);
+                width = 75;
                 lastOne = 0;
                 for (int i = 0; i < (int)width; i++)
                 {
@@ -142,7 +142,7 @@ namespace Four_Corners
                 }
                 sp.Draw(barEnd, new Vector2(xOff + 47 + (lastOne * 2f), 10), Color.Linen);
 
-                //If the player is a controlling a unit that unit stance is drawn here
+                //If the player is controlling a unit that unit stance is drawn here
                 //Uses the if statements to determine which icon to display depending on current unit stance
                 if (p.MyPossessedUnit().stance == Unit.Stance.Guard) curStance = guardIcon;
                 else if (p.MyPossessedUnit().stance == Unit.Stance.Assault) curStance = assaultIcon;

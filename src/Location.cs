@@ -88,14 +88,14 @@ namespace Four_Corners
             // once built; the cast holds because only Quary sets this type.
             if (type == Type.Quary)
             {
-                Quary r = ((Quary)this);
+                Quary quarry = ((Quary)this);
 
-                if (r.building)
+                if (quarry.building)
                     sp.Draw(sprite, new Vector2(position.X + Offset.X, 
                                                 position.Y + Offset.Y),
                                     Color.White);
 
-                else r.Drawzor(sp, Offset);
+                else quarry.Drawzor(sp, Offset);
             }
 
             // this entity is animated

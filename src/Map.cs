@@ -65,7 +65,7 @@ namespace Four_Corners
         /// The extra flag only selects this overload, which places no structures and sets no start
         /// locations, so p1Loc and p2Loc stay zero until SetPlayerLocations is called.
         /// </summary>
-        public Map(Game g, Player p1, Player p2, int level,bool b)
+        public Map(Game g, Player p1, Player p2, int level,bool isCustomMap)
         {
             game = g;
             myLevel = level;
@@ -83,8 +83,7 @@ namespace Four_Corners
 
         public void LoadContent()
         {
-            MapTexture rand = new MapTexture(game, myLevel);
-            map = rand.MapTextures;
+            map = new MapTexture(game, myLevel).MapTextures;
 
             // Levels outside 1 to 5 leave miniMap and curSong null.
             if (myLevel == 1)
@@ -119,7 +118,7 @@ namespace Four_Corners
             autumnGround = game.Content.Load<Texture2D>("Maps/Unders/AutumnUnder");
             summerGround = game.Content.Load<Texture2D>("Maps/Unders/SummerUnder");
 
-            position = new Vector2(0, 75); //where the unders are drawn from
+            position = new Vector2(0, 75); //where the map tiles are drawn from
         }
 
         public void Update()
@@ -154,7 +153,7 @@ namespace Four_Corners
             // Each race's under-ground texture is centred on the player's start location shifted
             // by 100 on both axes.
             if (p1Race == Player.Race.Winter)
-                sp.Draw(winterGround, new Vector2(p1Loc.X - winterGround.Width / 2 + Offset.X + 100, p1Loc.Y - winterGround.Height / 2 + Offset.Y + 100), Color.White); //draw the bottom right--the second players borders
+                sp.Draw(winterGround, new Vector2(p1Loc.X - winterGround.Width / 2 + Offset.X + 100, p1Loc.Y - winterGround.Height / 2 + Offset.Y + 100), Color.White); //draw the first player's under
             else if (p1Race == Player.Race.Spring)
                 sp.Draw(springGround, new Vector2(p1Loc.X - springGround.Width / 2 + Offset.X + 100, p1Loc.Y - springGround.Height / 2 + Offset.Y + 100), Color.White);
             else if (p1Race == Player.Race.Autumn)

@@ -178,8 +178,8 @@ namespace Four_Corners
             if (transition)
             {
                 // Alpha climbs 2 per update: 0 reaches 256 after 128 updates and is clamped to
-                // 255. At 60 updates a second that is about 2.1 s. The clamp keeps the byte cast
-                // in Draw from wrapping.
+                // 255. At 60 updates a second that is about 2.1 s. The clamp stops the fade at 255
+                // and ends the transition.
                 alphaValue += fadeIncrement;
                 if (alphaValue > 255)
                 {
@@ -389,93 +389,93 @@ namespace Four_Corners
         /// </summary>
         public bool FontSupportsString(string s)
         {
-            bool b = true;
-            List<char> c = new List<char>(); 
+            bool supported = true;
+            List<char> allowedChars = new List<char>(); 
 
             // Alpha
-            c.Add('a');
-            c.Add('b');
-            c.Add('c');
-            c.Add('d');
-            c.Add('e');
-            c.Add('f');
-            c.Add('g');
-            c.Add('h');
-            c.Add('i');
-            c.Add('j');
-            c.Add('k');
-            c.Add('l');
-            c.Add('m');
-            c.Add('n');
-            c.Add('o');
-            c.Add('p');
-            c.Add('q');
-            c.Add('r');
-            c.Add('s');
-            c.Add('t');
-            c.Add('u');
-            c.Add('v');
-            c.Add('w');
-            c.Add('x');
-            c.Add('y');
-            c.Add('z');
+            allowedChars.Add('a');
+            allowedChars.Add('b');
+            allowedChars.Add('c');
+            allowedChars.Add('d');
+            allowedChars.Add('e');
+            allowedChars.Add('f');
+            allowedChars.Add('g');
+            allowedChars.Add('h');
+            allowedChars.Add('i');
+            allowedChars.Add('j');
+            allowedChars.Add('k');
+            allowedChars.Add('l');
+            allowedChars.Add('m');
+            allowedChars.Add('n');
+            allowedChars.Add('o');
+            allowedChars.Add('p');
+            allowedChars.Add('q');
+            allowedChars.Add('r');
+            allowedChars.Add('s');
+            allowedChars.Add('t');
+            allowedChars.Add('u');
+            allowedChars.Add('v');
+            allowedChars.Add('w');
+            allowedChars.Add('x');
+            allowedChars.Add('y');
+            allowedChars.Add('z');
 
             // Numeric
-            c.Add('1');
-            c.Add('2');
-            c.Add('3');
-            c.Add('4');
-            c.Add('5');
-            c.Add('6');
-            c.Add('7');
-            c.Add('8');
-            c.Add('9');
-            c.Add('0');
+            allowedChars.Add('1');
+            allowedChars.Add('2');
+            allowedChars.Add('3');
+            allowedChars.Add('4');
+            allowedChars.Add('5');
+            allowedChars.Add('6');
+            allowedChars.Add('7');
+            allowedChars.Add('8');
+            allowedChars.Add('9');
+            allowedChars.Add('0');
 
             // Upper
-            c.Add('A');
-            c.Add('B');
-            c.Add('C');
-            c.Add('D');
-            c.Add('E');
-            c.Add('F');
-            c.Add('G');
-            c.Add('H');
-            c.Add('I');
-            c.Add('J');
-            c.Add('K');
-            c.Add('L');
-            c.Add('M');
-            c.Add('N');
-            c.Add('O');
-            c.Add('P');
-            c.Add('Q');
-            c.Add('R');
-            c.Add('S');
-            c.Add('T');
-            c.Add('U');
-            c.Add('V');
-            c.Add('W');
-            c.Add('X');
-            c.Add('Y');
-            c.Add('Z');
+            allowedChars.Add('A');
+            allowedChars.Add('B');
+            allowedChars.Add('C');
+            allowedChars.Add('D');
+            allowedChars.Add('E');
+            allowedChars.Add('F');
+            allowedChars.Add('G');
+            allowedChars.Add('H');
+            allowedChars.Add('I');
+            allowedChars.Add('J');
+            allowedChars.Add('K');
+            allowedChars.Add('L');
+            allowedChars.Add('M');
+            allowedChars.Add('N');
+            allowedChars.Add('O');
+            allowedChars.Add('P');
+            allowedChars.Add('Q');
+            allowedChars.Add('R');
+            allowedChars.Add('S');
+            allowedChars.Add('T');
+            allowedChars.Add('U');
+            allowedChars.Add('V');
+            allowedChars.Add('W');
+            allowedChars.Add('X');
+            allowedChars.Add('Y');
+            allowedChars.Add('Z');
 
             // Special
-            c.Add(' ');
-            c.Add('_');
-            c.Add('-');
-            c.Add('#');
+            allowedChars.Add(' ');
+            allowedChars.Add('_');
+            allowedChars.Add('-');
+            allowedChars.Add('#');
 
-            foreach (char x in s)
+            foreach (char ch in s)
             {
-                if (!font.Characters.Contains(x) || !c.Contains(x))
+                if (!font.Characters.Contains(ch) || !allowedChars.Contains(ch))
                 {
-                    b = false;
+                    supported = false;
                     break;
                 }
             }
 
-            return b;
+            return supported;
         }
     }
 }

@@ -51,7 +51,7 @@ namespace Four_Corners
 
         public void Update(float time)
         {
-            timeSinceStart += (float)time;
+            timeSinceStart += time;
 
             position += velocity * time;
             scaleTimer += time;

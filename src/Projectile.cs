@@ -28,7 +28,7 @@ namespace Four_Corners
         //There is a very basic constructor for projectiles that is called by the unit classes
         //It doesn't have many extra methods because all of the collision detection code is in all the entity classes
         //Most of these are self-explanatory in the method signature
-        public Projectile(Game g, Texture2D Sprite, float Speed, float Range, int Damage, Vector2 Source, Player.Controller owner, Color c, Vector2 Direction, Unit SourceUnit, float R)
+        public Projectile(Game g, Texture2D Sprite, float Speed, float Range, int Damage, Vector2 Source, Player.Controller owner, Color c, Vector2 Direction, Unit SourceUnit, float Rotation)
         {
             game = g;
             sprite = Sprite;
@@ -44,7 +44,7 @@ namespace Four_Corners
             colour = c;
             direction = Direction;
             sourceUnit = SourceUnit;
-            rotation = R;
+            rotation = Rotation;
         }
 
         //Moves the projectile and checks to see if it needs to be deleted
@@ -88,8 +88,7 @@ namespace Four_Corners
             Rectangle rect = new Rectangle((int)position.X, (int)position.Y, sprite.Width, sprite.Height);
             // The hit box is a fixed 6x6 square at the sprite's center, whatever the sprite's
             // size.
-            Rectangle returnVal = new Rectangle(rect.Center.X - 3, rect.Center.Y - 3, 6, 6);
-            return returnVal;
+            return new Rectangle(rect.Center.X - 3, rect.Center.Y - 3, 6, 6);
         }
 
         //Same as above but relative to the backgrounded map
@@ -98,8 +97,7 @@ namespace Four_Corners
         public Rectangle MeRelative(Vector2 Offset)
         {
             Rectangle rect = new Rectangle((int)(position.X + Offset.X), (int)(position.Y + Offset.Y), sprite.Width, sprite.Height);
-            Rectangle returnVal = new Rectangle(rect.Center.X - 3, rect.Center.Y - 3, 6, 6);
-            return returnVal;
+            return new Rectangle(rect.Center.X - 3, rect.Center.Y - 3, 6, 6);
         }
 
         //Called on the update loop

@@ -21,7 +21,7 @@ namespace Four_Corners
         /// </summary>
         private SoundEffect captureSpire;
 
-        // the god/owner of this spire
+        // the god/owner of this quarry
         public Player master = null;
 
         // the races who take the orb taking turn
@@ -30,7 +30,7 @@ namespace Four_Corners
         // has the master been "capturedamundo"? (captured)
         public bool captured = false;
 
-        // the lights atop this spire
+        // the lights atop this quarry
         Texture2D orb;
         /// <summary>
         /// Seven-frame sheet used for coloured orbs; uncoloured ones use the still orb.
@@ -131,7 +131,7 @@ namespace Four_Corners
                 orbOwners[1] = owner.race;
             }
 
-            // if not owned, transparent, and not claimable
+            // if not owned
             else
             {
                 // An unowned quarry starts at the first build stage with both orbs neutral.
@@ -197,7 +197,7 @@ namespace Four_Corners
             // spritesheets
             Rectangle toDraw;
 
-            // draw the first orb
+            // draw the back half of the orb
             if (orbRotateSheetBot != null && orbRotateSheetTop != null)
             {
                 // Three time slices select the orb frame; with ORB_SPEED 0.5, a timer above 0.333
@@ -246,7 +246,7 @@ namespace Four_Corners
                                                 sprite.Height)), toDraw,
                                                 Color.White);
 
-            // draw the second orb
+            // draw the front half of the orb
             if (orbRotateSheetBot != null && orbRotateSheetTop != null)
             {
                 // Uses the same frame as the back half so both halves stay aligned; both are
@@ -282,7 +282,7 @@ namespace Four_Corners
             else return false;
         }
 
-        // returns the rectangle of a location with an offset
+        // returns a 50x50 box at the centre of the quarry
         public Rectangle MyCenter()
         {
             // A 50 by 50 box centred on the building bounds.
@@ -351,7 +351,7 @@ namespace Four_Corners
            }
         }
 
-        // draw the orbs atop the spires
+        // draw the orbs atop the quarries
         public void DrawOrbs(SpriteBatch sp, Vector2 Offset, float timer)
         {
             // V2s

@@ -142,29 +142,29 @@ namespace Four_Corners
         /// </summary>
         public void DrawOrbs(SpriteBatch sp, Vector2 Offset, float timer)
         {
-            Vector2 orfb = new Vector2(position.X + spriteTop.Width / 10 + Offset.X, position.Y + spriteTop.Height / 10 + Offset.Y);
-            Vector2 orfs = new Vector2(position.X + spriteTop.Width / 10 * 9 - orb.Width + Offset.X, position.Y + spriteTop.Height / 10 + Offset.Y);
-            Vector2 orfl = new Vector2(position.X + spriteTop.Width / 10 + Offset.X, position.Y + spriteTop.Height / 10 * 9 - orb.Height + Offset.Y);
-            Vector2 orfr = new Vector2(position.X + spriteTop.Width / 10 * 9 - orb.Width + Offset.X, position.Y + spriteTop.Height / 10 * 9 - orb.Height + Offset.Y);
+            Vector2 topLeftOrb = new Vector2(position.X + spriteTop.Width / 10 + Offset.X, position.Y + spriteTop.Height / 10 + Offset.Y);
+            Vector2 topRightOrb = new Vector2(position.X + spriteTop.Width / 10 * 9 - orb.Width + Offset.X, position.Y + spriteTop.Height / 10 + Offset.Y);
+            Vector2 bottomLeftOrb = new Vector2(position.X + spriteTop.Width / 10 + Offset.X, position.Y + spriteTop.Height / 10 * 9 - orb.Height + Offset.Y);
+            Vector2 bottomRightOrb = new Vector2(position.X + spriteTop.Width / 10 * 9 - orb.Width + Offset.X, position.Y + spriteTop.Height / 10 * 9 - orb.Height + Offset.Y);
 
             Rectangle orbRec;
             // The timer is expected in 0..1 and is split into sevenths, one per frame of the
             // 7-frame orb sheet. Example: 0.5 falls between 3/7 and 4/7, so frame 3 is drawn. Any
             // value of 1 or more shows the last frame, and 0 or less shows the first.
-            if (timer > 0.857142868f) orbRec = new Rectangle(orbSheet.Width / 7 * 6, 0, orbSheet.Width / 7, orbSheet.Height);
-            else if (timer > 0.714285736f) orbRec = new Rectangle(orbSheet.Width / 7 * 5, 0, orbSheet.Width / 7, orbSheet.Height);
-            else if (timer > 0.5714286f) orbRec = new Rectangle(orbSheet.Width / 7 * 4, 0, orbSheet.Width / 7, orbSheet.Height);
-            else if (timer > 0.428571433f) orbRec = new Rectangle(orbSheet.Width / 7 * 3, 0, orbSheet.Width / 7, orbSheet.Height);
-            else if (timer > 0.2857143f) orbRec = new Rectangle(orbSheet.Width / 7 * 2, 0, orbSheet.Width / 7, orbSheet.Height);
-            else if (timer > 0.142857149f) orbRec = new Rectangle(orbSheet.Width / 7, 0, orbSheet.Width / 7, orbSheet.Height);
+            if (timer > (6.0f / 7.0f)) orbRec = new Rectangle(orbSheet.Width / 7 * 6, 0, orbSheet.Width / 7, orbSheet.Height);
+            else if (timer > (5.0f / 7.0f)) orbRec = new Rectangle(orbSheet.Width / 7 * 5, 0, orbSheet.Width / 7, orbSheet.Height);
+            else if (timer > (4.0f / 7.0f)) orbRec = new Rectangle(orbSheet.Width / 7 * 4, 0, orbSheet.Width / 7, orbSheet.Height);
+            else if (timer > (3.0f / 7.0f)) orbRec = new Rectangle(orbSheet.Width / 7 * 3, 0, orbSheet.Width / 7, orbSheet.Height);
+            else if (timer > (2.0f / 7.0f)) orbRec = new Rectangle(orbSheet.Width / 7 * 2, 0, orbSheet.Width / 7, orbSheet.Height);
+            else if (timer > (1.0f / 7.0f)) orbRec = new Rectangle(orbSheet.Width / 7, 0, orbSheet.Width / 7, orbSheet.Height);
             else orbRec = new Rectangle(0, 0, orbSheet.Width / 7, orbSheet.Height);
 
             // White means the orb has no owner (Race.None). Such orbs are drawn as the static orb
             // texture, while owned orbs animate in their faction colour.
-            if (OrbColor(0) != Color.White) sp.Draw(orbSheet, orfb, orbRec, OrbColor(0)); else sp.Draw(orb, orfb, OrbColor(0));
-            if (OrbColor(1) != Color.White) sp.Draw(orbSheet, orfs, orbRec, OrbColor(1)); else sp.Draw(orb, orfs, OrbColor(1));
-            if (OrbColor(2) != Color.White) sp.Draw(orbSheet, orfl, orbRec, OrbColor(2)); else sp.Draw(orb, orfl, OrbColor(2));
-            if (OrbColor(3) != Color.White) sp.Draw(orbSheet, orfr, orbRec, OrbColor(3)); else sp.Draw(orb, orfr, OrbColor(3));
+            if (OrbColor(0) != Color.White) sp.Draw(orbSheet, topLeftOrb, orbRec, OrbColor(0)); else sp.Draw(orb, topLeftOrb, OrbColor(0));
+            if (OrbColor(1) != Color.White) sp.Draw(orbSheet, topRightOrb, orbRec, OrbColor(1)); else sp.Draw(orb, topRightOrb, OrbColor(1));
+            if (OrbColor(2) != Color.White) sp.Draw(orbSheet, bottomLeftOrb, orbRec, OrbColor(2)); else sp.Draw(orb, bottomLeftOrb, OrbColor(2));
+            if (OrbColor(3) != Color.White) sp.Draw(orbSheet, bottomRightOrb, orbRec, OrbColor(3)); else sp.Draw(orb, bottomRightOrb, OrbColor(3));
 
         }
 

@@ -9,7 +9,7 @@ using Microsoft.Xna.Framework.Audio;
 namespace Four_Corners
 {
     /// <summary>
-    /// Ninja unit, ranged. Unlike the autumn and winter units it loads no still sheet.
+    /// Ninja unit, ranged. It loads no still sheet.
     /// </summary>
     public class SpringPrototypeTwo : Unit
     {

@@ -43,10 +43,10 @@ namespace Four_Corners
         }
 
         /// <summary>
-        /// The new keyword hides the base method, so only the constructor's direct call runs this
-        /// version.
+        /// Called once from the constructor; content must load before collisionSize is derived
+        /// from the sprite.
         /// </summary>
-        public new void LoadContent()
+        public void LoadContent()
         {
             sprite = game.Content.Load<Texture2D>("Units/SummerProto2");
             possessedSprite = game.Content.Load<Texture2D>("Units/SummerProto2Pos");

@@ -76,7 +76,7 @@ namespace Four_Corners
             spawn = game.Content.Load<SoundEffect>("Sounds/Spawn/spawn");
 
             collisionSize.X = sprite.Width;
-            // The collision box is only three quarters of the sprite height, so the lower part of
+            // The collision box is only three quarters of the sprite height, so the top quarter of
             // the sprite does not collide.
             collisionSize.Y = sprite.Height * .75f;
         }
